@@ -1,0 +1,12 @@
+public enum CampaignObjectiveKindT {
+    /// <summary>
+    /// Values run 0 to 6 in declared order, so reordering changes their numbers.
+    /// </summary>
+    CAMPAIGN_OBJECTIVE_KIND_ACMPLSH_MSN_FROM_PGM_CTG = 0,
+    CAMPAIGN_OBJECTIVE_KIND_FAILED_MISSIONS,
+    CAMPAIGN_OBJECTIVE_KIND_GOAL,
+    CAMPAIGN_OBJECTIVE_KIND_GOALS_DISJUNCTIVE,
+    CAMPAIGN_OBJECTIVE_KIND_MSN_CMP_RELIABILITY,
+    CAMPAIGN_OBJECTIVE_KIND_POINTS,
+    CAMPAIGN_OBJECTIVE_KIND_SPECIAL_GOAL
+};

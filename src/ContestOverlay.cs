@@ -1,0 +1,9 @@
+using System;
+using Random = UnityEngine.Random;
+
+/// <summary>
+/// Uses only the base overlay behaviour.
+/// </summary>
+public class ContestOverlay : UIScreenOrOverlay
+{
+}

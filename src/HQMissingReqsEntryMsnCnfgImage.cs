@@ -1,0 +1,95 @@
+using UnityEngine;
+
+public class HQMissingReqsEntryMsnCnfgImage : WidgetEventReceiver
+{
+    public enum HQMissingReqsEntryMsnCnfgImageT
+    {
+        ProgramCategory,
+        Program,
+        MissionConfiguration
+    }
+
+    public HQMissingReqsEntryMsnCnfg HQMissingReqsEntryMsnCnfg;
+    public HQMissingReqsEntryMsnCnfgImageT HQMissingReqsEntryMsnCnfgImageType;
+
+    /// <summary>
+    /// Builds a question of the form: redirect text, then 'Name', then the kind of screen, then
+    /// "?". It then shows a yes/no popup that calls back into this component.
+    /// </summary>
+    private void OnClick()
+    {
+        string text = string.Empty;
+        text = GameWorldScriptRef.GetCommonGameWorldOrUIString("DO_YOU_WANT_TO_BE_REDIRECTED_TO_SCREEN") + " ";
+
+        switch (HQMissingReqsEntryMsnCnfgImageType)
+        {
+            case HQMissingReqsEntryMsnCnfgImageT.ProgramCategory:
+                text += "'";
+                text += GameWorldScriptRef.ProgramsManagerRef.GetProgramCategoryName(HQMissingReqsEntryMsnCnfg.PgmCtgID);
+                text += "'";
+                text += " " + GameWorldScriptRef.GetCommonGameWorldOrUIString("PGM_CTG_LOWERCASE");
+                break;
+            case HQMissingReqsEntryMsnCnfgImageT.Program:
+                text += "'";
+                text += GameWorldScriptRef.ProgramsManagerRef.GetProgramName(HQMissingReqsEntryMsnCnfg.PgmCtgID, HQMissingReqsEntryMsnCnfg.PgmID);
+                text += "'";
+                text += " " + GameWorldScriptRef.GetCommonGameWorldOrUIString("PGM_LOWERCASE");
+                break;
+            case HQMissingReqsEntryMsnCnfgImageT.MissionConfiguration:
+                text += "'";
+                text += GameWorldScriptRef.MissionsConfigurationsManagerRef.GetMissionConfigurationName(HQMissingReqsEntryMsnCnfg.PgmCtgID, 
+                    HQMissingReqsEntryMsnCnfg.PgmID, HQMissingReqsEntryMsnCnfg.MsnCnfgID);
+                text += "'";
+                text += " " + GameWorldScriptRef.GetCommonGameWorldOrUIString("MSN_CNFG_LOWERCASE");
+                break;
+        }
+
+        text += "?";
+
+        SceneOrchestratorScriptRef.AddMessagePopUpTwoOptionsYesNoSmallOverlayToBaseScreen("BaseScreens/InGameBaseScreen", 
+            GameWorldScriptRef.GetCommonGameWorldOrUIString("CONFIRMATION"), text, GameWorldScriptRef, 
+            OnPopupYesButtonClicked, OnPopupNoButtonClicked, true, false);
+    }
+
+    private void OnPopupYesButtonClicked()
+    {
+        // Removes the popup first, so the redirect target is added above the list, not above the
+        // popup.
+        SceneOrchestratorScriptRef.RemoveTopmostOverlay(false);
+
+        // Performing the redirection.
+        SolarSystemElementsKindT ssEKind = GameWorldScriptRef.ProgramsManagerRef.GetSolarSystemElementKindBasedOnPgmCtgID(HQMissingReqsEntryMsnCnfg.PgmCtgID);
+
+        // If the program is not opened yet, the target falls back to the program screen. This
+        // permanently changes the field on this component, so later clicks use Program as well.
+        if (HQMissingReqsEntryMsnCnfgImageType == HQMissingReqsEntryMsnCnfgImageT.MissionConfiguration)
+        {
+            if (!GamePlayerScriptRef.Player.IsProgramOpened(HQMissingReqsEntryMsnCnfg.PgmCtgID, HQMissingReqsEntryMsnCnfg.PgmID))
+            {
+                HQMissingReqsEntryMsnCnfgImageType = HQMissingReqsEntryMsnCnfgImageT.Program;
+            }
+        }
+        
+        switch (HQMissingReqsEntryMsnCnfgImageType)
+        {
+            case HQMissingReqsEntryMsnCnfgImageT.ProgramCategory:
+                // The Inter screen type is used here, unlike the navigation bar buttons, which use
+                // Intra.
+                SceneOrchestratorScriptRef.AddHQPgmCtgsOverlayToBaseScreen(ssEKind, HQMissingReqsEntryMsnCnfg.PgmCtgID, SceneOrchestratorGameLogic.BaseScreenTypeT.Inter);
+                break;
+            case HQMissingReqsEntryMsnCnfgImageT.Program:
+                SceneOrchestratorScriptRef.AddHQPgmsOverlayToBaseScreen(ssEKind, HQMissingReqsEntryMsnCnfg.PgmCtgID, HQMissingReqsEntryMsnCnfg.PgmID, SceneOrchestratorGameLogic.BaseScreenTypeT.Inter);
+                break;
+            case HQMissingReqsEntryMsnCnfgImageT.MissionConfiguration:
+                SceneOrchestratorScriptRef.AddHQMsnCnfgsOverlayToBaseScreen(ssEKind, HQMissingReqsEntryMsnCnfg.PgmCtgID, HQMissingReqsEntryMsnCnfg.PgmID, 
+                    HQMissingReqsEntryMsnCnfg.MsnCnfgID, SceneOrchestratorGameLogic.BaseScreenTypeT.Inter);
+                break;
+        }
+    }
+
+    private void OnPopupNoButtonClicked()
+    {
+        // Closes only the popup and leaves the list open.
+        SceneOrchestratorScriptRef.RemoveTopmostOverlay(false);
+    }
+}

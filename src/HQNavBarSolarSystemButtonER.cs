@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class HQNavBarSolarSystemButtonER : WidgetEventReceiver
+{
+    public HQNavBar HQNavBarScriptRef;
+
+    public void OnClick() 
+    {
+        // None of the navigation bar selection is passed, only a flag and the screen type, so the
+        // solar system view is rebuilt from scratch.
+        SceneOrchestratorScriptRef.AddHQSolarSystemOverlayToBaseScreen(
+            true, SceneOrchestratorGameLogic.BaseScreenTypeT.Intra);
+    }
+}

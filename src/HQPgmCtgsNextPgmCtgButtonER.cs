@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class HQPgmCtgsNextPgmCtgButtonER : WidgetEventReceiver
+{
+    public HQPgmCtgsOverlay HQPgmCtgsOverlayGameLogicScriptRef;
+    private void OnClick()
+    {
+        HQPgmCtgsOverlayGameLogicScriptRef.SelectNextPgmCtg();
+    }
+}

@@ -1,0 +1,10 @@
+ using UnityEngine;
+
+
+ public class ManagePersSndToAdvTrCnclButtonER : WidgetEventReceiver
+ {
+  private void OnClick()
+  {
+   SceneOrchestratorScriptRef.RemoveTopmostOverlay(true);
+  }
+ }
