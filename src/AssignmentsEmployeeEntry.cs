@@ -40,7 +40,7 @@ public class AssignmentsEmployeeEntry : EmployeeEntry
         }
         // Only astronauts and mission control staff are blocked when assigned to a scheduled
         // mission; other staff types fall through to the unassign prompt.
-        if ((EmployeeType == PersonnelManager.EmployeeTypeT.ASTRONAUT || EmployeeType == PersonnelManager.EmployeeTypeT.MISSIONCONTROL) && _employee.IsAssigned())
+        if ((EmployeeType == PersonnelManager.EmployeeTypeT.ASTRONAUTS || EmployeeType == PersonnelManager.EmployeeTypeT.MISSIONCONTROL) && _employee.IsAssigned())
         {
             SceneOrchestratorScriptRef.AddMessagePopUpOKSmallOverlayToBaseScreen("BaseScreens/InGameBaseScreen", GameWorldScriptRef.GetCommonGameWorldOrUIString("INFORMATION"), GameWorldScriptRef.GetCommonGameWorldOrUIString("SELECTED_EMPLOYEE_ALREADY_ASSIGNED_TO_SCHED_MISSION"), OnOKOrNoButtonClicked, true);
             return;

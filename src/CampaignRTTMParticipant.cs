@@ -464,7 +464,7 @@ public class CampaignRTTMParticipant
 				}
 			}
 
-			else if (branchEvent.Type == BranchEventType.OpenProgram)
+			else if (branchEvent.Type == BranchEventType.ProgramOpened)
 			{
 				if (openedPgmsIDs.Contains(branchEvent.Value))
 				{

@@ -20,7 +20,7 @@ public class ClearAutoSaveFilesButtonER : WidgetEventReceiver
                                     "BaseScreens/InGameBaseScreen",
                                     GameWorldScriptRef.GetCommonGameWorldOrUIString("CONFIRMATION"),
                                     GameWorldScriptRef.GetCommonGameWorldOrUIString("DELETE_AUTOSAVE_AND_STATS_FILES"),
-                                    GameWorldScriptRef, OnDeleteAutoSaveFilesYesButtonClicked, OnDeleteAutoSaveFilesNoButtonClicked);
+                                    GameWorldScriptRef, OnDeleteAutoSaveFilesYesButtonClicked, OnDeleteAutoSaveFilesNoButtonClicked, true);
     }
 
     private void OnDeleteAutoSaveFilesYesButtonClicked()

@@ -13,7 +13,7 @@ public class EAPButtonER : WidgetEventReceiver
                                    "BaseScreens/InGameBaseScreen",
                                    GameWorldScriptRef.GetCommonGameWorldOrUIString("CONFIRMATION"),
                                    GameWorldScriptRef.GetCommonGameWorldOrUIString("ACCESS_SPM_WEBPAGE"),
-                                   GameWorldScriptRef, OnReportBugYesButtonClicked, OnReportBugNoButtonClicked);
+                                   GameWorldScriptRef, OnReportBugYesButtonClicked, OnReportBugNoButtonClicked, true);
     }
 
     private void OnReportBugYesButtonClicked()

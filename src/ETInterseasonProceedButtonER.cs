@@ -7,6 +7,6 @@ public class ETInterseasonProceedButtonER : WidgetEventReceiver
         // The season must advance before the scene changes so the world map opens on the new
         // season.
         GameWorldScriptRef.AdvanceSeasonPostInterseason();
-        SceneOrchestratorScriptRef.ChangeSceneWorldMap();
+        SceneOrchestratorScriptRef.ChangeSceneWorldMap(1);
     }
 }

@@ -192,7 +192,7 @@ public class ETLaunchSchedMsnsOverlay : UIScreenOrOverlay
     protected override void Update()
     {
         base.Update();
-        UIScreenOrOverlay baseScreen = SceneOrchestratorScriptRef.GetTopSceneBaseScreen(SceneOrchestratorScript.BaseScreenID.SAME_ID_AS_ME);
+        GameObject baseScreen = SceneOrchestratorScriptRef.GetTopSceneBaseScreen(0);
         // Re-applied every frame, so the base screen header stays set while this overlay is on
         // top.
         baseScreen.GetComponent<InGameBaseScreen>().SetValues(GameWorldScriptRef.GetCommonGameWorldOrUIString("END_SEASON"), GameWorldScriptRef.GetCommonGameWorldOrUIString("LAUNCH_SCHEDULED_MISSIONS"), false, false, true);

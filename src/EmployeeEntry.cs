@@ -130,7 +130,7 @@ public class EmployeeEntry : UIScreenOrOverlay
 				}
 				else if (_employee.IsAssigned())
 					sStatus = gameWorld.GetCommonGameWorldOrUIString("ASSIGNED");
-				else if (_employeeType == PersonnelManager.EmployeeTypeT.Astronaut &&
+				else if (_employeeType == PersonnelManager.EmployeeTypeT.ASTRONAUTS &&
 				        (_employee as AstronautEmployee).IsInRestSeason())
 					sStatus = gameWorld.GetCommonGameWorldOrUIString("IN_REST_SEASON");
 				else if (_employee.IsUnavailable())

@@ -629,7 +629,7 @@ public class GameWorld : MonoBehaviour {
         #endregion
         #region Check Campaign Goal and Objectives
         // Campaign Goal and Objectives apply to non-MP games only
-        if (_gameMode == GameModeT.GameMode.SinglePlayerCampaign)
+        if (_gameMode == GameModeT.GameMode.CampaignGSA)
 		{
 			// Short-term objectives are drawn from the next review's pool, because the review
 			// number has already been moved past the one being computed below. The hardest

@@ -106,7 +106,7 @@ public abstract class GenericPersonnelOverlay : GenericPaginatorOverlay
 
         // The rest-season filter only counts for astronauts; for other groups it stays off even if
         // the toggle is present.
-        if (AstronautsInRestSeasonToggle != null && _employeeType == PersonnelManager.EmployeeTypeT.ASTRONAUT)
+        if (AstronautsInRestSeasonToggle != null && _employeeType == PersonnelManager.EmployeeTypeT.ASTRONAUTS)
         {
             _displayAstronautsInRestSeason = AstronautsInRestSeasonToggle.value;
         }
@@ -172,7 +172,7 @@ public abstract class GenericPersonnelOverlay : GenericPaginatorOverlay
 
             foreach (ActiveOrInactiveEmployee employee in allEmployees)
             {
-                if (employee.ActiveOrInactiveEmployeeType == ActiveOrInactiveEmployee.TypeT.ACTIVE)
+                if (employee.ActiveOrInactiveEmployeeType == ActiveOrInactiveEmployee.ActiveOrInactiveEmployeeT.Active)
                 {
                     if (MustIncludeActiveEmployee(employee.Employee))
                     {

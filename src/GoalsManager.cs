@@ -291,7 +291,7 @@ public class GoalsManager : CoreManager
         List<string> goalsIDsList = new List<string>();
 
         // A mode other than the three handled returns an empty list.
-        if (goalsRetrieveMode == GoalsRetrieveModeT.GetGoals)
+        if (goalsRetrieveMode == GoalsRetrieveModeT.DoNotGetCancelledGoals)
         {
             goalsIDsList.AddRange(goalsIDs);
         }

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Back button for the category list; it runs the orchestrator's fade effect and closes no overlay
-/// itself.
+/// Back button for the category list; the orchestrator's fade effect closes the list overlay,
+/// one overlay, while the screen is black.
 /// </summary>
 public class HQCategoryListBackButtonER: WidgetEventReceiver
 {
@@ -12,7 +12,7 @@ public class HQCategoryListBackButtonER: WidgetEventReceiver
 	//----------------------------------------------------------------
     private void OnClick()
 	{
-		SceneOrchestratorScriptRef.PerformFadeOutAndFadeInEffect();
+		SceneOrchestratorScriptRef.PerformFadeOutAndFadeInEffect(1);
 		
 	} // OnClick()
 	

@@ -75,14 +75,14 @@ public class HQMissingReqsEntryMsnCnfgImage : WidgetEventReceiver
             case HQMissingReqsEntryMsnCnfgImageT.ProgramCategory:
                 // The Inter screen type is used here, unlike the navigation bar buttons, which use
                 // Intra.
-                SceneOrchestratorScriptRef.AddHQPgmCtgsOverlayToBaseScreen(ssEKind, HQMissingReqsEntryMsnCnfg.PgmCtgID, SceneOrchestratorGameLogic.BaseScreenTypeT.Inter);
+                SceneOrchestratorScriptRef.AddHQPgmCtgsOverlayToBaseScreen(ssEKind, HQMissingReqsEntryMsnCnfg.PgmCtgID, 2);
                 break;
             case HQMissingReqsEntryMsnCnfgImageT.Program:
-                SceneOrchestratorScriptRef.AddHQPgmsOverlayToBaseScreen(ssEKind, HQMissingReqsEntryMsnCnfg.PgmCtgID, HQMissingReqsEntryMsnCnfg.PgmID, SceneOrchestratorGameLogic.BaseScreenTypeT.Inter);
+                SceneOrchestratorScriptRef.AddHQPgmsOverlayToBaseScreen(ssEKind, HQMissingReqsEntryMsnCnfg.PgmCtgID, HQMissingReqsEntryMsnCnfg.PgmID, 2);
                 break;
             case HQMissingReqsEntryMsnCnfgImageT.MissionConfiguration:
                 SceneOrchestratorScriptRef.AddHQMsnCnfgsOverlayToBaseScreen(ssEKind, HQMissingReqsEntryMsnCnfg.PgmCtgID, HQMissingReqsEntryMsnCnfg.PgmID, 
-                    HQMissingReqsEntryMsnCnfg.MsnCnfgID, SceneOrchestratorGameLogic.BaseScreenTypeT.Inter);
+                    HQMissingReqsEntryMsnCnfg.MsnCnfgID, 2);
                 break;
         }
     }

@@ -322,7 +322,7 @@ public class HQMngeMsnCmpEntry : HQOpnRckPgmMngeMsnCmpEntry, AssignmentSlotsOver
     /// </summary>
     public void AssignEmployeeToSlot(int slotID, int setEmployeeID)
     {
-        AssignEmployeeToSlotInner(slotID, setEmployeeID, RDAssignmentsGrid, MissionComponentID, SETEmployeeEntryEmptyPrefab, SETEmployeeEntryNonEmptyPrefab, this);
+        AssignEmployeeToSlotInner(slotID, setEmployeeID, RDAssignmentsGrid, MissionComponentID, SETEmployeeEntryEmptyPrefab, SETEmployeeEntryNonEmptyPrefab, this, true);
 
         UpdateProjectedReliabilityImprovement();
         ForceRefreshAllManageMngeMsnCmpEntriesInner();

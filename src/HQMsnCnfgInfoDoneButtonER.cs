@@ -17,17 +17,17 @@ public class HQMsnCnfgInfoDoneButtonER : WidgetEventReceiver
             if (player.HasMissionsInProgressToFetch())
             {
                 SceneOrchestratorScriptRef.AddETLaunchSchedMsnOverlayToBaseScreen(ETLaunchSchedMsnsOverlay.LaunchSchedMsnsOverlayType.ResumeOngoingMission,
-                    SceneOrchestratorGameLogic.BaseScreenTypeT.Intra);
+                    1);
             }
             else if (player.HasScheduledMissions() || player.HasMissionsScrubbedAndPostponedForXDaysToFetch())
             {
                 SceneOrchestratorScriptRef.AddETLaunchSchedMsnOverlayToBaseScreen(ETLaunchSchedMsnsOverlay.LaunchSchedMsnsOverlayType.LaunchMission,
-                    SceneOrchestratorGameLogic.BaseScreenTypeT.Intra);            
+                    1);            
             }
             else
             {
                 SceneOrchestratorScriptRef.EndTurnAddETInterseasonOverlayToBaseScreenOrMoveBackToMPLobby(GameWorldScriptRef, PBEMManagerScriptRef,
-                    SceneOrchestratorGameLogic.BaseScreenTypeT.Intra);
+                    1);
             }
         }
         else

@@ -208,7 +208,7 @@ public class HQMsnCnfgsOverlay : HQMsnCnfgsRDMsnCmpsOverlay
         MissionCostLabel.text = GameWorldScriptRef.GetCommonGameWorldOrUIString("COST");
         
 		//set number of main navigation bar clicks
-		BaseScreen baseScreenRef = SceneOrchestratorScriptRef.GetTopSceneBaseScreen(0);
+		GameObject baseScreenRef = SceneOrchestratorScriptRef.GetTopSceneBaseScreen(0);
 		baseScreenRef.GetComponent<InGameBaseScreen>().SetValues(GameWorldScriptRef.GetCommonGameWorldOrUIString(GamePlayerScriptRef.Player.SpaceAgency.ToString() + "_HQ"),
             GameWorldScriptRef.GetCommonGameWorldOrUIString("MSN_CNFGS"), true, true, true);
         		

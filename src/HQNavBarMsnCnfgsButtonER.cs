@@ -11,6 +11,6 @@ public class HQNavBarMsnCnfgsButtonER : WidgetEventReceiver
         // rebuild it.
         SceneOrchestratorScriptRef.AddHQMsnCnfgsOverlayToBaseScreen(
             HQNavBar.SelectedSolarSystemElementKind, HQNavBar.SelectedPgmCtgID, HQNavBar.SelectedPgmID,
-            HQNavBar.SelectedMsnCnfgID, SceneOrchestratorGameLogic.BaseScreenTypeT.Intra);
+            HQNavBar.SelectedMsnCnfgID, 1);
     }
 }

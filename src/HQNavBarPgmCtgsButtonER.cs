@@ -9,6 +9,6 @@ public class HQNavBarPgmCtgsButtonER : WidgetEventReceiver
         // Only the solar system element kind and program category are passed, so going back to
         // categories drops any program or configuration choice.
         SceneOrchestratorScriptRef.AddHQPgmCtgsOverlayToBaseScreen(
-            HQNavBar.SelectedSolarSystemElementKind, HQNavBar.SelectedPgmCtgID, SceneOrchestratorGameLogic.BaseScreenTypeT.Intra);
+            HQNavBar.SelectedSolarSystemElementKind, HQNavBar.SelectedPgmCtgID, 1);
     }
 }

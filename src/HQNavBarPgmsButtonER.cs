@@ -9,6 +9,6 @@ public class HQNavBarPgmsButtonER : WidgetEventReceiver
         // Passes the solar system element kind, category and program, but not the configuration,
         // so the programs overlay opens without one.
         SceneOrchestratorScriptRef.AddHQPgmsOverlayToBaseScreen(
-            HQNavBar.SelectedSolarSystemElementKind, HQNavBar.SelectedPgmCtgID, HQNavBar.SelectedPgmID, SceneOrchestratorGameLogic.BaseScreenTypeT.Intra);
+            HQNavBar.SelectedSolarSystemElementKind, HQNavBar.SelectedPgmCtgID, HQNavBar.SelectedPgmID, 1);
     }
 }

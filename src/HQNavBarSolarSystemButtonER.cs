@@ -9,6 +9,6 @@ public class HQNavBarSolarSystemButtonER : WidgetEventReceiver
         // None of the navigation bar selection is passed, only a flag and the screen type, so the
         // solar system view is rebuilt from scratch.
         SceneOrchestratorScriptRef.AddHQSolarSystemOverlayToBaseScreen(
-            true, SceneOrchestratorGameLogic.BaseScreenTypeT.Intra);
+            true, 1);
     }
 }

@@ -151,11 +151,11 @@ public class HQOpnRckPgmMngeMsnCmpsListOverlay : HQRocketListOverlayBase
         {
             if (_manageMissionComponentsListType == ManageMissionComponentsListType.RocketsOnly)
             {
-                missionComponentsIDsToDisplay = player.GetAllRocketsMissionComponentsIDs();
+                missionComponentsIDsToDisplay = player.GetAllRocketsMissionComponentsIDs(true);
             }
             else if (_manageMissionComponentsListType == ManageMissionComponentsListType.PayloadsOnly)
             {
-                missionComponentsIDsToDisplay = player.GetAllPayloadsMissionComponentsIDs();
+                missionComponentsIDsToDisplay = player.GetAllPayloadsMissionComponentsIDs(true);
             }
             else if (_manageMissionComponentsListType == ManageMissionComponentsListType.AllMissionComponents)
             {

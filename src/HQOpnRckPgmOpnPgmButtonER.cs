@@ -28,7 +28,7 @@ public class HQOpnRckPgmOpnPgmButtonER : WidgetEventReceiver {
         // The program is opened before any overlay is removed, so the follow-up prompts reflect
         // the new state.
         player.OpenRocketProgramAndAddMissionComponents( _rocketCreationCost, HQMngeMsnCmpEntry.MissionComponentID, GameWorldScriptRef.MissionComponentsManagerRef, GameWorldScriptRef.ProgramsManagerRef );
-        if ( HQMngeMsnCmpEntry.OpenRocketProgramButtonActionType == HQMngeMsnCmpEntry.OpenRocketProgramButtonActionT.SuggestGotoRocketManagement ) {
+        if ( HQMngeMsnCmpEntry.OpenRocketProgramButtonActionType == HQMngeMsnCmpEntry.OpenRocketProgramButtonActionT.OpenProgram ) {
             // Closes the confirmation popup before the follow-up prompt is shown.
             SceneOrchestratorScriptRef.RemoveTopmostOverlay();
             SceneOrchestratorScriptRef.AddMessagePopUpTwoOptionsYesNoSmallOverlayToBaseScreen( "BaseScreens/InGameBaseScreen", GameWorldScriptRef.GetCommonGameWorldOrUIString( "CONFIRMATION" ), GameWorldScriptRef.GetCommonGameWorldOrUIString( "REDIRECT_ROCKET_MANAGEMENT" ), GameWorldScriptRef, OnGoToRocketManagementYesButtonClicked, OnGoToRocketManagementNoButtonClicked, true, false );

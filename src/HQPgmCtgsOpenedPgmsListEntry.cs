@@ -61,12 +61,12 @@ public class HQPgmCtgsOpenedPgmsListEntry : HQVerticalPanelEntry
         // used.
         if (_listEntryType == ListEntryType.ProgramCategories)
         {
-            SceneOrchestratorScriptRef.AddHQPgmCtgsOverlayToBaseScreen(SelectedSolarSystemElementKind, PgmCtgID);
+            SceneOrchestratorScriptRef.AddHQPgmCtgsOverlayToBaseScreen(SelectedSolarSystemElementKind, PgmCtgID, 2);
         }
         else if (_listEntryType == ListEntryType.Program)
         {            
             // Opens the mission configuration view for the program, starting at index 0.
-            SceneOrchestratorScriptRef.AddHQMsnCnfgsOrRDMsnCmpsOverlayToBaseScreen(SelectedSolarSystemElementKind, PgmCtgID, PgmID, 0, GamePlayerScriptRef.Player);
+            SceneOrchestratorScriptRef.AddHQMsnCnfgsOrRDMsnCmpsOverlayToBaseScreen(SelectedSolarSystemElementKind, PgmCtgID, PgmID, 0, GamePlayerScriptRef.Player, 2);
         }
     }
 

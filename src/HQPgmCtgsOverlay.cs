@@ -153,10 +153,10 @@ public class HQPgmCtgsOverlay : HQInitiateManageProgramsOverlay
         RightPanelTitleLabel.text = GameWorldScriptRef.GetCommonGameWorldOrUIString("PGM_SELECTION");
         DescriptionLabel.text = GameWorldScriptRef.GetCommonGameWorldOrUIString("DESCRIPTION");
 
-        SceneOrchestratorScriptRef.GetTopSceneBaseScreen().GetComponent<InGameBaseScreen>().SetValues(GameWorldScriptRef.GetCommonGameWorldOrUIString(GamePlayerScriptRef.Player.SpaceAgency + "_HQ"),
+        SceneOrchestratorScriptRef.GetTopSceneBaseScreen(0).GetComponent<InGameBaseScreen>().SetValues(GameWorldScriptRef.GetCommonGameWorldOrUIString(GamePlayerScriptRef.Player.SpaceAgency + "_HQ"),
                                                                                                        GameWorldScriptRef.GetCommonGameWorldOrUIString("PGM_CTGS"),
                                                                                                        true, true, true);
-        InstantiateAndPositionNavigationBar(NavigationBarPrefab, NavigationBarNode, false, true, true, true, SelectedSolarSystemElementKind);
+        InstantiateAndPositionNavigationBar(NavigationBarPrefab, NavigationBarNode, false, true, true, true, SelectedSolarSystemElementKind, SelectedPgmCtgID, string.Empty, -1);
 
         // Load the program category IDs, find the selected one among them and fill the screen with its information.
 

@@ -6,7 +6,7 @@ public class HQPgmCtgsPgmCtgUnavailableButtonER : WidgetEventReceiver
     private void OnClick()
     {
         // Opens the missing-requirements screen for the selected category.
-        SceneOrchestratorScriptRef.AddHQMissingReqsOverlayToBaseScreen(HQMissingReqsOverlay.HQMissingReqsOverlayType.MissingReqsPgmCtg, HQPgmCtgsOverlay.SelectedPgmCtgID);
+        SceneOrchestratorScriptRef.AddHQMissingReqsOverlayToBaseScreen(HQMissingReqsOverlay.HQMissingReqsOverlayType.MissingReqsPgmCtg, HQPgmCtgsOverlay.SelectedPgmCtgID, string.Empty);
     }
 
     private void OnOKButtonClicked()

@@ -159,7 +159,7 @@ public class HQPgmCtgsPgmEntry : HQRightHandPanelEntry
     private void OnClick()
     {
         Debug.Log("Clicked PgmCtgID: " + _pgmCtgID + " PgmID: " + _pgmID);
-        SceneOrchestratorScriptRef.AddHQPgmsOverlayToBaseScreen(_solarSystemElementKind, _pgmCtgID, _pgmID);
+        SceneOrchestratorScriptRef.AddHQPgmsOverlayToBaseScreen(_solarSystemElementKind, _pgmCtgID, _pgmID, 1);
     }
 
     // Message Popup Overlays

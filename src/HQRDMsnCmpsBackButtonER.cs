@@ -18,7 +18,7 @@ public class HQRDMsnCmpsBackButtonER: WidgetEventReceiver
 			HQRDMsnCmpsOverlay.SelectedPgmCtgID,
 			HQRDMsnCmpsOverlay.SelectedPgmID,
 			HQRDMsnCmpsOverlay.SelectedMsnCnfgID,
-			SceneOrchestratorScript.SceneScreenFadeOutTypeT.FadeCurtainsAndLeaveElementsOnly);
+			1);
 		
 		
 	} // OnClick()

@@ -180,7 +180,7 @@ public class HQRDMsnCmpsOverlay: HQMsnCnfgsRDMsnCmpsOverlay, AssignmentSlotsOver
 		}
 		
 		// Set the screen that will be in the background of this overlay and its values
-		SceneOrchestratorScriptRef.GetTopSceneBaseScreen().GetComponent<InGameBaseScreen>().
+		SceneOrchestratorScriptRef.GetTopSceneBaseScreen(0).GetComponent<InGameBaseScreen>().
 			SetValues(
 				GameWorldScriptRef.GetCommonGameWorldOrUIString(GamePlayerScriptRef.Player.SpaceAgency + "_HQ"),
 				GameWorldScriptRef.GetCommonGameWorldOrUIString("RD_MSN_CMPS"),

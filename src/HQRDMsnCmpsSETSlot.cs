@@ -176,7 +176,7 @@ public class HQRDMsnCmpsSETSlot: UIScreenOrOverlay
 			this.AssignmentSlotsOverlay,
 			GameWorldScriptRef.GetCommonGameWorldOrUIString("ALLOCATED_SET_EMPLOYEES"),
 			AssignmentsPersonnelOverlay.OverlayTypeT.AssignmentsAsShownOutsideSpaceCenter,
-			SceneOrchestratorScript.SceneScreenFadeOutTypeT.FadeCurtainsAndLeaveElementsOnly);
+			1);
 		
 	} // OnMessagePopupReassignOKButtonClicked()
 	

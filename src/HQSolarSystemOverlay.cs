@@ -21,7 +21,7 @@ public class HQSolarSystemOverlay : UIScreenOrOverlay
     public override void Initialize()
     {
         base.Initialize();
-        SceneOrchestratorScriptRef.GetTopSceneBaseScreen().GetComponent<InGameBaseScreen>().SetValues(
+        SceneOrchestratorScriptRef.GetTopSceneBaseScreen(0).GetComponent<InGameBaseScreen>().SetValues(
                                         GameWorldScriptRef.GetCommonGameWorldOrUIString(GamePlayerScriptRef.Player.SpaceAgency + "_HQ"),
                                         GameWorldScriptRef.GetCommonGameWorldOrUIString("CATEGORY_GROUP_SELECTION"));
     }

@@ -183,7 +183,7 @@ public class HirePersonnelOverlay : GenericPersonnelOverlay
 		Player player = this.GamePlayerScriptRef.Player;
 		// Candidates are requested by the group's current average morale, ten at a time, using the
 		// game world's random source.
-		int moraleToBeLookedFor = player.GetPersonnelGroupAverageMorale (_employeeTypeToHire);
+		float moraleToBeLookedFor = player.GetPersonnelGroupAverageMorale (_employeeTypeToHire);
 		List<int> availableCandidates = personnelManagerScriptRef.GetNextBatchOfCandidates (_employeeTypeToHire, moraleToBeLookedFor, this.GameWorldScriptRef.spmRandom, 10);
 
 		// A null batch means no candidates remain, so an information popup is shown instead of

@@ -53,9 +53,9 @@ public class InGameBaseScreen : UIScreenOrOverlay
     }
 
     /// <summary>
-    /// Always false, so every accessor button passes the same push-or-change choice.
+    /// False on in-game screens, so their accessor buttons change the scene; the world map overrides it to push.
     /// </summary>
-    public static bool ScenesAccessedFromAccessorButtonsNeedToBePushedOrChanged() { return false; }
+    public virtual bool ScenesAccessedFromAccessorButtonsNeedToBePushedOrChanged() { return false; }
 
     /// <summary>
     /// Recomputes every label from the player state. It runs on every Update, so the work here is

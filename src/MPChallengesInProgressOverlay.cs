@@ -166,7 +166,7 @@ public class MPChallengesInProgressOverlay : MPChallengeListOverlay
 				GameWorldScriptRef.GetCommonGameWorldOrUIString("CANCEL"),
 				OnNoAvailableChallengesToJoinPopupCreateGameButtonClicked,
 				OnNoAvailableChallengesToJoinPopupJoinGameButtonClicked,
-				OnNoAvailableChallengesToJoinPopupCancelGameButtonClicked);
+				OnNoAvailableChallengesToJoinPopupCancelGameButtonClicked, false, true);
 		}
 	}
 	
@@ -286,7 +286,7 @@ public class MPChallengesInProgressOverlay : MPChallengeListOverlay
 		SpaceAgencyT worldNonPlayerSpaceAgency;
 		GameWorldScriptRef.RetrieveOpposingPlayerPBEMLoginNameAndSpaceAgency(out worldOpposingPlayerPBEMLoginName, out worldNonPlayerSpaceAgency);
 		
-		if (nextScreenToShowWhenLoadingGame == PBEMManager.NextScreenToShowWhenLoadingGame.InterseasonNewsOverlay)
+		if (nextScreenToShowWhenLoadingGame == PBEMManager.NextScreenToShowWhenLoadingGame.Interseason)
 		{
 			SceneOrchestratorScriptRef.LoadMultiplayerSaveFileAndPushSceneInterseasonNewsScreen(GameWorldScriptRef, worldNode, 1, worldOpposingPlayerPBEMLoginName, worldNonPlayerSpaceAgency);
 		}
@@ -325,7 +325,7 @@ public class MPChallengesInProgressOverlay : MPChallengeListOverlay
 	{
 		// The interseason news case builds a new world from the player's stored PRNG seed, so both
 		// sides start from the same random sequence; otherwise the saved world is loaded.
-		if (nextScreenToShowWhenLoadingGame == PBEMManager.NextScreenToShowWhenLoadingGame.InterseasonNewsOverlay)
+		if (nextScreenToShowWhenLoadingGame == PBEMManager.NextScreenToShowWhenLoadingGame.Interseason)
 		{
 			int randomSeed = int.Parse(playerNode.Attributes["PRNGSeed"].InnerText);
 			
@@ -373,7 +373,7 @@ public class MPChallengesInProgressOverlay : MPChallengeListOverlay
 			GameWorldScriptRef.GetCommonGameWorldOrUIString("GSA"),
 			OnSelectSpaceAgencyPopupOption1Clicked,
 			OnSelectSpaceAgencyPopupOption2Clicked,
-			OnSelectSpaceAgencyPopupOption3Clicked);
+			OnSelectSpaceAgencyPopupOption3Clicked, true, true);
 	}
 	
 	private void OnSelectSpaceAgencyPopupOption1Clicked()

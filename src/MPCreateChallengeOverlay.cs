@@ -160,7 +160,7 @@ public class MPCreateChallengeOverlay : MPOverlayBase, PBEMObserver
 	
 	public bool IsGameModeAndSpaceAgencySelectionValid()
 	{
-		if (this.MPGameMode == MPGameModeT.Historical
+		if (this.MPGameMode == MPGameModeT.ColdWar
 			&& this.SpaceAgency == SpaceAgencyT.GSA)
 			return false;
 		else

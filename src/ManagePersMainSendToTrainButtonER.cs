@@ -12,7 +12,7 @@ public class ManagePersMainSendToTrainButtonER : WidgetEventReceiver
 		bool proceedToAdvTraining = true;
 		// Only mission control and flight crew are checked; other types always go straight to the
 		// training overlay.
-		if (AvailableEmployeeEntry.EmployeeType == PersonnelManager.EmployeeTypeT.MISSIONCONTROL || AvailableEmployeeEntry.EmployeeType == PersonnelManager.EmployeeTypeT.FC_CREW)
+		if (AvailableEmployeeEntry.EmployeeType == PersonnelManager.EmployeeTypeT.MISSIONCONTROL || AvailableEmployeeEntry.EmployeeType == PersonnelManager.EmployeeTypeT.ASTRONAUTS)
 		{
 			if (AvailableEmployeeEntry.Employee.IsAssigned ())
 			{
@@ -23,7 +23,7 @@ public class ManagePersMainSendToTrainButtonER : WidgetEventReceiver
 				
 				proceedToAdvTraining = false;
 			}
-			else if (AvailableEmployeeEntry.EmployeeType == PersonnelManager.EmployeeTypeT.FC_CREW && (AvailableEmployeeEntry.Employee as AstronautEmployee).IsInRestSeason ())
+			else if (AvailableEmployeeEntry.EmployeeType == PersonnelManager.EmployeeTypeT.ASTRONAUTS && (AvailableEmployeeEntry.Employee as AstronautEmployee).IsInRestSeason ())
 			{
 				SceneOrchestratorScriptRef.AddMessagePopUpOKSmallOverlayToBaseScreen ("BaseScreens/InGameBaseScreen", 
 					this.GameWorldScriptRef.GetCommonGameWorldOrUIString ("INFORMATION"),

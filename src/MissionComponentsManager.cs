@@ -901,7 +901,7 @@ public class MissionComponentsManager : CoreManager
                 reliabilityChangeFactor	= UnityEngine.Random.Range(_upgrAfterMinorGlitchPerfRange.Value1, _upgrAfterMinorGlitchPerfRange.Value2);
                 msnCmp.NumberOfTimesUsedMinorGlitch		+= 1;
             }
-            else if (msnCmpUsed.MsnCmpUsedPerformance == MissionComponentUsedPerformanceT.MSN_CMP_USED_PERF_FAILED)
+            else if (msnCmpUsed.MsnCmpUsedPerformance == MissionComponentUsedPerformanceT.MSN_CMP_USED_PERF_FAILURE)
             {
                 float involveInFailedPerfCoeff	= msnCmpUsed.InvolvementInFailedPerformance / 100.0f;
                 // A failure lowers reliability; the drop is scaled by how much this component was

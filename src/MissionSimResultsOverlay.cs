@@ -37,7 +37,7 @@ public class MissionSimResultsOverlay : UIScreenOrOverlay
     {
         base.Initialize();
 
-        UIScreenOrOverlay baseScreen = SceneOrchestratorScriptRef.GetTopSceneBaseScreen(SceneOrchestratorScript.BaseScreenID.SAME_ID_AS_ME);
+        GameObject baseScreen = SceneOrchestratorScriptRef.GetTopSceneBaseScreen(0);
 
         baseScreen.GetComponent<InGameBaseScreen>().SetValues(GameWorldScriptRef.GetCommonGameWorldOrUIString("END_SEASON"), GameWorldScriptRef.GetCommonGameWorldOrUIString("MISSION_OUTCOME"), false, false, false);
 

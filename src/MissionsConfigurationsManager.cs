@@ -477,7 +477,7 @@ public class MissionsConfigurationsManager : CoreManager {
 		// A mode not handled below leaves the result null.
 		List<string> goalsAchievedIDList = null;
 		
-		if (goalsRetrieveMode == GoalsRetrieveModeT.GetGoalsOnly) {
+		if (goalsRetrieveMode == GoalsRetrieveModeT.DoNotGetCancelledGoals) {
 			// This returns the configuration's own list, so callers that modify it change the
 			// stored configuration.
 			goalsAchievedIDList = GetMissionConfiguration(pgmCtgID,pgmID,msnCnfgID).GoalsAchievedIDs;

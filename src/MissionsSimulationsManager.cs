@@ -621,9 +621,9 @@ public class MissionsSimulationsManager : CoreManager // Always from CoreManager
         {
             MissionComponentUsed missionComponentUsed = _mission.MissionComponentsUsed[missionComponentUsedIndex];
             missionComponentUsed.MsnCmpUsedPerformance = missionComponentUsedPerformance;
-            // Involvement is stored only on a drop. Any other performance keeps the previous
+            // Involvement is stored only on a failure. Any other performance keeps the previous
             // involvement value.
-            if (missionComponentUsedPerformance == MissionComponentUsedPerformanceT.MSN_CMP_USED_PERF_DROPPED)
+            if (missionComponentUsedPerformance == MissionComponentUsedPerformanceT.MSN_CMP_USED_PERF_FAILURE)
             {
                 missionComponentUsed.InvolvementInFailedPerformance = involvementInFailedPerformance;
             }

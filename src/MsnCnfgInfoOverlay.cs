@@ -556,12 +556,12 @@ public class MsnCnfgInfoOverlay : UIScreenOrOverlay {
 
 		// Load the VAB Assignments Layout Overlay
 		VABAssignmentsOverlay.AssignmentsOverlayT	missionControlType = (VABAssignmentsOverlay.AssignmentsOverlayT) 
-															(_currSeason == 1? VABAssignmentsOverlay.AssignmentsOverlayT.LAYPOS1_S1_SOLOFLIGHTCTRLS_PREFIX 
-										                         			 : VABAssignmentsOverlay.AssignmentsOverlayT.LAYPOS1_S2_SOLOFLIGHTCTRLS_PREFIX);
+															(_currSeason == 1? VABAssignmentsOverlay.AssignmentsOverlayT.MissionControlForFirstSeason 
+										                         			 : VABAssignmentsOverlay.AssignmentsOverlayT.MissionControlForSubsequentSeason);
 		string missionControlLayoutResourcePath = SceneOrchestratorScriptRef.GetVABAssignmentsOverlayMissionControlPath( 
 															GameWorldScriptRef.MissionsConfigurationsManagerRef.GetMissionConfigurationMissionControlLayoutID(SelectedPgmCtgID, SelectedPgmID, SelectedMsnCnfgID), true);
-		// Parented with the popup ordering value so the layout draws above the panel.
-		GameObject missionControlLayoutInstance = InstantiateAndParentGameObject(missionControlLayoutResourcePath, MissionControlLayoutPositionNode.transform, (int)ClassOrientedNumberingT.P_POPUP_1);
+		// Moved onto this overlay's layer so the layout draws with the panel.
+		GameObject missionControlLayoutInstance = InstantiateAndParentGameObject(missionControlLayoutResourcePath, MissionControlLayoutPositionNode.transform, gameObject.layer);
 		missionControlLayoutInstance.GetComponent<VABAssignmentsLayoutOverlay>().SetSlotsInfoWhenDisplayedInsideMissionConfigurationInformationOverlay(SelectedPgmCtgID, SelectedPgmID, SelectedMsnCnfgID, missionControlType, 
 																													GameWorldScriptRef.MissionsConfigurationsManagerRef, GameWorldScriptRef.MissionAssignmentsManagerRef);
 		InformationLabel.text = GameWorldScriptRef.GetCommonGameWorldOrUIString("MISSION_CONTROL_LAYOUT");
@@ -580,9 +580,9 @@ public class MsnCnfgInfoOverlay : UIScreenOrOverlay {
 		// nothing is instantiated and the panel stays empty.
 		if (!flightCrewLayoutResourcePath.Contains("FC-NONE")) {
             // Season 1 uses the S1 astronaut type, and any other season uses S2.
-            VABAssignmentsOverlay.AssignmentsOverlayT astronautsType = (VABAssignmentsOverlay.AssignmentsOverlayT)(_currSeason == 1 ? VABAssignmentsOverlay.AssignmentsOverlayT.LAYPOS2_S1_ASTRONAUTS_PREFIX
-                                                                                                      : VABAssignmentsOverlay.AssignmentsOverlayT.LAYPOS2_S2_ASTRONAUTS_PREFIX);
-            GameObject flightCrewLayoutInstance = InstantiateAndParentGameObject(flightCrewLayoutResourcePath, FlightCrewLayoutPositionNode.transform, (int)ClassOrientedNumberingT.P_POPUP_1);
+            VABAssignmentsOverlay.AssignmentsOverlayT astronautsType = (VABAssignmentsOverlay.AssignmentsOverlayT)(_currSeason == 1 ? VABAssignmentsOverlay.AssignmentsOverlayT.FlightCrewForFirstSeason
+                                                                                                      : VABAssignmentsOverlay.AssignmentsOverlayT.FlightCrewForSubsequentSeason);
+            GameObject flightCrewLayoutInstance = InstantiateAndParentGameObject(flightCrewLayoutResourcePath, FlightCrewLayoutPositionNode.transform, gameObject.layer);
 			flightCrewLayoutInstance.GetComponent<VABAssignmentsLayoutOverlay>().SetSlotsInfoWhenDisplayedInsideMissionConfigurationInformationOverlay(SelectedPgmCtgID, SelectedPgmID, SelectedMsnCnfgID, astronautsType,
 																														GameWorldScriptRef.MissionsConfigurationsManagerRef, GameWorldScriptRef.MissionAssignmentsManagerRef);
 		}

@@ -9,8 +9,9 @@ using SimpleJSON;
 
 public class PBEMManager : MonoBehaviour
 {
-	// Prefix to all resources found on the server
-	private const string URIPrefix = "http://www.torletro.com/PBEM2/BA_SPM_Pc/";
+	// Prefix to all resources found on the server: the [PBEM] ServerURL setting of settings.ini, else the code's own address
+	private const string DefaultURIPrefix = "http://www.torletro.com/PBEM2/BA_SPM_Pc/";
+	private string URIPrefix { get { return new IniParser(Application.dataPath + "/settings.ini").GetSetting("PBEM", "ServerURL") ?? DefaultURIPrefix; } }
 	public const string PBEMSeparator = "{PBEM_SEPARATOR}";
 	public SceneOrchestrator SceneOrchestratorScriptRef;
 	private string _cookie;

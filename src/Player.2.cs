@@ -314,14 +314,14 @@ public partial class Player
 			// All three attributes must be present once the tag exists. A missing attribute leaves
 			// a null node, and reading its InnerText throws.
 			_yearWhenLastBatchOfEmployeesWereHired[(int)PersonnelManager.EmployeeTypeT.SET] = int.Parse(((XmlNode)node.Attributes["SET"]).InnerText);
-			_yearWhenLastBatchOfEmployeesWereHired[(int)PersonnelManager.EmployeeTypeT.MissionControl] = int.Parse(((XmlNode)node.Attributes["MISSIONCONTROL"]).InnerText);
-			_yearWhenLastBatchOfEmployeesWereHired[(int)PersonnelManager.EmployeeTypeT.Astronaut] = int.Parse(((XmlNode)node.Attributes["ASTRONAUTS"]).InnerText);
+			_yearWhenLastBatchOfEmployeesWereHired[(int)PersonnelManager.EmployeeTypeT.MISSIONCONTROL] = int.Parse(((XmlNode)node.Attributes["MISSIONCONTROL"]).InnerText);
+			_yearWhenLastBatchOfEmployeesWereHired[(int)PersonnelManager.EmployeeTypeT.ASTRONAUTS] = int.Parse(((XmlNode)node.Attributes["ASTRONAUTS"]).InnerText);
 		}
 		else
 		{
 			_yearWhenLastBatchOfEmployeesWereHired[(int)PersonnelManager.EmployeeTypeT.SET]
-				= _yearWhenLastBatchOfEmployeesWereHired[(int)PersonnelManager.EmployeeTypeT.MissionControl]
-				= _yearWhenLastBatchOfEmployeesWereHired[(int)PersonnelManager.EmployeeTypeT.Astronaut]
+				= _yearWhenLastBatchOfEmployeesWereHired[(int)PersonnelManager.EmployeeTypeT.MISSIONCONTROL]
+				= _yearWhenLastBatchOfEmployeesWereHired[(int)PersonnelManager.EmployeeTypeT.ASTRONAUTS]
 				= 1954;
 		}
 
@@ -700,8 +700,8 @@ public partial class Player
 		_prestigePointsInLastBudgetReview = 0;
 
 		_yearWhenLastBatchOfEmployeesWereHired[(int)PersonnelManager.EmployeeTypeT.SET] =
-		_yearWhenLastBatchOfEmployeesWereHired[(int)PersonnelManager.EmployeeTypeT.MissionControl] =
-		_yearWhenLastBatchOfEmployeesWereHired[(int)PersonnelManager.EmployeeTypeT.Astronaut] = 1954;
+		_yearWhenLastBatchOfEmployeesWereHired[(int)PersonnelManager.EmployeeTypeT.MISSIONCONTROL] =
+		_yearWhenLastBatchOfEmployeesWereHired[(int)PersonnelManager.EmployeeTypeT.ASTRONAUTS] = 1954;
 		
 		_longTermCampaignObjectives.Clear();
 		_shortTermCampaignObjectives.Clear();
@@ -756,7 +756,7 @@ public partial class Player
 		InitializeSpaceCenterBuildings();
 
 		// Add the campaign objectives for the agency only if playing in career mode.
-		if(_gameMode == GameModeT.GameMode.Career)
+		if(_gameMode == GameModeT.GameMode.CampaignGSA)
 		{
 			if(_spaceAgency == SpaceAgencyT.GSA)
 			{

@@ -629,9 +629,9 @@ public partial class Player
 		foreach (ScheduledMissionToLaunch scheduledMissionToLaunch in _scheduledCancelledMissions)
 		{
 			// add empty mission record
-			if (scheduledMissionToLaunch.ScheduledMissionState == ScheduledMissionToLaunch.ScheduledMissionStateT.SCHD_MSN_STATE_SCRUBBED_GROUND_PROBLEM)
+			if (scheduledMissionToLaunch.ScheduledMissionState == ScheduledMissionStateT.SCHED_MSN_STATE_CANCELLED)
 			{
-				// Only missions scrubbed for a ground problem produce a cancelled record. Other
+				// Only cancelled missions produce a cancelled record. Other
 				// cancelled states add nothing.
 				MissionRecord missionRecord = new MissionRecord(MissionOutcome.MissionOutcomeT.MISSION_OUTCOME_CANCELLED, 1, false, year, period, 0, scheduledMissionToLaunch.ProgramCategoryGroupID, scheduledMissionToLaunch.PgmCtgID, scheduledMissionToLaunch.PgmID, scheduledMissionToLaunch.MsnCnfgID);
 				AddMissionRecord(missionRecord);
@@ -892,7 +892,7 @@ public partial class Player
 			                                                 out flightCrewEmployeesAssignedSlotsIndex);
 			
 			// get required people
-			if (employeeType == PersonnelManager.EmployeeTypeT.FLIGHT_CREW)
+			if (employeeType == PersonnelManager.EmployeeTypeT.ASTRONAUTS)
 			{
 				count += flightCrewEmployeesAssignedSlotsIndex.Count;
 			}

@@ -718,7 +718,7 @@ public partial class Player
 			SpaceCenterBuildingState spCnBldSt = _spaceCenterBuildingStates.Values.ElementAt(i);
 
 			if (spCnBldSt.SpaceCenterBuildingsState == 
-				SpaceCenterBuildingState.SpaceCenterBuildingStateT.UnderConstructionOrUpgrade)
+				SpaceCenterBuildingState.SpaceCenterBuildingStateT.InConstructionOrUpgrading)
 			{
 				spCnBldSt.SeasonsRemainingBeforeMovingToNextState--;
 
@@ -774,7 +774,7 @@ public partial class Player
 		
 		scBdSt.SpaceCenterBuildingsState = spaceCenterBuildingState;
 		
-		if (spaceCenterBuildingState == SpaceCenterBuildingState.SpaceCenterBuildingStateT.UnderConstructionOrUpgrade)
+		if (spaceCenterBuildingState == SpaceCenterBuildingState.SpaceCenterBuildingStateT.InConstructionOrUpgrading)
 		{
 			// Calculates new remaining seasons based on the current building state
 			scBdSt.SeasonsRemainingBeforeMovingToNextState = 
@@ -837,10 +837,10 @@ public partial class Player
 	private void InitializePersonnel()
 	{
 		// The group array must already be sized to hold every employee type used as an index here.
-		_personnelGroups[(int) PersonnelManager.EmployeeTypeT.astronaut] = 
+		_personnelGroups[(int) PersonnelManager.EmployeeTypeT.ASTRONAUTS] = 
 			new PersonnelGroup("Astronauts");
 		
-		_personnelGroups[(int) PersonnelManager.EmployeeTypeT.missionControl] = 
+		_personnelGroups[(int) PersonnelManager.EmployeeTypeT.MISSIONCONTROL] = 
 			new PersonnelGroup("Mission Control");
 		
 		_personnelGroups[(int) PersonnelManager.EmployeeTypeT.SET] = 

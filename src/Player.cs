@@ -279,12 +279,9 @@ public partial class Player {
     prestigePointsInLastBudgetReview.InnerText = _prestigePointsInLastBudgetReview.ToString();
     ret.AppendChild(prestigePointsInLastBudgetReview);
     XmlElement yearWhenLastBatchOfEmployeesWereHired = doc.CreateElement("YearWhenLastBatchOfEmployeesWereHired");
-    // Each year is read by casting a PersonnelGroupType to an index into an array of length
-    // NUM_PERSONNEL_GROUPS. Those enum values must therefore be 0 to 2, or an
-    // IndexOutOfRangeException is thrown.
-    yearWhenLastBatchOfEmployeesWereHired.SetAttribute("SET", _yearWhenLastBatchOfEmployeesWereHired[(int)PersonnelGroup.PersonnelGroupType.SET].ToString());
-    yearWhenLastBatchOfEmployeesWereHired.SetAttribute("MISSIONCONTROL", _yearWhenLastBatchOfEmployeesWereHired[(int)PersonnelGroup.PersonnelGroupType.MissionControl].ToString());
-    yearWhenLastBatchOfEmployeesWereHired.SetAttribute("ASTRONAUTS", _yearWhenLastBatchOfEmployeesWereHired[(int)PersonnelGroup.PersonnelGroupType.Astronaut].ToString());
+    yearWhenLastBatchOfEmployeesWereHired.SetAttribute("SET", _yearWhenLastBatchOfEmployeesWereHired[(int)PersonnelManager.EmployeeTypeT.SET].ToString());
+    yearWhenLastBatchOfEmployeesWereHired.SetAttribute("MISSIONCONTROL", _yearWhenLastBatchOfEmployeesWereHired[(int)PersonnelManager.EmployeeTypeT.MISSIONCONTROL].ToString());
+    yearWhenLastBatchOfEmployeesWereHired.SetAttribute("ASTRONAUTS", _yearWhenLastBatchOfEmployeesWereHired[(int)PersonnelManager.EmployeeTypeT.ASTRONAUTS].ToString());
     ret.AppendChild(yearWhenLastBatchOfEmployeesWereHired);
     XmlElement longTermCampaignObjectives = doc.CreateElement("LongTermCampaignObjectives");
     foreach (CampaignObjective longTermCampaignObj in _longTermCampaignObjectives) {

@@ -5,22 +5,13 @@ public partial class Player
 {
     // Personnel
 
-    // members
-
-    private List<PeriodRecord> _periodRecords;
-    /// <summary>
-    /// Indexed by (int)EmployeeTypeT; the season update walks indices 0..2, so there are exactly
-    /// three groups.
-    /// </summary>
-    private PersonnelGroup[] _personnelGroups;
-    private List<DismissedEmployee> _dismissedEmployees;
-    private List<FailedBasicTrainingEmployee> _failedBasicTrainingEmployees;
-    /// <summary>
-    /// Only astronauts are ever added here, so no employee type is stored with the entry.
-    /// </summary>
-    private List<FallenAstronaut> _fallenAstronauts;
-    private List<ResigningEmployee> _resigningEmployees;
-    private List<RetiringEmployee> _retiringEmployees;
+    // members: _periodRecords, _personnelGroups, _dismissedEmployees, _failedBasicTrainingEmployees,
+    // _fallenAstronauts, _resigningEmployees and _retiringEmployees are declared with their
+    // initialisers in Player.cs.
+    // _personnelGroups is indexed by (int)EmployeeTypeT; the season update walks indices 0..2, so
+    // there are exactly three groups.
+    // Only astronauts are ever added to _fallenAstronauts, so no employee type is stored with the
+    // entry.
 
 
     // functions

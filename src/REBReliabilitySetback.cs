@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using MissionComponentInfo = MissionComponentsManager.MissionComponentInfo;
 
 public class REBReliabilitySetback : RandomAndDecisionEventBase
 {

@@ -385,14 +385,14 @@ public class UIScreenOrOverlay : MonoBehaviour {
     } else if (employee.IsInAdvancedOrPermanentAdvancedTraining()) { //Same icon and background for all employee types.
       AssetsProviderScriptRef.GetEmployeeAssignmentInAdvancedTrainingTexture(result, employee, employeeType);
     } else  if (employee.IsAssigned()) {
-      if (employeeType == PersonnelManager.EmployeeTypeT.ASTRONAUT) {
+      if (employeeType == PersonnelManager.EmployeeTypeT.ASTRONAUTS) {
         GetAssignedElementImageAstronauts(employee as AstronautEmployee, result);
       } else if (employeeType == PersonnelManager.EmployeeTypeT.MISSIONCONTROL) {
         GetAssignedElementImageMissionControl(employee as MissionControlEmployee, result);
       } else if (employeeType == PersonnelManager.EmployeeTypeT.SET) {
         GetAssignedElementImageSET(employee as SETEmployee, result);
       }
-    } else if ((employeeType == PersonnelManager.EmployeeTypeT.ASTRONAUT) && (employee as AstronautEmployee).IsInRestSeason()) {
+    } else if ((employeeType == PersonnelManager.EmployeeTypeT.ASTRONAUTS) && (employee as AstronautEmployee).IsInRestSeason()) {
       AssetsProviderScriptRef.GetEmployeeAssignmentInRestSeasonTexture(result);
     } else { //If not assigned nor in rest season.
       AssetsProviderScriptRef.GetEmployeeAssignmentEmptyTexture(result);

@@ -12,7 +12,7 @@ public class VABAssignmentsBackButtonER : WidgetEventReceiver
 		SceneOrchestratorScriptRef.RemoveTopmostOverlay(false);
 		SceneOrchestratorScriptRef.RemoveTopmostOverlay(false);
 		
-		if (VABAssignmentsOverlay.AssignmentsOverlayType == VABAssignmentsOverlay.AssignmentsOverlayT.MissionControlDefault)
+		if (VABAssignmentsOverlay.AssignmentsOverlayType == VABAssignmentsOverlay.AssignmentsOverlayT.MissionControlForFirstSeason)
 		{
 			if (VABAssignmentsOverlay.MustPopSceneWhenBackButtonIsPressed)
 			{

@@ -79,7 +79,7 @@ public class VABMainOverlay : UIScreenOrOverlay
 	{
 		base.RefreshInGameBaseScreenNameAndVisibility();
 		
-		var inGameBaseScreen = SceneOrchestratorScriptRef.GetTopSceneBaseScreen().GetComponent<InGameBaseScreen>();
+		var inGameBaseScreen = SceneOrchestratorScriptRef.GetTopSceneBaseScreen(0).GetComponent<InGameBaseScreen>();
 		inGameBaseScreen.SetScreenName(GameWorldScriptRef.GetCommonGameWorldOrUIString("VEHICLE_ASSEMBLY_BUILDING"));
 		inGameBaseScreen.SetLowerRightButtonVisible(true);
 	}
@@ -102,7 +102,7 @@ public class VABMainOverlay : UIScreenOrOverlay
 			return;
 		}
 
-		var inGameBaseScreen = SceneOrchestratorScriptRef.GetTopSceneBaseScreen().GetComponent<InGameBaseScreen>();
+		var inGameBaseScreen = SceneOrchestratorScriptRef.GetTopSceneBaseScreen(0).GetComponent<InGameBaseScreen>();
 		inGameBaseScreen.RepositionBuildingAndScreenNamesTable();
 		
 		RefreshScreen();
@@ -121,7 +121,7 @@ public class VABMainOverlay : UIScreenOrOverlay
 		
 		// The base screen title and buttons are set again on every frame, so the last overlay to
 		// update decides how they look.
-		var inGameBaseScreen = SceneOrchestratorScriptRef.GetTopSceneBaseScreen().GetComponent<InGameBaseScreen>();
+		var inGameBaseScreen = SceneOrchestratorScriptRef.GetTopSceneBaseScreen(0).GetComponent<InGameBaseScreen>();
 		
 		inGameBaseScreen.RepositionBuildingAndScreenNamesTable();
 		inGameBaseScreen.SetValues(GameWorldScriptRef.GetCommonGameWorldOrUIString("VEHICLE_ASSEMBLY_BUILDING"), string.Empty, true, true, true);

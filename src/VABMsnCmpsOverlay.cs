@@ -85,7 +85,7 @@ public class VABMsnCmpsOverlay : UIScreenOrOverlay
 			return;
 		}
 		
-		var inGameBaseScreen = SceneOrchestratorScriptRef.GetTopSceneBaseScreen().GetComponent<InGameBaseScreen>();
+		var inGameBaseScreen = SceneOrchestratorScriptRef.GetTopSceneBaseScreen(0).GetComponent<InGameBaseScreen>();
 		
 		inGameBaseScreen.SetValues(GameWorldScriptRef.GetCommonGameWorldOrUIString("VEHICLE_ASSEMBLY_BUILDING"),
 		                           GameWorldScriptRef.GetCommonGameWorldOrUIString("MISSION_COMPONENTS"),

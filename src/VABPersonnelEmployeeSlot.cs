@@ -75,7 +75,7 @@ public class VABPersonnelEmployeeSlot : UIScreenOrOverlay
     private void SetIconSpeciality()
     {
         // Any other employee type shows no speciality icon.
-        if (EmployeeType == PersonnelManager.EmployeeTypeT.ASTRONAUT)
+        if (EmployeeType == PersonnelManager.EmployeeTypeT.ASTRONAUTS)
         {
             AssetsProviderScriptRef.GetIconAstronautSpeciality(SkillIndex, (UnityEngine.Object value) => { SkillImage.mainTexture = value as Texture; });
         }

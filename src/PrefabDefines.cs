@@ -1,0 +1,4 @@
+public static class PrefabDefines
+{
+	public const string InGameBaseScreen = SceneOrchestrator.InGameScreenBaseScreenPrefab;
+}

@@ -1,0 +1,4 @@
+// Imported by some files; nothing in it is needed.
+namespace Tools.Extensions
+{
+}
