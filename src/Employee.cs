@@ -39,7 +39,7 @@ public abstract class Employee
 		UNAVAILABLE
 	}
 
-	public const int NumSeasonsForBasicTraining = 1;
+	private const int _numSeasonsForBasicTraining = 1;
 	private const int _numSeasonsForAdvancedTraining = 2;
 
 	private float[] _skillsCompetencies = new float[PersonnelManager.NumSkillsCompetencies];
@@ -131,7 +131,7 @@ public abstract class Employee
 		return sum / _skillsCompetencies.Length;
 	}
 
-	public static string GetSkillCompetencyEnumAsString(PersonnelManager.EmployeeTypeT employeeType, int skillIndex)
+	private static string GetSkillCompetencyEnumAsString(PersonnelManager.EmployeeTypeT employeeType, int skillIndex)
 	{
 		switch (employeeType)
 		{
@@ -214,7 +214,7 @@ public abstract class Employee
 	public void SendToBasicTraining()
 	{
 		_status = StatusT.IN_BASIC_TRAINING;
-		SeasonsInTrainingRemaining = NumSeasonsForBasicTraining;
+		SeasonsInTrainingRemaining = _numSeasonsForBasicTraining;
 	}
 
 	public void ExtendBasicTraining(int numSeasons)
@@ -261,8 +261,8 @@ public abstract class Employee
 	}
 
 	/// <summary>
-	/// The name of the mission configuration the employee is assigned to; SET override it with the
-	/// mission component.
+	/// The name of the mission configuration the employee is assigned to; SET employees give the
+	/// mission component instead.
 	/// </summary>
 	public virtual string GetAssignment(GameWorld gameWorld)
 	{
@@ -399,12 +399,12 @@ public abstract class Employee
 		return xmlNode.Attributes[name].InnerText;
 	}
 
-	public static string SkillsToString(float[] skillsCompetencies)
+	internal static string SkillsToString(float[] skillsCompetencies)
 	{
 		return string.Join(";", Array.ConvertAll(skillsCompetencies, o => o.ToString()));
 	}
 
-	public static float[] SkillsFromString(string skillsCompetencies)
+	internal static float[] SkillsFromString(string skillsCompetencies)
 	{
 		return Array.ConvertAll(skillsCompetencies.Split(';'), float.Parse);
 	}

@@ -47,6 +47,10 @@ public static class GameStart
 		GamePlayer gamePlayer = new GameObject("GamePlayer").AddComponent<GamePlayer>();
 		AssetsProvider assetsProvider = new GameObject("AssetsProvider").AddComponent<AssetsProvider>();
 		AudioController audioController = new GameObject("AudioController").AddComponent<AudioController>();
+		// The scene's audio controller comes with the categories the game loads its clips into.
+		foreach (string category in new string[] { "MainPlaylist", "MissionAnimationsThemes", "MissionAnimationsSndFXs" }) {
+			AudioController.NewCategory(category);
+		}
 		AmbientMusicManager ambientMusicManager = new GameObject("AmbientMusicManager").AddComponent<AmbientMusicManager>();
 		GeneralInputManager generalInputManager = new GameObject("GeneralInputManager").AddComponent<GeneralInputManager>();
 		MsnAnimsBundlesLocalizer msnAnimsBundlesLocalizer = new GameObject("MsnAnimsBundlesLocalizer").AddComponent<MsnAnimsBundlesLocalizer>();

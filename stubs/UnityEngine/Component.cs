@@ -183,17 +183,18 @@ namespace UnityEngine
 		public Vector3 position { get; set; }
 		public Quaternion rotation { get; set; } = Quaternion.identity;
 
+		/// <summary>
+		/// Setting it moves the object (OnEnable / OnDisable follow when that changes its activity).
+		/// </summary>
 		public Transform parent
 		{
 			get { return _parent; }
-			set { SetParent(value); }
-		}
-
-		public void SetParent(Transform newParent)
-		{
-			if (ReferenceEquals(newParent, _parent)) return;
-			SetParentInternal(newParent);
-			FrameLoop.RefreshActivation(_gameObject);
+			set
+			{
+				if (ReferenceEquals(value, _parent)) return;
+				SetParentInternal(value);
+				FrameLoop.RefreshActivation(_gameObject);
+			}
 		}
 
 		internal void SetParentInternal(Transform newParent)
@@ -254,7 +255,7 @@ namespace UnityEngine
 
 		public void DetachChildren()
 		{
-			foreach (Transform child in _children.ToArray()) child.SetParent(null);
+			foreach (Transform child in _children.ToArray()) child.parent = null;
 		}
 
 		public IEnumerator GetEnumerator()

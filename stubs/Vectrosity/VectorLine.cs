@@ -10,7 +10,7 @@ namespace Vectrosity
 		public Material material;
 		public float lineWidth;
 		public int depth;
-		public Color color = Color.white;
+		public Color32 color = new Color32(255, 255, 255, 255);
 
 		public VectorLine(string lineName, Vector2[] linePoints, Material lineMaterial, float width)
 		{
@@ -20,7 +20,7 @@ namespace Vectrosity
 			lineWidth = width;
 		}
 
-		public void SetColor(Color lineColor)
+		public void SetColor(Color32 lineColor)
 		{
 			color = lineColor;
 		}
