@@ -73,6 +73,7 @@ public static class GameStart
 		blackScreenTween.from = 0f;
 		blackScreenTween.to = 1f;
 		blackScreenTween.duration = 0.3f;
+		blackScreenTween.enabled = false;
 
 		SceneOrchestrator sceneOrchestrator = new GameObject("SceneOrchestrator").AddComponent<SceneOrchestrator>();
 		sceneOrchestrator.m_BaseUIParentTransform = NewChild("BaseUIParent", defaultCamera).transform;

@@ -120,10 +120,17 @@ public class UIPopupList : MonoBehaviour
 
 /// <summary>
 /// A disabled button has its collider off in NGUI, so it gets no clicks: UICommands refuses them.
+/// A click runs onClick (the prefab's `onClick=Method`).
 /// </summary>
 public class UIButton : MonoBehaviour
 {
 	public bool isEnabled = true;
+	public List<EventDelegate> onClick = new List<EventDelegate>();
+
+	void OnClick()
+	{
+		if (isEnabled) EventDelegate.Execute(onClick);
+	}
 }
 
 public class UIImageButton : MonoBehaviour

@@ -2,9 +2,12 @@
 // place of the player's mouse and keyboard, and of what the screen shows.
 //   show                 the active UI as text, then the objects that can be clicked
 //   click NAME [N]       OnClick to the Nth active object named NAME (or carrying a component of class NAME)
-//   type NAME TEXT       sets an input field's value (or a slider's, from a number)
+//   type NAME [N] TEXT   sets the Nth input field's value (or a slider's, from a number); N only before more text
 //   select NAME VALUE    picks an item of a popup list
 // Names match with or without "(Clone)"; a NAME with spaces may be written in double quotes.
+// Overlays covered by another one sit on layer 10, which no UI camera sends input to: they show as
+// one "[covered]" line and take no clicks, typing or selections. Nor do objects whose UI camera
+// (the nearest UICamera above them) is switched off: they show without their "[button]" marks.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -15,6 +18,8 @@ using UnityEngine;
 
 public static class UICommands
 {
+	const int CoveredLayer = 10;
+
 	static readonly Dictionary<Type, bool> _hasOnClick = new Dictionary<Type, bool>();
 
 	public static bool Execute(string line)
@@ -43,7 +48,13 @@ public static class UICommands
 			name = rest.Substring(0, space).Trim();
 		}
 		name = Unquote(name);
-		GameObject go = Find(name, n, "object", o => true);
+		List<GameObject> named = ActiveObjects().FindAll(o => Matches(o, name));
+		if (named.Count > 0 && !named.Exists(CameraOn))
+		{
+			Console.WriteLine(name + " takes no clicks now: its UI camera is off");
+			return;
+		}
+		GameObject go = Find(name, n, "object", CameraOn);
 		if (go == null) return;
 		if (!MouseOn())
 		{
@@ -64,7 +75,14 @@ public static class UICommands
 	{
 		string text;
 		string name = FirstWord(rest, out text);
-		GameObject go = Find(name, 1, "input or slider", o => Has<UIInput>(o) || Has<UIProgressBar>(o));
+		int n = 1;
+		string[] words = text.Split(' ', 2);
+		if (words.Length == 2 && int.TryParse(words[0], out int number))
+		{
+			n = number;
+			text = Unquote(words[1]);
+		}
+		GameObject go = Find(name, n, "input or slider", o => Has<UIInput>(o) || Has<UIProgressBar>(o));
 		if (go == null) return;
 		if (Has<UIInput>(go))
 		{
@@ -115,7 +133,7 @@ public static class UICommands
 		}
 		foreach (GameObject go in ActiveObjects())
 		{
-			if (!IsClickable(go) || IsDisabled(go)) continue;
+			if (!IsClickable(go) || IsDisabled(go) || !CameraOn(go)) continue;
 			string name = Plain(go.name);
 			if (!counts.ContainsKey(name))
 			{
@@ -133,6 +151,11 @@ public static class UICommands
 	static void Render(Transform t, int depth, string prefix, StringBuilder sb)
 	{
 		GameObject go = t.gameObject;
+		if (go.layer == CoveredLayer)
+		{
+			sb.Append(new string(' ', depth * 2)).Append(prefix).Append(Plain(go.name)).Append(" [covered]\n");
+			return;
+		}
 		List<Transform> shown = new List<Transform>();
 		for (int i = 0; i < t.childCount; i++)
 		{
@@ -140,7 +163,7 @@ public static class UICommands
 			if (child.gameObject.activeInHierarchy && HasContent(child)) shown.Add(child);
 		}
 		string info = Describe(go);
-		bool clickable = IsClickable(go);
+		bool clickable = IsClickable(go) && CameraOn(go);
 		if (info.Length == 0 && !clickable)
 		{
 			if (shown.Count == 0) return;
@@ -226,7 +249,8 @@ public static class UICommands
 
 	#region Finding objects
 	/// <summary>
-	/// Active objects in hierarchy order: the roots in creation order, each followed by its children.
+	/// Active objects in hierarchy order: the roots in creation order, each followed by its children;
+	/// covered overlays left out.
 	/// </summary>
 	static List<GameObject> ActiveObjects()
 	{
@@ -240,7 +264,7 @@ public static class UICommands
 
 	static void AddActive(Transform t, List<GameObject> list)
 	{
-		if (!t.gameObject.activeInHierarchy) return;
+		if (!t.gameObject.activeInHierarchy || t.gameObject.layer == CoveredLayer) return;
 		list.Add(t.gameObject);
 		for (int i = 0; i < t.childCount; i++) AddActive(t.GetChild(i), list);
 	}
@@ -278,7 +302,7 @@ public static class UICommands
 	{
 		foreach (Component c in go.GetComponents<Component>())
 		{
-			if (c != null && HasOnClick(c.GetType())) return true;
+			if (c != null && HasOnClick(c.GetType()) && !(c is UIButton button && button.onClick.Count == 0)) return true;
 		}
 		return false;
 	}
@@ -294,6 +318,16 @@ public static class UICommands
 			_hasOnClick[type] = has;
 		}
 		return has;
+	}
+
+	static bool CameraOn(GameObject go)
+	{
+		for (Transform t = go.transform; t != null; t = t.parent)
+		{
+			UICamera cam = NGUITools.Find<UICamera>(t.gameObject);
+			if (cam != null) return cam.enabled;
+		}
+		return true;
 	}
 
 	static bool IsDisabled(GameObject go)
@@ -346,7 +380,7 @@ public static class UICommands
 	}
 
 	/// <summary>
-	/// Splits "NAME rest" (or "\"NAME WITH SPACES\" rest").
+	/// Splits "NAME rest" (or "\"NAME WITH SPACES\" rest"); quotes around the rest are dropped too.
 	/// </summary>
 	static string FirstWord(string s, out string rest)
 	{
@@ -356,7 +390,7 @@ public static class UICommands
 			rest = "";
 			return Unquote(s);
 		}
-		rest = s.Substring(end + 1).TrimStart();
+		rest = Unquote(s.Substring(end + 1).Trim());
 		return s.StartsWith("\"") ? s.Substring(1, end - 1) : s.Substring(0, end);
 	}
 	#endregion

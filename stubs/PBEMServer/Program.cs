@@ -1,6 +1,7 @@
 // Stands in for the game's multiplayer (play-by-e-mail) HTTP server: starts the local server that PBEMManager talks to.
 // Settings (command line or environment): --urls (default http://127.0.0.1:5080), --DataFile (a JSON file keeping
-// the state between runs; memory only when absent), --ClientVersion (the minimum client version info.php answers).
+// the state between runs; memory only when absent), --ClientVersion (the minimum client version info.php answers; default the
+// game's own, SPMConstants.VersionNumber).
 using System.IO;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
@@ -13,7 +14,7 @@ if (string.IsNullOrEmpty(builder.Configuration[WebHostDefaults.ServerUrlsKey]))
 builder.Logging.AddFilter("Microsoft.AspNetCore", LogLevel.Warning);
 WebApplication app = builder.Build();
 
-PBEMService service = new PBEMService(builder.Configuration["DataFile"], builder.Configuration["ClientVersion"] ?? "1.0");
+PBEMService service = new PBEMService(builder.Configuration["DataFile"], builder.Configuration["ClientVersion"] ?? "1.0.0");
 foreach (string script in PBEMService.Scripts)
 {
 	string command = script;

@@ -649,12 +649,33 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Concrete component classes (not Component, Behaviour or MonoBehaviour themselves).
+		/// Component classes an inspector reference is looked up for (not Component, Behaviour,
+		/// MonoBehaviour or Transform themselves).
+		/// </summary>
+		public static bool IsReferable(Type t)
+		{
+			return typeof(Component).IsAssignableFrom(t) && !t.ContainsGenericParameters
+				&& t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour) && t != typeof(Transform);
+		}
+
+		/// <summary>
+		/// Concrete referable component classes: those the stand-in may add where a prefab would hold one.
 		/// </summary>
 		public static bool CanAutoCreate(Type t)
 		{
-			return typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && !t.ContainsGenericParameters
-				&& t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour) && t != typeof(Transform);
+			return IsReferable(t) && !t.IsAbstract;
+		}
+
+		/// <summary>
+		/// Whether the class is, or derives from, the game's class of that simple name.
+		/// </summary>
+		public static bool DerivesFrom(Type t, string className)
+		{
+			for (; t is not null; t = t.BaseType)
+			{
+				if (t.Name == className) return true;
+			}
+			return false;
 		}
 	}
 }

@@ -1,6 +1,6 @@
 // Stands in for the Unity engine: GameObject, a named node holding components. On an object made
 // from a prefab or by the start, GetComponent<T>() adds a T when none is there, as the prefab
-// would have held it.
+// would have held it (never a button's or entry's event receiver: the prefab names those).
 using System;
 using System.Collections.Generic;
 
@@ -111,6 +111,9 @@ namespace UnityEngine
 			if (found is null && _fromPrefabOrScene && !_destroyed && ComponentType.CanAutoCreate(type))
 			{
 				if (_isTemplate) return AddComponentInternal(type, true);
+				// The prefab names every button's and entry's event receiver: asking an object for
+				// another kind (is this thumbnail that kind of entry?) finds none, as in Unity.
+				if (ComponentType.DerivesFrom(type, "WidgetEventReceiver")) return null;
 				FrameLoop.OpenBatch();
 				found = AddComponentInternal(type, true);
 				FrameLoop.CloseBatch();

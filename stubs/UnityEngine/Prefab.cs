@@ -3,11 +3,15 @@
 //
 // Prefab file (Assets/Resources/<path>.prefab), one statement a line, '#' starts a comment:
 //   RootComp1 Field=Value Field2="a value with spaces" RootComp2   components of the root (first line);
-//                                                                  a component already there is set, not added again
+//                                                                  a component already there is set, not added again;
+//                                                                  onChange=Method adds to an EventDelegate list
 //   Child/Path: CompA Field=Value CompB                            a child (path parts made as needed)
+//   Child/Path: inactive CompA                                     a child saved inactive (its m_IsActive off)
 //   Field = Other/Prefab                                           prefab reference (Resources "Prefabs/Other/Prefab")
 //   Child/Path: Field = Other/Prefab                               the same on a child's components
 //   Field[3]                                                       array field: 3 new children (or blank assets)
+//   Child/Path: Field -> Other/Child                               reference to an object of this prefab (path from the
+//                                                                  root): the object itself, or its component of the field's type
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -105,6 +109,13 @@ namespace UnityEngine
 				foreach (object item in list) copy.Add(Remap(item, map));
 				return copy;
 			}
+			if (value is not null && !value.GetType().IsValueType && value is not string && ComponentType.IsSerializable(value.GetType()))
+			{
+				// A [Serializable] class is kept by value: the copy gets its own, references remapped.
+				object copy = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(value.GetType());
+				foreach (FieldInfo f in ComponentType.Of(value.GetType()).Serialized) f.SetValue(copy, Remap(f.GetValue(value), map));
+				return copy;
+			}
 			return value;
 		}
 		#endregion
@@ -131,20 +142,26 @@ namespace UnityEngine
 				else if (f.IsDefined(typeof(HideInInspector), true)) continue;
 				else if (t == typeof(GameObject)) f.SetValue(component, NamedChild(component._gameObject, f.Name));
 				else if (t == typeof(Transform)) f.SetValue(component, NamedChild(component._gameObject, f.Name).transform);
-				else if (ComponentType.CanAutoCreate(t)) f.SetValue(component, FindOrCreate(component._gameObject, f.Name, t));
+				else if (ComponentType.IsReferable(t)) f.SetValue(component, FindOrCreate(component._gameObject, f.Name, t));
 			}
 		}
 
+		/// <summary>
+		/// Abstract classes are only looked up; so are screens and overlays (classes deriving from
+		/// UIScreenOrOverlay): a screen is never a part of a button, so the field stays null.
+		/// </summary>
 		private static Component FindOrCreate(GameObject go, string name, Type type)
 		{
+			bool create = ComponentType.CanAutoCreate(type) && !ComponentType.DerivesFrom(type, "UIScreenOrOverlay");
 			GameObject named = FindNamed(go, name);
-			if (named is not null) return named.GetComponent(type) ?? named.AddComponentInternal(type, true);
+			Component held = named?.FindComponent(type);
+			if (held is not null || (named is not null && create)) return held ?? named.AddComponentInternal(type, true);
 			for (Transform t = go.transform; t is not null; t = t._parent)
 			{
 				Component found = t._gameObject.FindComponent(type);
 				if (found is not null) return found;
 			}
-			return NamedChild(go, name).AddComponentInternal(type, true);
+			return create ? NamedChild(go, name).AddComponentInternal(type, true) : null;
 		}
 
 		private static GameObject NamedChild(GameObject go, string name)
@@ -261,6 +278,10 @@ namespace UnityEngine
 			{
 				FillArray(target, array.Groups[1].Value, int.Parse(array.Groups[2].Value));
 			}
+			else if (tokens.Count == 3 && tokens[1] == "->")
+			{
+				SetLink(target, root, tokens[0], tokens[2]);
+			}
 			else if (tokens.Count >= 2 && tokens[1] == "=")
 			{
 				SetReference(target, tokens[0], string.Join(" ", tokens.GetRange(2, tokens.Count - 2)));
@@ -276,7 +297,8 @@ namespace UnityEngine
 				foreach (string token in tokens)
 				{
 					int eq = token.IndexOf('=');
-					if (eq < 0)
+					if (token == "inactive") target._activeSelf = false;
+					else if (eq < 0)
 					{
 						Type type = FindComponentType(token) ?? throw new Exception("no component class named " + token);
 						current = target._components.Find(c => c.GetType() == type) ?? target.AddComponentInternal(type, true);
@@ -370,11 +392,37 @@ namespace UnityEngine
 			(MemberInfo member, Type type) = MemberOf(c, name);
 			if (member is null) throw new Exception(c.GetType().Name + " has no field " + name);
 			object value;
-			if (type == typeof(string)) value = text;
+			if (type == typeof(List<EventDelegate>)) value = AddDelegate(c, (List<EventDelegate>)GetMember(c, member), text);
+			else if (type == typeof(string)) value = text;
 			else if (type == typeof(bool)) value = bool.Parse(text);
 			else if (type.IsEnum) value = Enum.Parse(type, text, true);
 			else value = Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
 			Assign(c, member, value);
+		}
+
+		private static object GetMember(Component c, MemberInfo member)
+		{
+			return member is FieldInfo f ? f.GetValue(c) : ((PropertyInfo)member).GetValue(c);
+		}
+
+		/// <summary>
+		/// `onChange=Method`: a delegate calling Method on the nearest component that has it (the
+		/// widget's object, then its parents), as the inspector wires one to a target component.
+		/// </summary>
+		private static List<EventDelegate> AddDelegate(Component c, List<EventDelegate> list, string method)
+		{
+			for (Transform t = c.transform; t is not null; t = t._parent)
+			{
+				foreach (Component target in t._gameObject._components)
+				{
+					if (target is MonoBehaviour mb && EventDelegate.FindMethod(target.GetType(), method) is not null)
+					{
+						list.Add(new EventDelegate(mb, method));
+						return list;
+					}
+				}
+			}
+			throw new Exception("no component of " + c.name + " or its parents has a method " + method);
 		}
 
 		private static void SetReference(GameObject go, string name, string prefabPath)
@@ -393,6 +441,19 @@ namespace UnityEngine
 			Assign(owner, member, value);
 		}
 
+		/// <summary>
+		/// A field pointing at another object of the same prefab, as one object may be held by two
+		/// fields of different types (a button's GameObject and its script).
+		/// </summary>
+		private static void SetLink(GameObject go, GameObject root, string name, string path)
+		{
+			(Component owner, MemberInfo member, Type type) = Member(go, name);
+			GameObject linked = root;
+			foreach (string part in path.Split('/')) linked = Child(linked, part.Trim());
+			object value = type == typeof(GameObject) ? linked : type == typeof(Transform) ? linked.transform : linked.FindComponent(type) ?? linked.AddComponentInternal(type, true);
+			Assign(owner, member, value);
+		}
+
 		private static void FillArray(GameObject go, string name, int count)
 		{
 			(Component owner, MemberInfo member, Type type) = Member(go, name);
@@ -403,7 +464,11 @@ namespace UnityEngine
 				object item;
 				if (element == typeof(GameObject)) item = Child(go, name + i);
 				else if (element == typeof(Transform)) item = Child(go, name + i).transform;
-				else if (typeof(Component).IsAssignableFrom(element)) item = Child(go, name + i).GetComponent(element);
+				else if (typeof(Component).IsAssignableFrom(element))
+				{
+					GameObject child = Child(go, name + i);
+					item = child.FindComponent(element) ?? (ComponentType.CanAutoCreate(element) ? child.AddComponentInternal(element, true) : null);
+				}
 				else if (typeof(Object).IsAssignableFrom(element))
 				{
 					Object blank = (Object)Activator.CreateInstance(element, true);
