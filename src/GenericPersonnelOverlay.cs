@@ -153,6 +153,8 @@ public abstract class GenericPersonnelOverlay : GenericPaginatorOverlay
     public void RefreshEntriesAndScreen()
     {
         _allEntriesIDs = RetrieveFilteredAndOrderedEmployeesGlobalIDs(GamePlayerScriptRef.Player);
+        // A new filter or order starts again from the first page, which every list has.
+        SelectedPageNumber = 1;
         RefreshScreen();
     }
     

@@ -61,6 +61,8 @@ public class ManagePersonnelMainOverlay : GenericPersonnelOverlay
 		
 	 
 		PopulatePersonnel(SelectedPageNumber, resetScrollbar);
+		// The base refresh labelled the pages before the list was rebuilt.
+		RefreshSelectedPageNumber();
 		
 		// Department stats are counted from the player's whole department for this type, not only
 		// from the page being shown.

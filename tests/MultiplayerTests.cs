@@ -61,15 +61,14 @@ public class MultiplayerTests : IClassFixture<PBEMServerFixture>
 	private const string FirstTurn = "click OKButton\nclick ProceedButton\nclick ProceedButton\nclick OKButton\nclick LowerRightButton\nclick YesButton\n"
 		+ "type MessageInput Your turn\nclick OKButton\nshow\nclick OKButton\n";
 
-	static int _n; //DEBUG
 	private static string Play(string folder, string commands)
 	{
 		GameSession.SaveFolder = folder;
-		string o = GameSession.Play(GameSession.ToMainMenu + commands); File.WriteAllText("/tmp/j16/t" + (++_n) + ".txt", o); return o; //DEBUG
+		return GameSession.Play(GameSession.ToMainMenu + commands);
 	}
 
 	/// <summary>A new machine's save folder, with a registered account on it (logged out, as registering leaves it).</summary>
-	private string Register(string login, out string output)
+	private static string Register(string login, out string output)
 	{
 		GameSession.NewSaveFolder();
 		output = Play(GameSession.SaveFolder, "click MultiplayerButtonER\nclick NoButton\nclick RegisterButtonER\ntype LoginValueLabel " + login

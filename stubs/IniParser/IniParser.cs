@@ -84,6 +84,9 @@ public class IniParser
 				text.Append('\n');
 			}
 		}
-		File.WriteAllText(_iniFilePath, text.ToString());
+		// Written whole, then moved in place: a game running alongside never reads it half written
+		string writtenPath = _iniFilePath + "." + Environment.ProcessId + ".tmp";
+		File.WriteAllText(writtenPath, text.ToString());
+		File.Move(writtenPath, _iniFilePath, true);
 	}
 }

@@ -15,7 +15,7 @@ namespace UnityEngine
 		/// <summary>Simulated seconds per frame.</summary>
 		public static float Step = 1f / 30f;
 		/// <summary>Simulated seconds the play loop runs between two typed commands.</summary>
-		public static float SettleSeconds = 3f;
+		public static float SettleSeconds = 5f;
 
 		private static readonly List<GameObject> _objects = new List<GameObject>();
 		private static int _destroyedObjects;
