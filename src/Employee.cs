@@ -39,7 +39,9 @@ public abstract class Employee
 		UNAVAILABLE
 	}
 
-	private const int _numSeasonsForBasicTraining = 1;
+	// Hires are still in basic training at the interseason after their first season, where the
+	// basic training random events (extension, failure) and the "hired" news look for them.
+	private const int _numSeasonsForBasicTraining = 2;
 	private const int _numSeasonsForAdvancedTraining = 2;
 
 	private float[] _skillsCompetencies = new float[PersonnelManager.NumSkillsCompetencies];

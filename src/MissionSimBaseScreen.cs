@@ -105,6 +105,8 @@ public class MissionSimBaseScreen : UIScreenOrOverlay
 	private List<string> _goalsAchievedDuringMissionSim;
 
 	private List<MissionComponentUsed> _missionComponentsUsed;
+	// The steps flown, kept because ending the season may load the next season's configuration.
+	private List<MissionStep> _missionSteps;
 
 	private MissionsSimulationsManager _msnsSimMngr;
 	private MissionsConfigurationsManager _msnsCnfgMngr;
@@ -312,6 +314,7 @@ public class MissionSimBaseScreen : UIScreenOrOverlay
 
 		// mission components used
 		_missionComponentsUsed = _msnsSimMngr.GetMissionComponentsUsed();
+		_missionSteps = _msnsSimMngr.GetMissionSteps();
 
 		if (_runMissionFromInsideMissionControl)
 		{
@@ -488,7 +491,7 @@ public class MissionSimBaseScreen : UIScreenOrOverlay
 		                                                                                               _pgmID,
 		                                                                                               _msnCnfgID,
 		                                                                                               _season,
-                                                                                                       GameWorldScriptRef.MissionsSimulationsManagerRef.GetMissionSteps(),
+                                                                                                       _missionSteps,
 		                                                                                               _missionOutcome,
 		                                                                                               _missionComponentsUpdateResults,
 		                                                                                               _flightCrewAssignmentsUpdateResults,
@@ -1654,7 +1657,7 @@ public class MissionSimBaseScreen : UIScreenOrOverlay
 			                                                                                               _pgmID,
 			                                                                                               _msnCnfgID,
 			                                                                                               _season,
-                                                                                                           GameWorldScriptRef.MissionsSimulationsManagerRef.GetMissionSteps(),
+                                                                                                           _missionSteps,
 			                                                                                               _missionOutcome,
 			                                                                                               _missionComponentsUpdateResults,
 			                                                                                               _flightCrewAssignmentsUpdateResults,

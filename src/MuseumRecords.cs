@@ -57,20 +57,16 @@ public class MuseumRecords
         {
             this._museumRecordHQ.LoadData(xmlNode);
         }
-        // This path is relative to the node passed in, so it expects a nested MuseumRecords
-        // element, while SaveData writes PersonnelGroupsMuseumRecords directly under
-        // MuseumRecords.
-        xmlNode = xmlMuseumRecordsNode.SelectSingleNode("MuseumRecords/PersonnelGroupsMuseumRecords");
+        xmlNode = xmlMuseumRecordsNode.SelectSingleNode("PersonnelGroupsMuseumRecords");
         if (xmlNode != null)
         {
             XmlNodeList xmlNodeList = xmlNode.SelectNodes("PersonnelGroupMuseumRecord");
             for (int i = 0; i < xmlNodeList.Count; i++)
             {
-                // Loaded groups are appended after the three built by the constructor, so the list
-                // grows past three and index lookups return the constructor's entries.
+                // Loaded groups replace the three built by the constructor, at the same indexes.
                 PersonnelGroupMuseumRecord personnelGroupMuseumRecord = new PersonnelGroupMuseumRecord((PersonnelManager.EmployeeTypeT)i);
                 personnelGroupMuseumRecord.LoadData(xmlNodeList[i]);
-                this._personnelGroupMuseumRecords.Add(personnelGroupMuseumRecord);
+                this._personnelGroupMuseumRecords[i] = personnelGroupMuseumRecord;
             }
         }
     }

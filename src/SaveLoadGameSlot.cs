@@ -175,6 +175,7 @@ public class SaveLoadGameSlot : MonoBehaviour
         FundsLabel.gameObject.SetActive(false);
         FundsValueLabel.gameObject.SetActive(false);
         SlotAvailableLabel.gameObject.SetActive(true);
+        LoadButton.SetActive(false);
         DeleteButton.SetActive(false);
 
         // Needs _gameWorld, so InitializeFromSlotCommon must run before this.

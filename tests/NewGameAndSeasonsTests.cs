@@ -9,6 +9,8 @@ public class NewGameAndSeasonsTests
 	// Agency established, advisor introduction, budget information.
 	const string FirstTurnPopups = "click ProceedButton\nwait 1\nshow\nclick ProceedButton\nwait 1\nshow\nclick OKButton\nwait 1\n";
 	const string EndSeason = "click WMEndSeasonButtonER\nwait 1\nshow\nclick YesButton\nwait 3\nshow\nclick ProcessButton\nwait 1\nshow\n";
+	// Moon decision (race campaigns only), then the two budget messages of the second turn.
+	const string SecondTurnPopups = "click ProceedButton\nwait 1\nclick OKButton\nwait 1\nclick OKButton\nwait 1\n";
 	const string LoadAutoSave = "click SinglePlayerButton\nclick LoadGameButton\nwait 1\nclick 0 2\nclick LoadButton\nwait 2\nshow\n";
 
 	static string NewGame(string modeButton, string difficultyButton = "NormalButton")
@@ -41,13 +43,15 @@ public class NewGameAndSeasonsTests
 	public void ANewGameOfEachModeReachesTheWorldMapWithTheConstantsFunds(string modeButton, GameModeT.GameMode mode, SpaceAgencyT agency, string difficultyButton, int difficulty)
 	{
 		GameSession.NewSaveFolder();
-		string output = GameSession.Play(NewGame(modeButton, difficultyButton));
+		// The GSA campaign adds a campaign objective message to the first turn's popups.
+		string output = GameSession.Play(NewGame(modeButton, difficultyButton) + FirstTurnPopups + "click OKButton\nwait 1\nshow\n");
 		Assert.Matches("GameModeDescriptionLabel \"[^\"]+\"", output);
 		Assert.Matches("DifficultyLevelDescriptionLabel \"[^\"]+\"", output);
-		string map = Tail(output, "WorldMapBaseScreen");
+		string map = Tail(output, "> show");
 		Assert.Contains("DateValueLabel \"Q1.1955\"", map);
 		Assert.Contains(agency + " Space complex", map);
-		Assert.Contains("HQButton", map);
+		foreach (string building in new[] { "HQButton", "VABButton", "PAOButton", "SETCenterButton", "LowerRightButton" })
+			Assert.Contains(building + " [button]", map);
 		float funds = Constant(agency.ToString(), "PlayerInitialFunds", difficulty);
 		Assert.Contains("BudgetAndFixedCostsValueLabel \"" + funds.ToString("0.0"), map);
 		Assert.Equal(funds, GameSession.Player.Player.Funds);
@@ -61,9 +65,9 @@ public class NewGameAndSeasonsTests
 	{
 		GameSession.NewSaveFolder();
 		string output = GameSession.Play(NewGame("NASASandboxButton", null));
-		Assert.Contains("DifficultyLevelDescriptionLabel \"\"", output);
+		Assert.DoesNotContain("DifficultyLevelDescriptionLabel", output);
 		Assert.Contains("[error] Cannot find attribute Value-1", output);
-		Assert.Contains("DateValueLabel \"Q1.1955\"", Tail(output, "WorldMapBaseScreen"));
+		Assert.Contains("DateValueLabel \"Q1.1955\"", Tail(output, "> show"));
 		Assert.Equal(DifficultyLevelT.Undefined, GameSession.World.DifficultyLevel);
 		Assert.Equal(0f, GameSession.Player.Player.Funds);
 	}
@@ -72,7 +76,7 @@ public class NewGameAndSeasonsTests
 	public void TwoSeasonsEndedGiveTheNextPeriodsAnAutosaveAndFundsLessTheFixedCosts()
 	{
 		GameSession.NewSaveFolder();
-		string output = GameSession.Play(NewGame("NASACampaignButton") + FirstTurnPopups + EndSeason + "click ProceedButton\nwait 1\nclick OKButton\nwait 1\n" + EndSeason);
+		string output = GameSession.Play(NewGame("NASACampaignButton") + FirstTurnPopups + EndSeason + SecondTurnPopups + EndSeason);
 		Assert.Contains("Space agency established", output);
 		Assert.Contains("Your advisor", output);
 		Assert.Contains("Budget information", output);
@@ -100,7 +104,8 @@ public class NewGameAndSeasonsTests
 			+ "click HireButton\nwait 1\nclick YesButton\nwait 1\nclick OKButton\nwait 1\nclick LowerRightButton\nwait 1\n";
 		string output = GameSession.Play(NewGame("NASASandboxButton") + FirstTurnPopups + hire
 			+ "click WMEndSeasonButtonER\nwait 1\nclick YesButton\nwait 3\nclick ExpandButton\nwait 1\nshow\nclick DoneButton\nwait 1\nclick ProcessButton\nwait 1\nshow\n");
-		string detail = Tail(output, "ETInterseasonNEDetailOverlay");
+		string detail = Tail(output, "> click ExpandButton");
+		detail = detail.Substring(0, detail.IndexOf("> click DoneButton"));
 		Assert.Contains("have graduated from basic training", detail);
 		Assert.Equal(6, detail.Split(" | - ").Length - 1);
 		Assert.DoesNotContain("...", detail);
@@ -114,7 +119,7 @@ public class NewGameAndSeasonsTests
 	{
 		GameSession.NewSaveFolder();
 		string output = GameSession.Play(NewGame("NASASandboxButton") + FirstTurnPopups
-			+ string.Concat(Enumerable.Repeat(EndSeason + "click OKButton\nwait 1\n", 16)));
+			+ EndSeason + SecondTurnPopups + string.Concat(Enumerable.Repeat(EndSeason + "click OKButton\nwait 1\n", 15)));
 		string map = Tail(output, "> click ProcessButton");
 		Assert.Contains("DateValueLabel \"Q1.1959\"", map);
 		Assert.Contains("Budget information", map);

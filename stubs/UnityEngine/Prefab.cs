@@ -11,7 +11,8 @@
 //   Child/Path: Field = Other/Prefab                               the same on a child's components
 //   Field[3]                                                       array field: 3 new children (or blank assets)
 //   Child/Path: Field -> Other/Child                               reference to an object of this prefab (path from the
-//                                                                  root): the object itself, or its component of the field's type
+//                                                                  root): the object itself, or its component of the field's type;
+//                                                                  an array field gets that one element
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -450,7 +451,14 @@ namespace UnityEngine
 			(Component owner, MemberInfo member, Type type) = Member(go, name);
 			GameObject linked = root;
 			foreach (string part in path.Split('/')) linked = Child(linked, part.Trim());
-			object value = type == typeof(GameObject) ? linked : type == typeof(Transform) ? linked.transform : linked.FindComponent(type) ?? linked.AddComponentInternal(type, true);
+			Type element = type.IsArray ? type.GetElementType() : type;
+			object value = element == typeof(GameObject) ? linked : element == typeof(Transform) ? linked.transform : linked.FindComponent(element) ?? linked.AddComponentInternal(element, true);
+			if (type.IsArray)
+			{
+				Array one = Array.CreateInstance(element, 1);
+				one.SetValue(value, 0);
+				value = one;
+			}
 			Assign(owner, member, value);
 		}
 
