@@ -118,7 +118,7 @@ public class AmbientMusicManager : MonoBehaviour
 	public void PlayMusicRDResults()
 	{
 		AudioController.StopAll(0.5f);
-		AudioObject audioObject = AudioController.PlayMusic("RDResults");
+		AudioObject audioObject = AudioController.PlayMusic("RDResultsTheme");
 		
 		Debug.Log("Playing RDResults.");
 	}

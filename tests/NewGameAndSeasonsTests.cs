@@ -106,12 +106,29 @@ public class NewGameAndSeasonsTests
 			+ "click WMEndSeasonButtonER\nwait 1\nclick YesButton\nwait 3\nclick ExpandButton\nwait 1\nshow\nclick DoneButton\nwait 1\nclick ProcessButton\nwait 1\nshow\n");
 		string detail = Tail(output, "> click ExpandButton");
 		detail = detail.Substring(0, detail.IndexOf("> click DoneButton"));
-		Assert.Contains("have graduated from basic training", detail);
+		Assert.Contains("have been hired", detail);
 		Assert.Equal(6, detail.Split(" | - ").Length - 1);
 		Assert.DoesNotContain("...", detail);
 		string map = Tail(output, "> click ProcessButton");
 		Assert.Contains("DateValueLabel \"Q2.1955\"", map);
 		Assert.DoesNotContain("The Moon", map);
+	}
+
+	[Fact]
+	public void AComponentUnderResearchShowsItsResultsBeforeTheNews()
+	{
+		GameSession.NewSaveFolder();
+		string research = "click HQButton\nwait 1\nclick CelestialBodiesButtons3\nwait 1\nclick 0000\nwait 1\nclick 000\nwait 1\nclick OpenProgramButton\nwait 1\n"
+			+ "click YesButton\nwait 1\nclick OKButton\nwait 1\nclick RDMsnCmpsButton\nwait 1\nclick 0\nwait 1\nclick EmployeeEntry 1\nwait 1\nclick LowerRightButton\nwait 1\n";
+		string output = GameSession.Play(NewGame("NASASandboxButton") + FirstTurnPopups + research
+			+ "click WMEndSeasonButtonER\nwait 1\nclick YesButton\nwait 3\nshow\nclick ProceedButton\nwait 3\nshow\nclick ProcessButton\nwait 1\nshow\n");
+		string results = Tail(output, "> click YesButton");
+		Assert.Contains("Mission components R&D results", results);
+		Assert.Contains("MissionComponentNameLabel \"Pathfinder satellite\"", results);
+		Assert.Contains("Interseason", Tail(output, "> click ProceedButton"));
+		Assert.Contains("DateValueLabel \"Q2.1955\"", Tail(output, "> click ProcessButton"));
+		MissionComponent satellite = GameSession.Player.Player.GetMissionComponent("NSAT");
+		Assert.True(satellite.CurrReliability > satellite.InitialReliability);
 	}
 
 	[Fact]

@@ -23,7 +23,8 @@ public class PersonnelTests
 	static string Shown(string output, int n)
 	{
 		string[] parts = output.Split("> show\n");
-		return parts[n + 1].Substring(0, parts[n + 1].IndexOf("\n> ") + 1);
+		int end = parts[n + 1].IndexOf("\n> ");
+		return end < 0 ? parts[n + 1] : parts[n + 1].Substring(0, end + 1);
 	}
 
 	static float Label(string shown, string name)
@@ -121,5 +122,54 @@ public class PersonnelTests
 		Assert.Equal(11, Staff().Count);
 		Assert.Single(GameSession.Player.Player.GetAllActiveAndInactiveEmployeesFromGroup(SET), e => e.ActiveOrInactiveEmployeeType == ActiveOrInactiveEmployee.ActiveOrInactiveEmployeeT.Dismissed);
 		Assert.DoesNotContain("[error]", output);
+	}
+
+	[Fact]
+	public void ContinuousTrainingGoesOnUntilItsTargetAndAnEmployeeTakenOutKeepsPartOfItsCourse()
+	{
+		string output = Play("click SETCenterButton\nwait 1\nclick SendToAdvancedTrainingButton 1\nclick SpecialityButtons0\nclick Option2Button\n"
+			+ "type TargetSkillLevelSlider 0.1\nclick OKButton\nshow\nclick OKButton\ntype TargetSkillLevelSlider 0.99\nclick OKButton\nwait 1\n"
+			+ "click SendToAdvancedTrainingButton 1\nclick SpecialityButtons1\nclick Option1Button\nwait 1\nshow\n"
+			+ EndSeason + "click RemoveFromTrainingButton 2\nclick YesButton\nshow\nclick OKButton\nwait 1\n" + EndSeason + "show\n");
+		// A target under the current skill is refused.
+		Assert.Contains("Target level bellow curr", Shown(output, 0));
+		Assert.Contains("(Permanent -> 99.0%)", Shown(output, 1));
+		Assert.Contains("\"390.0 | ", Shown(output, 1));
+		Employee continuous = Staff().Single(e => e.IsInPermanentAdvancedTraining());
+		Assert.Equal(2, continuous.NumberOfTimesSentToAdvancedTraining);
+		Assert.Equal(2, continuous.SeasonsInTrainingRemaining);
+		// Taken out after one of its two seasons: available, with part of the course.
+		Employee removed = Staff().Single(e => e.NumberOfTimesSentToAdvancedTraining == 1);
+		Assert.True(removed.IsAvailable());
+		Assert.Matches("Removed from advanced training [1-9][0-9.]*% in the following skill: 'Human rated rockets'", Shown(output, 2));
+		Assert.Contains("(Permanent -> 99.0%)", Shown(output, 3));
+		// Each new course is paid for again.
+		Match q2 = Regex.Match(Shown(output, 2), "BudgetAndFixedCostsValueLabel \"([0-9.]+) \\| \\+([0-9.]+)");
+		float net = float.Parse(q2.Groups[2].Value);
+		Assert.Equal(float.Parse(q2.Groups[1].Value) + net - 5, Label(Shown(output, 3), "BudgetAndFixedCostsValueLabel"), 1);
+	}
+
+	[Fact]
+	public void EveryCentreHiresOneBatchAYearFromTheWorldMapOrTheBar()
+	{
+		string build = "click AstronautCenterButton\nclick YesButton\nwait 1\nclick BuildOrUpgradeButton\nclick MissionControlButton\nclick BuildOrUpgradeButton\nclick ConstructionModeCheckbox\n";
+		string worldMapSeason = "click WMEndSeasonButtonER\nwait 1\nclick YesButton\nwait 2\nclick ProcessButton\nwait 1\nclick OKButton\nwait 1\nclick OKButton\nwait 1\n";
+		string output = Play(build + worldMapSeason + "click AstronautCenterButton\nwait 1\nclick OKButton\nwait 1\n" + string.Concat(Enumerable.Repeat("click EmployeeEntry 1\n", 5))
+			+ "show\nclick OKButton\n" + ConfirmHire + "click FlightControllersButton\nwait 1\nclick OKButton\nwait 1\nclick EmployeeEntry 1\nclick EmployeeEntry 1\nshow\n" + ConfirmHire
+			+ "show\nclick HireButton\nshow\nclick OKButton\nclick InGameBackButtonER\nwait 1\n" + string.Concat(Enumerable.Repeat(worldMapSeason, 3))
+			+ "click MissionControlButton\nwait 1\nclick HireButton\nwait 1\nshow\n");
+		Player player = GameSession.Player.Player;
+		// Four places in the astronaut centre.
+		Assert.Contains("Max capacity personnel", Shown(output, 0));
+		Assert.Equal(4, player.GetPersonnelCount(PersonnelManager.EmployeeTypeT.ASTRONAUTS));
+		Assert.Equal(2, player.GetPersonnelCount(PersonnelManager.EmployeeTypeT.MISSIONCONTROL));
+		// The roster opened by itself on the new group; a second batch waits for the next year.
+		Assert.Contains("Mission control center:", Shown(output, 2));
+		Assert.Contains("Cannot recruit more employees", Shown(output, 3));
+		string nextYear = Shown(output, 4);
+		Assert.Contains("Q1.1956", nextYear);
+		string[] firstBatch = Regex.Matches(Shown(output, 1).Substring(Shown(output, 1).IndexOf("CandidatesGrid")), "\"([A-Z]\\. [A-Za-z]+)\" \"Status").Select(m => m.Groups[1].Value).ToArray();
+		Assert.Equal(10, Regex.Matches(nextYear, "Status: Recruit").Count);
+		Assert.All(firstBatch, name => Assert.DoesNotContain("\"" + name + "\"", nextYear));
 	}
 }

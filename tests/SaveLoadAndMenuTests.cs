@@ -59,7 +59,94 @@ public class SaveLoadAndMenuTests
 		Assert.Equal(2, GameSession.World.CurrPeriod);
 		Assert.Contains(player.GetAllActiveEmployeesFromGroup(PersonnelManager.EmployeeTypeT.SET), e => e.Name == "D. Harper");
 		Assert.True(player.HasInstructionMessageBeenAcknowledged("BUDGET_STGR_MSG_"));
-		File.WriteAllText("/tmp/j915/a.xml", saved); File.WriteAllText("/tmp/j915/b.xml", SavedWorld("SaveSlot1.xml"));
 		Assert.Equal(saved, SavedWorld("SaveSlot1.xml"));
+	}
+
+	[Fact]
+	public void SavingOverAUsedSlotAsksFirstAndSlotsLoadFromTheWorldMapAndAreDeleted()
+	{
+		GameSession.NewSaveFolder();
+		File.WriteAllText(Saved("SaveSlot5.xml"), "not a save");
+		string output = Play(NewGame + string.Format(SaveInSlot, 3)
+			+ "click LowerRightButton\nclick YesButton\nwait 1\nclick ProcessButton\nwait 1\nclick OKButton\nclick OKButton\nwait 1\n"
+			+ string.Format(SaveInSlot, 3) + "show\nclick NoButton\nshow\nclick BackButton\nclick CancelButton\n"
+			// Loading slot 3 from the world map's menu takes the game back to its first season.
+			+ "click MenuButton\nclick LoadGameButton\nclick 3\nclick LoadButton\nwait 2\nshow\n"
+			+ "click OKButton\nclick ProceedButton\nwait 1\nclick ProceedButton\nwait 1\nclick OKButton\nwait 1\nshow\n"
+			// Deleted, the slot is empty and cannot be loaded; so is the slot whose file is not a save.
+			+ "click MenuButton\nclick LoadGameButton\nclick 3\nclick DeleteButton\nclick YesButton\nclick LoadButton\nclick 5\nclick LoadButton\nshow\n");
+		Assert.Contains("\"Slot in use\"", Shown(output, 0));
+		Assert.Contains("SaveGameOverlay", Shown(output, 1));
+		Assert.Contains("\"Game successfully loaded\"", Shown(output, 2));
+		Assert.Contains("\"Q1.1955\"", Shown(output, 3));
+		Assert.Equal(1, GameSession.World.CurrPeriod);
+		Assert.Equal(2, output.Split("no active object named LoadButton").Length - 1);
+		Assert.Matches("3 \\[ \\] \"Empty slot\"\\s+4 .*\\s+SlotsMiddleRow\\s+5 \\[x\\] \"Empty slot\"", Shown(output, 4));
+		Assert.False(File.Exists(Saved("SaveSlot3.xml")));
+		Assert.True(File.Exists(Saved("SaveSlot5.xml")));
+	}
+
+	[Fact]
+	public void ClearingTheAutosavesKeepsTheFiveNewest()
+	{
+		GameSession.NewSaveFolder();
+		for (int i = 1; i <= 7; i++)
+		{
+			string stamp = "2025-01-0" + i + "-120000-1955-" + i;
+			File.WriteAllText(Saved("AutoSave-" + stamp + ".xml"), "<SaveSlot TimeSaved=\"12:00:00\" DateSaved=\"0" + i + "/01/2025\" GameMode=\"Sandbox\" "
+				+ "GameDate=\"1.1955\" PrestigePoints=\"0\" Funds=\"" + i * 100 + "\"><GameWorld/></SaveSlot>");
+			File.WriteAllText(Saved("AllSaveStats-" + stamp + ".csv"), "");
+		}
+		string output = Play("click SinglePlayerButton\nclick LoadGameButton\nshow\nclick ClearAutosaveFilesButton\nshow\nclick YesButton\nshow\n");
+		// The list shows the five newest, the newest as AutoSave 1; clearing deletes the two oldest, of both kinds.
+		string list = Shown(output, 0);
+		Assert.Contains("\"AutoSave 1\"", list);
+		Assert.DoesNotContain("\"AutoSave 6\"", list);
+		Assert.Matches("\"AutoSave 5\"(.|\\s)*\"300\"(.|\\s)*\"AutoSave 1\"(.|\\s)*\"700\"", list);
+		Assert.DoesNotContain("\"200\"", list);
+		Assert.Contains("\"Delete autosave and stats files\"", Shown(output, 1));
+		foreach (string pattern in new[] { "AutoSave-*.xml", "AllSaveStats-*.csv" })
+			Assert.Equal(new[] { 3, 4, 5, 6, 7 }, Directory.GetFiles(GameSession.SaveFolder, pattern).Select(f => f[f.Length - 5] - '0').OrderBy(i => i));
+		Assert.Equal(list, Shown(output, 2));
+	}
+
+	[Fact]
+	public void AVolumeAndALanguageSetInThePreferencesAreReadBackAtTheNextStart()
+	{
+		GameSession.NewSaveFolder();
+		string output = Play("click PreferencesButton\ntype MusicVolumeSlider 0.25\nclick SoundEffectsTab\ntype SoundEffectsSlider 0.5\n"
+			+ "click LanguageTab\nclick LanguageSelectionToggles2\nshow\nclick OKButton\nclick BackButton\nshow\n");
+		Assert.Contains("changed to French. Please restart the game", Shown(output, 0));
+		Assert.Contains("\"Single player\"", Shown(output, 1));
+
+		output = Play("show\nclick PreferencesButton\nshow\n");
+		Assert.Contains("\"Un joueur\"", Shown(output, 0));
+		Assert.Contains("MusicVolumeSlider value 0.25", Shown(output, 1));
+		Assert.Contains("SoundEffectsSlider value 0.5", Shown(output, 1));
+		Assert.Contains("LanguageSelectionToggles2 [x]", Shown(output, 1));
+		Assert.Equal(0.25f, AudioController.GetCategory("MainPlaylist").Volume);
+		Assert.Equal(0.5f, AudioController.GetCategory("MissionAnimationsSndFXs").Volume);
+	}
+
+	[Fact]
+	public void AboutHelpMessagesLinksWorldMapMenuEndGameAndExit()
+	{
+		GameSession.NewSaveFolder();
+		string output = Play("click AboutButton\nshow\nclick DoneButton\nclick ContestButtonER\n" + NewGame
+			+ "click HelpButton\nshow\nclick OKButton\nshow\nclick OKButton\n"
+			+ "click ReportBugButton\nclick NoButton\nclick ReportBugButton\nclick YesButton\nclick EAPButton\nclick YesButton\n"
+			+ "click MenuButton\nclick SettingsButton\nshow\nclick BackButton\nclick EndGameButton\nclick NoButton\nclick EndGameButton\nclick YesButton\nwait 1\n"
+			+ "click ExitButton\n");
+		Assert.Contains("\"Version " + SPMConstants.VersionNumber + " (" + SPMConstants.BuildDate + ")", Shown(output, 0));
+		// The contest closed long ago: its button stays hidden.
+		Assert.Contains("no active object named ContestButtonER", output);
+		Assert.Contains("\"Your budget is reviewed every four years, based on the prestige points you earn.\"", Shown(output, 1));
+		Assert.Contains("\"Successful missions and goals earn prestige; failures cost prestige.\"", Shown(output, 2));
+		Assert.True(GameSession.Player.Player.HasInstructionMessageBeenAcknowledged("BUDGET_STGR_MSG_"));
+		Assert.Equal(2, output.Split("open url: http://www.forum-").Length - 1);
+		Assert.Contains("open url: http://www.publisher.example/", output);
+		Assert.Contains("Overlays/MainMenu/PreferencesOverlay", Shown(output, 3));
+		Assert.EndsWith("application quit\n", output);
+		Assert.Empty(Directory.GetFiles(GameSession.SaveFolder, "*.xml"));
 	}
 }

@@ -12,11 +12,13 @@ public class UIInput : MonoBehaviour
 /// A checkbox or, with a nonzero group, a radio button. It takes its first state from startsActive
 /// in Start (firing onChange, as NGUI does); a click flips it, but a grouped toggle that is on stays on.
 /// Where the inspector would have wired onChange, here an empty onChange list sends OnChange to the
-/// components on the toggle's own object; OnActivate(bool) is sent there on every change.
+/// components on the toggle's own object; OnActivate(bool), or the legacy functionName, is sent there on every change.
 /// </summary>
 public class UIToggle : MonoBehaviour
 {
 	public static UIToggle current;
+
+	public string functionName = "OnActivate";
 
 	public int group = 0;
 	public bool startsActive = false;
@@ -84,7 +86,7 @@ public class UIToggle : MonoBehaviour
 			current = this;
 			if (onChange.Count > 0) EventDelegate.Execute(onChange);
 			else gameObject.SendMessage("OnChange", null, SendMessageOptions.DontRequireReceiver);
-			gameObject.SendMessage("OnActivate", state, SendMessageOptions.DontRequireReceiver);
+			gameObject.SendMessage(functionName, state, SendMessageOptions.DontRequireReceiver);
 			current = null;
 		}
 	}

@@ -189,7 +189,8 @@ public static class UICommands
 	}
 
 	/// <summary>
-	/// What the object's own widgets show: label text, input value, toggle state, popup choice, slider value.
+	/// What the object's own widgets show: label text, input value, toggle state, popup choice, slider value,
+	/// a graph's points (x:y).
 	/// </summary>
 	static string Describe(GameObject go)
 	{
@@ -205,6 +206,7 @@ public static class UICommands
 			else if (c is UIToggle toggle) parts.Insert(0, toggle.value ? "[x]" : "[ ]");
 			else if (c is UIPopupList popup) parts.Add("popup \"" + popup.value + "\" of (" + string.Join(" | ", popup.items) + ")");
 			else if (c is UIProgressBar bar && !(c is UIScrollBar)) parts.Add("value " + Number(bar.value));
+			else if (c is WMG_Series series && series.pointValues.Count > 0) parts.Add("graph " + string.Join(" ", series.pointValues.ConvertAll(p => Number(p.x) + ":" + Number(p.y))));
 		}
 		return string.Join(" ", parts);
 	}
