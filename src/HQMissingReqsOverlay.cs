@@ -44,13 +44,6 @@ public class HQMissingReqsOverlay : UIScreenOrOverlay
         _selectedPgmCtgID = selectedPgmCtgID;
         _selectedPgmID = selectedPgmID;
 
-        if (_hqMissingReqsOverlayType == HQMissingReqsOverlayType.MissingReqsPgmCtg)
-            MissingRequirementsLabel.text = GameWorldScriptRef.GetCommonGameWorldOrUIString("MISSING_REQS_PGM_CTG_TEXT_A") + "\n"
-                + GameWorldScriptRef.GetCommonGameWorldOrUIString("PLEASE_ACCOMPLISH");
-        else if (_hqMissingReqsOverlayType == HQMissingReqsOverlayType.MissingReqsPgm)
-            MissingRequirementsLabel.text = GameWorldScriptRef.GetCommonGameWorldOrUIString("MISSING_REQS_PGM_TEXT_A") + "\n"
-                + GameWorldScriptRef.GetCommonGameWorldOrUIString("PLEASE_ACCOMPLISH");
-
     }
 
     public override void Initialize()
@@ -58,6 +51,13 @@ public class HQMissingReqsOverlay : UIScreenOrOverlay
         base.Initialize(); // MUST BE CALLED
         MissingRequirementsTitleLabel.text = GameWorldScriptRef.GetCommonGameWorldOrUIString("MISSING_REQS");
         DoneButtonLabel.text = GameWorldScriptRef.GetCommonGameWorldOrUIString("DONE");
+
+        if (_hqMissingReqsOverlayType == HQMissingReqsOverlayType.MissingReqsPgmCtg)
+            MissingRequirementsLabel.text = GameWorldScriptRef.GetCommonGameWorldOrUIString("MISSING_REQS_PGM_CTG_TEXT_A") + "\n"
+                + GameWorldScriptRef.GetCommonGameWorldOrUIString("PLEASE_ACCOMPLISH");
+        else if (_hqMissingReqsOverlayType == HQMissingReqsOverlayType.MissingReqsPgm)
+            MissingRequirementsLabel.text = GameWorldScriptRef.GetCommonGameWorldOrUIString("MISSING_REQS_PGM_TEXT_A") + "\n"
+                + GameWorldScriptRef.GetCommonGameWorldOrUIString("PLEASE_ACCOMPLISH");
 
         List<string> missingGoals = new List<string>();
         List<ConjunctiveGoal> unfulfilledConjunctiveGoalsInPgmCtg = new List<ConjunctiveGoal>();

@@ -108,10 +108,12 @@ public class MuseumFallenAstronautsOverlay : UIScreenOrOverlay
         if(_allEmployeesGlobalIDs.Count == 1)
             PreviousEmployeeButton.isEnabled = NextEmployeeButton.isEnabled = false;
         string name;
-        name = GameWorldScriptRef.GetCommonGameWorldOrUIString("FALLEN") + " ";
-        string agency = GameWorldScriptRef.GetCommonGameWorldOrUIString("FLIGHT_CREW_TYPE_PLURAL-" + player.SpaceAgency.ToString());
+        // Called before Initialize, which sets GameWorldScriptRef.
+        GameWorld gameWorld = GameObject.Find("GameWorld").GetComponent<GameWorld>();
+        name = gameWorld.GetCommonGameWorldOrUIString("FALLEN") + " ";
+        string agency = gameWorld.GetCommonGameWorldOrUIString("FLIGHT_CREW_TYPE_PLURAL-" + player.SpaceAgency.ToString());
 
-        name = name + " " + GameWorldScriptRef.GetCommonGameWorldOrUIString("MEMORIAL_CENTRE");
+        name = name + " " + gameWorld.GetCommonGameWorldOrUIString("MEMORIAL_CENTRE");
         OverlayLabel.text = name;
         // The background is chosen by the agency's zero-based index, so BackgroundTextures needs
         // one entry per agency.

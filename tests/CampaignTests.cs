@@ -8,6 +8,8 @@ public class CampaignTests
 	const string EndSeason = "click WMEndSeasonButtonER\nwait 1\nclick YesButton\nwait 3\nshow\nclick ProcessButton\nwait 1\n";
 	// Agency established, advisor, budget information (and in the GSA campaign the new objectives).
 	const string FirstTurnPopups = "click ProceedButton\nwait 1\nclick ProceedButton\nwait 1\nclick OKButton\nwait 1\nclick OKButton\nwait 1\n";
+	// The moon decision and two budget messages.
+	const string SecondTurnPopups = "click ProceedButton\nwait 1\nclick OKButton\nwait 1\nclick OKButton\nwait 1\n";
 	const string LoadAutoSave = "click SinglePlayerButton\nclick LoadGameButton\nwait 1\nclick 0 2\nclick LoadButton\nwait 2\n";
 
 	static string NewGame(string modeButton)
@@ -45,8 +47,7 @@ public class CampaignTests
 	public void TheRivalTakesItsStartingBranchFromTheSeedAndAdvancesEachSeason()
 	{
 		GameSession.NewSaveFolder();
-		string output = GameSession.Play(NewGame("NASACampaignButton") + EndSeason + "click ProceedButton\nwait 1\nclick OKButton\nwait 1\nclick OKButton\nwait 1\n"
-			+ EndSeason + "click PAOButton\nwait 1\nclick GoalsComparisonButton\nwait 1\nshow\n");
+		string output = GameSession.Play(NewGame("NASACampaignButton") + EndSeason + SecondTurnPopups + EndSeason + "click PAOButton\nwait 1\nclick GoalsComparisonButton\nwait 1\nshow\n");
 		string[] news = output.Split("ETInterseasonOverlay\n").Skip(1).ToArray();
 		Assert.Contains("Opposing faction opened programs: | Sokol", news[0]);
 		Assert.Contains("Opposing faction successful goals: | First Crewed Flight", news[1]);
@@ -59,7 +60,7 @@ public class CampaignTests
 
 		// The autosave taken before the second season's news holds the branch one season in: loaded, it reaches the goal again.
 		File.Delete(Directory.GetFiles(GameSession.SaveFolder, "AutoSave-*-1955-1.xml").Single());
-		output = GameSession.Play(GameSession.ToMainMenu + LoadAutoSave + EndSeason);
+		output = GameSession.Play(GameSession.ToMainMenu + LoadAutoSave + SecondTurnPopups + EndSeason);
 		Assert.Contains("Opposing faction successful goals: | First Crewed Flight", output.Substring(output.LastIndexOf("ETInterseasonOverlay\n")));
 
 		// Other seeds start the rival on the other branch.
@@ -71,17 +72,26 @@ public class CampaignTests
 	}
 
 	[Fact]
-	public void FailingTheLongTermObjectiveEndsTheGSACampaign()
+	public void TheLongTermObjectiveFailedEndsTheGSACampaignAndMetIsAnnounced()
 	{
 		GameSession.NewSaveFolder();
 		GameSession.Play(NewGame("GSACampaignButton") + "click WMEndSeasonButtonER\nwait 1\nclick YesButton\nwait 3\n");
 		string save = Directory.GetFiles(GameSession.SaveFolder, "AutoSave-*.xml").Single();
-		File.WriteAllText(save, File.ReadAllText(save).Replace("DeadlineYear=\"1973\" DeadlinePeriod=\"4\"", "DeadlineYear=\"1955\" DeadlinePeriod=\"1\""));
-		string output = GameSession.Play(GameSession.ToMainMenu + LoadAutoSave + FirstTurnPopups + EndSeason + "show\nclick OKButton\nwait 2\nshow\n");
-		Assert.Contains("'Crewed Lunar Landing'. - Outcome: Failed.", Between(output, "ETInterseasonOverlay\n", "> click ProcessButton"));
-		Assert.Contains("You have failed the long-term objective of the campaign.", Between(output, "> click ProcessButton", "> click OKButton"));
-		Assert.Contains("MainMenuOverlay", output.Substring(output.LastIndexOf("> show")));
-		Assert.True(GameSession.Player.Player.LongTermCampaignObjectives.Single().HasBeenProcessed);
+		string saved = File.ReadAllText(save);
+		var cases = new[] {
+			(saved.Replace("DeadlineYear=\"1973\" DeadlinePeriod=\"4\"", "DeadlineYear=\"1955\" DeadlinePeriod=\"1\""), "Failed", "You have failed the long-term objective", "MainMenuOverlay"),
+			(saved.Replace("<GoalsAchievedIDs />", "<GoalsAchievedIDs><GoalAchievedID>MANNED_LUNAR_LANDING</GoalAchievedID></GoalsAchievedIDs>"), "Passed", "You have achieved the long-term objective", "Budget information"),
+		};
+		foreach (var (edited, outcome, message, after) in cases)
+		{
+			Assert.NotEqual(saved, edited);
+			File.WriteAllText(save, edited);
+			string output = GameSession.Play(GameSession.ToMainMenu + LoadAutoSave + FirstTurnPopups + EndSeason + "show\nclick OKButton\nwait 2\nshow\n");
+			Assert.Contains("'Crewed Lunar Landing'. - Outcome: " + outcome + ".", Between(output, "ETInterseasonOverlay\n", "> click ProcessButton"));
+			Assert.Contains(message + " of the campaign.", Between(output, "> click ProcessButton", "> click OKButton"));
+			Assert.Contains(after, output.Substring(output.LastIndexOf("> show")));
+			Assert.True(GameSession.Player.Player.LongTermCampaignObjectives.Single().HasBeenProcessed);
+		}
 	}
 
 	[Fact]

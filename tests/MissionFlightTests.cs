@@ -42,9 +42,10 @@ public class MissionFlightTests
 	{
 		GameSession.NewSaveFolder();
 		string output = GameSession.Play(ToSeasonFour + ScheduleUncrewed + "click PersonnelSlots0\nclick EmployeeEntry\nclick BestFitButton\nshow\n"
-			+ "click ClearAllButton\nshow\nclick BestFitButton\n" + ConfirmAndEndSeason + "show\nclick LaunchMissionButton\nclick NoButton\nshow\nclick OKButton\nshow\nclick BackButton\nshow\n");
-		// Slots filled by hand and by best fit, then cleared; confirming takes the mission's cost.
+			+ "click RemoveButton 2\nshow\nclick ClearAllButton\nshow\nclick BestFitButton\n" + ConfirmAndEndSeason + "show\nclick LaunchMissionButton\nclick NoButton\nshow\nclick OKButton\nshow\nclick BackButton\nshow\n");
+		// Slots filled by hand and by best fit, one removed, then all cleared; confirming takes the mission's cost.
 		Assert.Contains("PositionNameLabel \"Flight director\"", output);
+		Assert.Contains("PersonnelSlots1 [button] \"Spacecraft systems\" \"?\"", output);
 		Assert.Contains("PersonnelSlots2 [button] \"Flight director\" \"?\"", output);
 		Assert.Contains("Mission has been assembled | $9.0 Deducted from your funds", output);
 		Assert.Contains("MainSchedMsnNameLabel \"Pathfinder 1\"", output);
@@ -93,6 +94,21 @@ public class MissionFlightTests
 		Assert.Contains("NameLabel \"A. Sawyer | (Pilot)\"", shows[shows.Length - 2]);
 		Assert.Matches("UpgradeDowngradeFactorCenteredLabel \"(Upgrade|Downgrade):\"", shows[shows.Length - 2]);
 		Assert.Contains("(Trajectory)\"", shows[shows.Length - 1]);
+	}
+
+	[Fact]
+	public void AWatchedLaunchShowsItsProblemAndTheSavingThrow()
+	{
+		GameSession.NewSaveFolder();
+		// From this seed the satellite's launch fails its first roll and the saving throw rescues it.
+		string output = GameSession.Play(ToSeasonFour + ScheduleUncrewed + "click BestFitButton\n" + ConfirmAndEndSeason
+			+ "click LaunchMissionButton\nclick YesButton\nclick StartButton\nshow\nshow\nshow\nshow\nshow\nshow\nshow\nshow\nwait 30\nshow\n");
+		Assert.Matches("TitleLabel \"Problem encountered\"\\s+MessageLabel \"Problem working on it \\|  \\| Mission components average reliability: [\\d.]+% \\| Chances of success: [\\d.]+%\"", output);
+		Assert.Contains("-> FAILED!", output);
+		Assert.Matches("SavingThrowLabel \"Saving throw. Random number: [\\d.]+ - Adjusted rel: [\\d.]+ \\| Chance to fail: [\\d.]+ - Comparison for failure: ", output);
+		Assert.Contains("MissionOutcomeLabel \"Successful Mission\"", output);
+		Assert.Contains("PrestigePointsEarnedDeductedValueLabel \"" + LastRecord().PrestigePoints + "\"", output);
+		Assert.Contains("GoalLabel \"First Satellite\"", Tail(output, "> show"));
 	}
 
 	[Fact]

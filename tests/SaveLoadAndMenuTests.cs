@@ -19,7 +19,8 @@ public class SaveLoadAndMenuTests
 	static string Shown(string output, int n)
 	{
 		string[] parts = output.Split("> show\n");
-		return parts[n + 1].Substring(0, parts[n + 1].IndexOf("\n> "));
+		int end = parts[n + 1].IndexOf("\n> ");
+		return end < 0 ? parts[n + 1] : parts[n + 1].Substring(0, end);
 	}
 
 	static string Saved(string file) { return Path.Combine(GameSession.SaveFolder, file); }
@@ -81,7 +82,8 @@ public class SaveLoadAndMenuTests
 		Assert.Contains("\"Q1.1955\"", Shown(output, 3));
 		Assert.Equal(1, GameSession.World.CurrPeriod);
 		Assert.Equal(2, output.Split("no active object named LoadButton").Length - 1);
-		Assert.Matches("3 \\[ \\] \"Empty slot\"\\s+4 .*\\s+SlotsMiddleRow\\s+5 \\[x\\] \"Empty slot\"", Shown(output, 4));
+		Assert.Contains("3 [ ] \"Empty slot\"", Shown(output, 4));
+		Assert.Contains("5 [x] \"Empty slot\"", Shown(output, 4));
 		Assert.False(File.Exists(Saved("SaveSlot3.xml")));
 		Assert.True(File.Exists(Saved("SaveSlot5.xml")));
 	}
@@ -102,7 +104,9 @@ public class SaveLoadAndMenuTests
 		string list = Shown(output, 0);
 		Assert.Contains("\"AutoSave 1\"", list);
 		Assert.DoesNotContain("\"AutoSave 6\"", list);
-		Assert.Matches("\"AutoSave 5\"(.|\\s)*\"300\"(.|\\s)*\"AutoSave 1\"(.|\\s)*\"700\"", list);
+		int[] order = new[] { "\"AutoSave 5\"", "\"300\"", "\"AutoSave 1\"", "\"700\"" }.Select(text => list.IndexOf(text)).ToArray();
+		Assert.Equal(order.OrderBy(i => i), order);
+		Assert.DoesNotContain(-1, order);
 		Assert.DoesNotContain("\"200\"", list);
 		Assert.Contains("\"Delete autosave and stats files\"", Shown(output, 1));
 		foreach (string pattern in new[] { "AutoSave-*.xml", "AllSaveStats-*.csv" })

@@ -9,6 +9,7 @@
 //   Child/Path: inactive CompA                                     a child saved inactive (its m_IsActive off)
 //   Field = Other/Prefab                                           prefab reference (Resources "Prefabs/Other/Prefab")
 //   Child/Path: Field = Other/Prefab                               the same on a child's components
+//   Field = ./Child/Path                                           a reference to an object of this prefab (its component)
 //   Field[3]                                                       array field: 3 new children (or blank assets)
 //   Child/Path: Field -> Other/Child                               reference to an object of this prefab (path from the
 //                                                                  root): the object itself, or its component of the field's type;
@@ -430,7 +431,13 @@ namespace UnityEngine
 		{
 			(Component owner, MemberInfo member, Type type) = Member(go, name);
 			object value;
-			if (type == typeof(GameObject) || type == typeof(Transform) || typeof(Component).IsAssignableFrom(type))
+			if (prefabPath.StartsWith("./"))
+			{
+				GameObject target = go;
+				foreach (string part in prefabPath.Substring(2).Split('/')) target = Child(target, part);
+				value = type == typeof(GameObject) ? target : type == typeof(Transform) ? target.transform : target.FindComponent(type) ?? target.AddComponentInternal(type, true);
+			}
+			else if (type == typeof(GameObject) || type == typeof(Transform) || typeof(Component).IsAssignableFrom(type))
 			{
 				GameObject prefab = (GameObject)Resources.Load("Prefabs/" + prefabPath);
 				value = type == typeof(GameObject) ? prefab : prefab.GetComponent(type);
