@@ -80,7 +80,7 @@ public class CampaignTests
 		string saved = File.ReadAllText(save);
 		var cases = new[] {
 			(saved.Replace("DeadlineYear=\"1973\" DeadlinePeriod=\"4\"", "DeadlineYear=\"1955\" DeadlinePeriod=\"1\""), "Failed", "You have failed the long-term objective", "MainMenuOverlay"),
-			(saved.Replace("<GoalsAchievedIDs />", "<GoalsAchievedIDs><GoalAchievedID>MANNED_LUNAR_LANDING</GoalAchievedID></GoalsAchievedIDs>"), "Passed", "You have achieved the long-term objective", "Budget information"),
+			(saved.Replace("<GoalsAchievedIDs />", "<GoalsAchievedIDs><GoalAchievedID>MANNED_LUNAR_LANDING</GoalAchievedID></GoalsAchievedIDs>"), "Passed", "You have achieved the long-term objective", "WorldMapBaseScreen"),
 		};
 		foreach (var (edited, outcome, message, after) in cases)
 		{

@@ -19,9 +19,12 @@ public class SaveLoadAndMenuTests
 	static string Shown(string output, int n)
 	{
 		string[] parts = output.Split("> show\n");
-		int end = parts[n + 1].IndexOf("\n> ");
-		return end < 0 ? parts[n + 1] : parts[n + 1].Substring(0, end);
+		string shown = parts[n + 1] + "\n> ";
+		return shown.Substring(0, shown.IndexOf("\n> ")).TrimEnd();
 	}
+
+	// A string of the game's text scripts, quoted as `show` prints it.
+	static string Text(string key) { return "\"" + GameSession.World.GetCommonGameWorldOrUIString(key) + "\""; }
 
 	static string Saved(string file) { return Path.Combine(GameSession.SaveFolder, file); }
 
@@ -40,14 +43,14 @@ public class SaveLoadAndMenuTests
 	public void AGameSavedAfterASeasonAndChoicesLoadsBackTheSameState()
 	{
 		GameSession.NewSaveFolder();
-		// Dismiss an engineer and hire a recruit, end the season (its two budget messages acknowledged), save, end the game.
+		// Dismiss an engineer and hire a recruit, open program 00-00, end the season (its two budget messages acknowledged), save, end the game.
 		string output = Play(NewGame + "click SETCenterButton\nwait 1\nclick DismissButton\nclick YesButton\nwait 1\nclick HireButton\nwait 1\n"
-			+ "click EmployeeEntry\nclick HireButton\nclick YesButton\nwait 1\nclick OKButton\nwait 1\nclick LowerRightButton\nwait 1\n"
+			+ "click EmployeeEntry\nclick HireButton\nclick YesButton\nwait 1\nclick OKButton\nwait 1\nclick OpenedProgramsButton\nclick CelestialBodiesButtons3\n"
+			+ "click 0000\nclick 000\nclick OpenProgramButton\nclick YesButton\nclick OKButton\nclick LowerRightButton\nwait 1\n"
 			+ "click LowerRightButton\nclick YesButton\nwait 1\nclick ProcessButton\nwait 1\nclick OKButton\nclick OKButton\nwait 1\nshow\n"
 			+ string.Format(SaveInSlot, 0) + "click MenuButton\nclick EndGameButton\nshow\nclick YesButton\nwait 1\nshow\n");
 		string worldMap = Shown(output, 0);
-		Player player = GameSession.Player.Player;
-		Assert.Contains("Confirm end game", output);
+		Assert.Contains(Text("CONFIRM_END_GAME"), output);
 		Assert.Contains("SinglePlayerButton", Tail(output, "> show"));
 		Assert.Equal(new[] { "SaveSlot0.xml" }, Directory.GetFiles(GameSession.SaveFolder, "SaveSlot*").Select(Path.GetFileName));
 		string saved = SavedWorld("SaveSlot0.xml");
@@ -56,10 +59,11 @@ public class SaveLoadAndMenuTests
 		output = Play("click SinglePlayerButton\nclick LoadGameButton\nclick LoadButton\nwait 2\nshow\n" + string.Format(SaveInSlot, 1));
 		Assert.Equal(worldMap, Shown(output, 0));
 		Assert.Contains("Q2.1955", worldMap);
-		player = GameSession.Player.Player;
+		Player player = GameSession.Player.Player;
 		Assert.Equal(2, GameSession.World.CurrPeriod);
 		Assert.Contains(player.GetAllActiveEmployeesFromGroup(PersonnelManager.EmployeeTypeT.SET), e => e.Name == "D. Harper");
 		Assert.True(player.HasInstructionMessageBeenAcknowledged("BUDGET_STGR_MSG_"));
+		Assert.True(player.IsProgramOpened("00", "00"));
 		Assert.Equal(saved, SavedWorld("SaveSlot1.xml"));
 	}
 
@@ -76,14 +80,14 @@ public class SaveLoadAndMenuTests
 			+ "click OKButton\nclick ProceedButton\nwait 1\nclick ProceedButton\nwait 1\nclick OKButton\nwait 1\nshow\n"
 			// Deleted, the slot is empty and cannot be loaded; so is the slot whose file is not a save.
 			+ "click MenuButton\nclick LoadGameButton\nclick 3\nclick DeleteButton\nclick YesButton\nclick LoadButton\nclick 5\nclick LoadButton\nshow\n");
-		Assert.Contains("\"Slot in use\"", Shown(output, 0));
+		Assert.Contains(Text("SLOT_IN_USE"), Shown(output, 0));
 		Assert.Contains("SaveGameOverlay", Shown(output, 1));
-		Assert.Contains("\"Game successfully loaded\"", Shown(output, 2));
+		Assert.Contains(Text("GAME_SUCCESSFULLY_LOADED"), Shown(output, 2));
 		Assert.Contains("\"Q1.1955\"", Shown(output, 3));
 		Assert.Equal(1, GameSession.World.CurrPeriod);
 		Assert.Equal(2, output.Split("no active object named LoadButton").Length - 1);
-		Assert.Contains("3 [ ] \"Empty slot\"", Shown(output, 4));
-		Assert.Contains("5 [x] \"Empty slot\"", Shown(output, 4));
+		Assert.Contains("3 [ ] " + Text("EMPTY_SLOT"), Shown(output, 4));
+		Assert.Contains("5 [x] " + Text("EMPTY_SLOT"), Shown(output, 4));
 		Assert.False(File.Exists(Saved("SaveSlot3.xml")));
 		Assert.True(File.Exists(Saved("SaveSlot5.xml")));
 	}
@@ -108,7 +112,7 @@ public class SaveLoadAndMenuTests
 		Assert.Equal(order.OrderBy(i => i), order);
 		Assert.DoesNotContain(-1, order);
 		Assert.DoesNotContain("\"200\"", list);
-		Assert.Contains("\"Delete autosave and stats files\"", Shown(output, 1));
+		Assert.Contains(Text("DELETE_AUTOSAVE_AND_STATS_FILES"), Shown(output, 1));
 		foreach (string pattern in new[] { "AutoSave-*.xml", "AllSaveStats-*.csv" })
 			Assert.Equal(new[] { 3, 4, 5, 6, 7 }, Directory.GetFiles(GameSession.SaveFolder, pattern).Select(f => f[f.Length - 5] - '0').OrderBy(i => i));
 		Assert.Equal(list, Shown(output, 2));
@@ -121,10 +125,12 @@ public class SaveLoadAndMenuTests
 		string output = Play("click PreferencesButton\ntype MusicVolumeSlider 0.25\nclick SoundEffectsTab\ntype SoundEffectsSlider 0.5\n"
 			+ "click LanguageTab\nclick LanguageSelectionToggles2\nshow\nclick OKButton\nclick BackButton\nshow\n");
 		Assert.Contains("changed to French. Please restart the game", Shown(output, 0));
-		Assert.Contains("\"Single player\"", Shown(output, 1));
+		Assert.Contains(Text("SINGLE_PLAYER"), Shown(output, 1));
+		string english = Text("SINGLE_PLAYER");
 
 		output = Play("show\nclick PreferencesButton\nshow\n");
-		Assert.Contains("\"Un joueur\"", Shown(output, 0));
+		Assert.Contains(Text("SINGLE_PLAYER"), Shown(output, 0));
+		Assert.DoesNotContain(english, Shown(output, 0));
 		Assert.Contains("MusicVolumeSlider value 0.25", Shown(output, 1));
 		Assert.Contains("SoundEffectsSlider value 0.5", Shown(output, 1));
 		Assert.Contains("LanguageSelectionToggles2 [x]", Shown(output, 1));
@@ -137,6 +143,7 @@ public class SaveLoadAndMenuTests
 	{
 		GameSession.NewSaveFolder();
 		string output = Play("click AboutButton\nshow\nclick DoneButton\nclick ContestButtonER\n" + NewGame
+			+ "click HQButton\nwait 1\nclick CelestialBodiesButtons3\nwait 1\nclick HelpButtonProgramCategoriesList\nshow\nclick OKButton\nclick BackButton\nclick LowerRightButton\nwait 1\n"
 			+ "click HelpButton\nshow\nclick OKButton\nshow\nclick OKButton\n"
 			+ "click ReportBugButton\nclick NoButton\nclick ReportBugButton\nclick YesButton\nclick EAPButton\nclick YesButton\n"
 			+ "click MenuButton\nclick SettingsButton\nshow\nclick BackButton\nclick EndGameButton\nclick NoButton\nclick EndGameButton\nclick YesButton\nwait 1\n"
@@ -144,12 +151,15 @@ public class SaveLoadAndMenuTests
 		Assert.Contains("\"Version " + SPMConstants.VersionNumber + " (" + SPMConstants.BuildDate + ")", Shown(output, 0));
 		// The contest closed long ago: its button stays hidden.
 		Assert.Contains("no active object named ContestButtonER", output);
-		Assert.Contains("\"Your budget is reviewed every four years, based on the prestige points you earn.\"", Shown(output, 1));
-		Assert.Contains("\"Successful missions and goals earn prestige; failures cost prestige.\"", Shown(output, 2));
+		// One help message, then a series of two: each is remembered once acknowledged.
+		Assert.Contains(Text("HELP_PGM_CTGS_LIST"), Shown(output, 1));
+		Assert.Contains(Text("BUDGET_STGR_MSG_1"), Shown(output, 2));
+		Assert.Contains(Text("BUDGET_STGR_MSG_2"), Shown(output, 3));
+		Assert.True(GameSession.Player.Player.HasInstructionMessageBeenAcknowledged("HELP_PGM_CTGS_LIST"));
 		Assert.True(GameSession.Player.Player.HasInstructionMessageBeenAcknowledged("BUDGET_STGR_MSG_"));
 		Assert.Equal(2, output.Split("open url: http://www.forum-").Length - 1);
 		Assert.Contains("open url: http://www.publisher.example/", output);
-		Assert.Contains("Overlays/MainMenu/PreferencesOverlay", Shown(output, 3));
+		Assert.Contains("Overlays/MainMenu/PreferencesOverlay", Shown(output, 4));
 		Assert.EndsWith("application quit\n", output);
 		Assert.Empty(Directory.GetFiles(GameSession.SaveFolder, "*.xml"));
 	}
