@@ -72,6 +72,23 @@ public class CampaignTests
 	}
 
 	[Fact]
+	public void TheRivalLandsOnTheMoonAtTheEndOfItsLunarBranchAndThePlayerIsDefeated()
+	{
+		GameSession.NewSaveFolder();
+		string output = GameSession.Play(NewGame("NASACampaignButton") + EndSeason + SecondTurnPopups + string.Concat(Enumerable.Repeat(EndSeason, 11))
+			+ "show\nclick ProceedButton\nwait 2\nshow\n");
+		// Seed 0: CREWED (6 seasons), then LUNAR (7 seasons) whose last season lands.
+		string[] news = output.Split("ETInterseasonOverlay\n").Skip(1).ToArray();
+		Assert.Equal(12, news.Length);
+		Assert.DoesNotContain("Crewed Lunar Landing", news[10]);
+		Assert.Contains("Opposing faction successful missions: | Zarya 1", news[11]);
+		Assert.Contains("Opposing faction successful goals: | Crewed Lunar Landing", news[11]);
+		Assert.Contains("TitleLabel \"Defeat\"", output.Substring(output.LastIndexOf("> click ProcessButton")));
+		Assert.Contains("MainMenuOverlay", output.Substring(output.LastIndexOf("> show")));
+		Assert.True(GameSession.World.CampaignRTTMParticipant.HasGoalBeenAlreadyAccomplished("MANNED_LUNAR_LANDING"));
+	}
+
+	[Fact]
 	public void TheLongTermObjectiveFailedEndsTheGSACampaignAndMetIsAnnounced()
 	{
 		GameSession.NewSaveFolder();
