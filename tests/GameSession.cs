@@ -44,7 +44,7 @@ public static class GameSession
 	private static string ThisFile([CallerFilePath] string path = null) { return path; }
 
 	/// <summary>The commands that take a licensed start to the main menu.</summary>
-	public const string ToMainMenu = "click IntroBaseScreen\nwait 10\n";
+	public const string ToMainMenu = "wait 10\n";
 
 	public static GamePlayer Player { get { return GameObject.Find("GamePlayer").GetComponent<GamePlayer>(); } }
 	public static GameWorld World { get { return GameObject.Find("GameWorld").GetComponent<GameWorld>(); } }
