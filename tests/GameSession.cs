@@ -46,6 +46,19 @@ public static class GameSession
 	/// <summary>The commands that take a licensed start to the main menu.</summary>
 	public const string ToMainMenu = "wait 10\n";
 
+	/// <summary>From the world map of a new NASA sandbox game, past its first notifications, to Q4 1955:
+	/// Q1 builds mission control, the VAB and the astronaut center; Q2 hires five flight controllers and
+	/// two astronauts and opens programs 00-00 and 28-00 with the Sparrow rocket; Q2 and Q3 end.</summary>
+	public const string ToSeasonFour = "click MissionControlButton\nclick YesButton\nclick BuildOrUpgradeButton\nclick VABButton\nclick BuildOrUpgradeButton\n"
+		+ "click AstronautCenterButton\nclick BuildOrUpgradeButton\nclick LowerRightButton\nclick YesButton\nclick ProcessButton\nclick OKButton\nclick OKButton\n"
+		+ "click MissionControlButton\nclick OKButton\nclick EmployeeEntry\nclick EmployeeEntry\nclick EmployeeEntry\nclick EmployeeEntry\nclick EmployeeEntry\n"
+		+ "click HireButton\nclick YesButton\nclick OKButton\nclick AstronautsButton\nclick OKButton\nclick EmployeeEntry\nclick EmployeeEntry\nclick HireButton\nclick YesButton\nclick OKButton\n"
+		+ "click OpenedProgramsButton\nclick CelestialBodiesButtons3\nclick 0000\nclick 000\nclick OpenProgramButton\nclick YesButton\nclick OKButton\n"
+		+ "click 000\nclick YesButton\nclick OpenRocketProgramButtonGO\nclick YesButton\nclick NoButton\n"
+		+ "click HQNavBarSolarSystemButtonERScriptRef\nclick CelestialBodiesButtons3\nclick 0003\nclick 000\nclick OpenProgramButton\nclick YesButton\nclick OKButton\n"
+		+ "click 000\nclick SelectRocketButtonGO\nclick LowerRightButton\nclick LowerRightButton\nclick YesButton\nclick ProcessButton\n"
+		+ "click LowerRightButton\nclick YesButton\nclick ProcessButton\n";
+
 	public static GamePlayer Player { get { return GameObject.Find("GamePlayer").GetComponent<GamePlayer>(); } }
 	public static GameWorld World { get { return GameObject.Find("GameWorld").GetComponent<GameWorld>(); } }
 }

@@ -5,19 +5,10 @@ using Xunit;
 [Collection("game")]
 public class MissionFlightTests
 {
-	// Q1: build mission control, the VAB and the astronaut center. Q2: hire five flight controllers and two
-	// astronauts (in basic training until the end of Q3), open programs 00-00 and 28-00 and give both
-	// configurations 0 the Sparrow rocket. Then end Q2 and Q3.
+	// A new NASA sandbox game taken to Q4 1955 (GameSession.ToSeasonFour).
 	const string ToSeasonFour = GameSession.ToMainMenu
 		+ "click SinglePlayerButton\nclick NewGameButton\nclick NASASandboxButton\nclick ProceedButton\nclick NormalButton\nclick StartButton\n"
-		+ "click ProceedButton\nclick ProceedButton\nclick OKButton\nclick MissionControlButton\nclick YesButton\nclick BuildOrUpgradeButton\n"
-		+ "click VABButton\nclick BuildOrUpgradeButton\nclick AstronautCenterButton\nclick BuildOrUpgradeButton\nclick LowerRightButton\nclick YesButton\nclick ProcessButton\n"
-		+ "click OKButton\nclick OKButton\nclick MissionControlButton\nclick OKButton\n" + "click EmployeeEntry\nclick EmployeeEntry\nclick EmployeeEntry\nclick EmployeeEntry\nclick EmployeeEntry\n"
-		+ "click HireButton\nclick YesButton\nclick OKButton\nclick AstronautsButton\nclick OKButton\nclick EmployeeEntry\nclick EmployeeEntry\nclick HireButton\nclick YesButton\nclick OKButton\n"
-		+ "click OpenedProgramsButton\nclick CelestialBodiesButtons3\nclick 0000\nclick 000\nclick OpenProgramButton\nclick YesButton\nclick OKButton\n"
-		+ "click 000\nclick YesButton\nclick OpenRocketProgramButtonGO\nclick YesButton\nclick NoButton\n"
-		+ "click HQNavBarSolarSystemButtonERScriptRef\nclick CelestialBodiesButtons3\nclick 0003\nclick 000\nclick OpenProgramButton\nclick YesButton\nclick OKButton\n"
-		+ "click 000\nclick SelectRocketButtonGO\nclick LowerRightButton\nclick LowerRightButton\nclick YesButton\nclick ProcessButton\n" + EndEmptySeason;
+		+ "click ProceedButton\nclick ProceedButton\nclick OKButton\n" + GameSession.ToSeasonFour;
 	const string EndEmptySeason = "click LowerRightButton\nclick YesButton\nclick ProcessButton\n";
 	// From the world map: the configuration's page in the HQ, then "schedule, assemble now".
 	const string ScheduleUncrewed = "click OpenedProgramsButton\nclick CelestialBodiesButtons3\nclick 0000\nclick 000\nclick 000\nclick ScheduleUnscheduleMissionButton\nclick Option1Button\n";

@@ -8,17 +8,6 @@ public class PublicAffairsAndMuseumTests
 {
 	const string FirstTurnPopups = "click ProceedButton\nclick ProceedButton\nclick OKButton\n";
 	const string EndSeason = "click WMEndSeasonButtonER\nclick YesButton\nclick ProcessButton\n";
-	// As MissionFlightTests: Q1 builds mission control, the VAB and the astronaut center; Q2 hires five flight controllers
-	// and two astronauts and opens programs 00-00 and 28-00 with the Sparrow rocket; Q2 and Q3 end.
-	const string ToSeasonFour = "click MissionControlButton\nclick YesButton\nclick BuildOrUpgradeButton\nclick VABButton\nclick BuildOrUpgradeButton\n"
-		+ "click AstronautCenterButton\nclick BuildOrUpgradeButton\nclick LowerRightButton\nclick YesButton\nclick ProcessButton\nclick OKButton\nclick OKButton\n"
-		+ "click MissionControlButton\nclick OKButton\nclick EmployeeEntry\nclick EmployeeEntry\nclick EmployeeEntry\nclick EmployeeEntry\nclick EmployeeEntry\n"
-		+ "click HireButton\nclick YesButton\nclick OKButton\nclick AstronautsButton\nclick OKButton\nclick EmployeeEntry\nclick EmployeeEntry\nclick HireButton\nclick YesButton\nclick OKButton\n"
-		+ "click OpenedProgramsButton\nclick CelestialBodiesButtons3\nclick 0000\nclick 000\nclick OpenProgramButton\nclick YesButton\nclick OKButton\n"
-		+ "click 000\nclick YesButton\nclick OpenRocketProgramButtonGO\nclick YesButton\nclick NoButton\n"
-		+ "click HQNavBarSolarSystemButtonERScriptRef\nclick CelestialBodiesButtons3\nclick 0003\nclick 000\nclick OpenProgramButton\nclick YesButton\nclick OKButton\n"
-		+ "click 000\nclick SelectRocketButtonGO\nclick LowerRightButton\nclick LowerRightButton\nclick YesButton\nclick ProcessButton\n"
-		+ "click LowerRightButton\nclick YesButton\nclick ProcessButton\n";
 	// Schedules configuration 0 of program 00-00 (uncrewed) or 28-00 (crewed), assembles it, ends the season and launches it unwatched.
 	const string Fly = "click OpenedProgramsButton\nclick CelestialBodiesButtons3\nclick {0}\nclick 000\nclick 000\nclick ScheduleUnscheduleMissionButton\nclick Option1Button\n"
 		+ "click BestFitButton\nclick ConfirmAssignmentButton\n{1}click OKButton\nclick LowerRightButton\nclick LowerRightButton\nclick YesButton\n"
@@ -45,7 +34,7 @@ public class PublicAffairsAndMuseumTests
 	[Fact]
 	public void AfterACrewedFlightTheMuseumListsTheCrewsRecordsAndThePAOTheSeasonsFundsAndPrestige()
 	{
-		string[] shows = Play(NewGame("NASASandboxButton") + FirstTurnPopups + ToSeasonFour + string.Format(Fly, "0003", Pilot)
+		string[] shows = Play(NewGame("NASASandboxButton") + FirstTurnPopups + GameSession.ToSeasonFour + string.Format(Fly, "0003", Pilot)
 			+ "click WMGVNMTButtonER\nshow\nclick InGameBackButtonER\nclick WMMuseumButtonER\n" + string.Format(MuseumCentre, "AstronautCenterButton"));
 		Assert.Contains("DateValueLabel \"Q1.1956\"", shows[0]);
 		Assert.Contains("CurrentFundsValueLabel \"$" + Player.Funds.ToString("0.0") + "\"", shows[0]);
@@ -67,7 +56,7 @@ public class PublicAffairsAndMuseumTests
 	[Fact]
 	public void AFirstSatelliteJoinsTheMuseumsGoalsAndItsControllersRecords()
 	{
-		string[] shows = Play(NewGame("NASASandboxButton") + FirstTurnPopups + ToSeasonFour + "click WMMuseumButtonER\nclick PAOButton\nshow\nclick BackButton\nclick MuseumBackButtonER\n"
+		string[] shows = Play(NewGame("NASASandboxButton") + FirstTurnPopups + GameSession.ToSeasonFour + "click WMMuseumButtonER\nclick PAOButton\nshow\nclick BackButton\nclick MuseumBackButtonER\n"
 			+ string.Format(Fly, "0000", "") + "click WMMuseumButtonER\nclick PAOButton\nshow\nclick BackButton\n" + string.Format(MuseumCentre, "MissionControlCenterButton"));
 		Assert.Contains("NoGoalsAchievedYetLabelGO \"No goals achieved yet.\"", shows[0]);
 		Assert.Equal(new[] { "FIRST_SATELLITE" }, Player.GoalsAchievedIDs);
@@ -82,7 +71,7 @@ public class PublicAffairsAndMuseumTests
 	public void AFallenAstronautIsListedAsDeceasedAndRememberedInTheMemorial()
 	{
 		// From this seed the crewed flight launched a season later ends in catastrophe (MissionFlightTests).
-		string[] shows = Play(NewGame("NASASandboxButton") + FirstTurnPopups + ToSeasonFour + "click LowerRightButton\nclick YesButton\nclick ProcessButton\n"
+		string[] shows = Play(NewGame("NASASandboxButton") + FirstTurnPopups + GameSession.ToSeasonFour + "click LowerRightButton\nclick YesButton\nclick ProcessButton\n"
 			+ string.Format(Fly, "0003", Pilot) + "click WMMuseumButtonER\nclick AstronautCenterButton\nclick DetailsButton\nshow\nclick FallenAstronautsButtonGO\nshow\n");
 		Assert.Equal(1, Player.GetFallenAstronautsCount());
 		Assert.Contains("NameLabel \"A. Sawyer\"\n        StatusLabel \"Status: Deceased\"", shows[0]);
