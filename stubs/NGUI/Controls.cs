@@ -160,6 +160,14 @@ public class UIProgressBar : MonoBehaviour
 			EventDelegate.Execute(onChange);
 		}
 	}
+
+	/// <summary>
+	/// As NGUI does, the bar tells its listeners its starting value once.
+	/// </summary>
+	void Start()
+	{
+		EventDelegate.Execute(onChange);
+	}
 }
 
 public class UISlider : UIProgressBar
