@@ -39,7 +39,7 @@ public class PBEMServerFixture : IDisposable
 
 	public void Dispose()
 	{
-		if (!_server.HasExited) _server.Kill();
+		if (!_server.HasExited) { _server.Kill(); _server.WaitForExit(); }
 		_server.Dispose();
 	}
 
