@@ -71,6 +71,12 @@ public class MuseumFallenAstronautsOverlay : UIScreenOrOverlay
             Debug.LogError("Invalid public fields!");
             return;
         }
+        string name;
+        name = GameWorldScriptRef.GetCommonGameWorldOrUIString("FALLEN") + " ";
+        string agency = GameWorldScriptRef.GetCommonGameWorldOrUIString("FLIGHT_CREW_TYPE_PLURAL-" + GamePlayerScriptRef.Player.SpaceAgency.ToString());
+
+        name = name + " " + GameWorldScriptRef.GetCommonGameWorldOrUIString("MEMORIAL_CENTRE");
+        OverlayLabel.text = name;
         InGameBaseScreen inGameBaseScreen = SceneOrchestratorScriptRef.GetTopSceneBaseScreen(0).GetComponent<InGameBaseScreen>();
         inGameBaseScreen.RepositionBuildingAndScreenNamesTable();
         RefreshScreen();
@@ -107,14 +113,6 @@ public class MuseumFallenAstronautsOverlay : UIScreenOrOverlay
         _selectedEmployeeIndex = selectedEmployeeIndex;
         if(_allEmployeesGlobalIDs.Count == 1)
             PreviousEmployeeButton.isEnabled = NextEmployeeButton.isEnabled = false;
-        string name;
-        // Called before Initialize, which sets GameWorldScriptRef.
-        GameWorld gameWorld = GameObject.Find("GameWorld").GetComponent<GameWorld>();
-        name = gameWorld.GetCommonGameWorldOrUIString("FALLEN") + " ";
-        string agency = gameWorld.GetCommonGameWorldOrUIString("FLIGHT_CREW_TYPE_PLURAL-" + player.SpaceAgency.ToString());
-
-        name = name + " " + gameWorld.GetCommonGameWorldOrUIString("MEMORIAL_CENTRE");
-        OverlayLabel.text = name;
         // The background is chosen by the agency's zero-based index, so BackgroundTextures needs
         // one entry per agency.
         BackgroundTexture.mainTexture = BackgroundTextures[player.SpaceAgencyAsZeroBasedIndex];
