@@ -831,6 +831,7 @@ public class MissionComponentsManager : CoreManager
             // reliability points from this employee.
             reliabilityRawImprovement += reliabilityImprovementFactor * maxPossibleReliabilityImprovement * setEmployeeSkillCompetency / 100.0f;
         }
+        reliabilityRawImprovement *= player.GetRDResultsMultiplierFactor();
 
         // When under 0.1 points remain, any positive gain jumps straight to the ceiling so
         // reliability does not creep toward it forever.

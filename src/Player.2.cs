@@ -848,7 +848,7 @@ public partial class Player
 
 		totalFixedCosts += ComputeSpaceComplexBuildingsFixedCost(spaceComplexDataManager);
 		
-		return totalFixedCosts;
+		return totalFixedCosts * _fixedCostsMultiplier.MultiplierFactor;
 	}
 	
 	

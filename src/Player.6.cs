@@ -473,6 +473,13 @@ public partial class Player
 
 
 
+    public float GetRDResultsMultiplierFactor()
+    {
+        return _RDResultsMultiplier.MultiplierFactor;
+    }
+
+
+
     public  enum ProgramManagementScreenTypeT { ProgramManagementScreenTypeInvalid = -1,
                                                 MissionComponentsRDScreen = 0,
                                                 MissionConfigurationsInfoScreen = 1 };

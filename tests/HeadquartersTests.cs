@@ -21,6 +21,9 @@ public class HeadquartersTests
 
 	static float Funds(string screen) { return float.Parse(Regex.Match(screen, "BudgetAndFixedCostsValueLabel \"([0-9.-]+) ").Groups[1].Value); }
 
+	// The world map's budget less the fixed costs, from the last screen shown.
+	static float Balance(string screen) { return float.Parse(Regex.Match(screen, "BudgetAndFixedCostsValueLabel \"[0-9.-]+ \\| \\+([0-9.-]+)\"", RegexOptions.RightToLeft).Groups[1].Value); }
+
 	/// <summary>Sets the funds of the last autosave (the only one kept) and the commands that load it and enter the HQ.</summary>
 	static string Load(string funds)
 	{
@@ -86,6 +89,33 @@ public class HeadquartersTests
 		float gain = float.Parse(Regex.Match(results, "ReliabilityImprovementLabel \"([0-9.]+)\"").Groups[1].Value);
 		Assert.True(gain > 0);
 		Assert.Equal(75f + gain, Player.GetMissionComponent("SPARROW").CurrReliability, 1);
+	}
+
+	[Fact]
+	public void AFixedCostsReductionAndAnRAndDSetbackScaleCostsAndResearchUntilTheirSeasonsRunOut()
+	{
+		GameSession.NewSaveFolder();
+		const string EndSeasonAndShow = "click LowerRightButton\nclick YesButton\nclick ProceedButton\nclick ProcessButton\nshow\n";
+		string output = GameSession.Play(ToSeasonTwo + "click HQButton\n" + OpenSparrow + "click YesButton\nclick 0\nclick EmployeeEntry\nclick BackButton\nclick LowerRightButton\n" + EndSeasonAndShow);
+		float[] gains = new float[2];
+		float budget = GameSession.World.CurrentBudgetPerSeason, fixedCosts = budget - Balance(output);
+		// The autosave made as that season ended, replayed with the factors that the random events set.
+		string save = Directory.GetFiles(GameSession.SaveFolder, "AutoSave-*.xml").OrderBy(f => f).Last(), saved = File.ReadAllText(save);
+		foreach (int seasons in new[] { 2, 1 })
+		{
+			foreach (string autoSave in Directory.GetFiles(GameSession.SaveFolder, "AutoSave-*.xml")) File.Delete(autoSave);
+			File.WriteAllText(save, Regex.Replace(saved, "(FixedCostsMultiplier|RDResultsMultiplier) MultiplierFactor=\"1\" OriginalNumberOfSeasons=\"0\" NumberOfSeasonsRemaining=\"-1\"",
+				"$1 MultiplierFactor=\"0.5\" OriginalNumberOfSeasons=\"2\" NumberOfSeasonsRemaining=\"" + seasons + "\""));
+			output = GameSession.Play(GameSession.ToMainMenu + "click SinglePlayerButton\nclick LoadGameButton\nwait 1\nclick 0 2\nclick LoadButton\nwait 2\nshow\n" + EndSeasonAndShow);
+			float[] balances = output.Split("> show\n").Skip(1).Select(Balance).ToArray();
+			// The season's end counts the factors down before its costs and research: one season left is used up.
+			float factor = seasons == 2 ? 0.5f : 1f;
+			Assert.Equal(budget - fixedCosts / 2, balances[0]);
+			Assert.Equal(budget - fixedCosts * factor, balances[1]);
+			gains[seasons - 1] = Player.GetMissionComponent("SPARROW").CurrReliability - 75f;
+		}
+		Assert.True(gains[0] > 0);
+		Assert.Equal(gains[0] / 2, gains[1], 4);
 	}
 
 	[Fact]
