@@ -30,7 +30,8 @@ public class CampaignBranch
 	/// <summary>
 	/// Share of the duration already run: 0 at start, 1 or more once the branch is over.
 	/// </summary>
-	public float CurrentTime {
+	public float CurrentTime
+	{
 		get { return (float)_seasonsElapsed / ActualDuration; }
 	}
 

@@ -48,7 +48,8 @@ public static class GameStart
 		AssetsProvider assetsProvider = new GameObject("AssetsProvider").AddComponent<AssetsProvider>();
 		AudioController audioController = new GameObject("AudioController").AddComponent<AudioController>();
 		// The scene's audio controller comes with the categories the game loads its clips into.
-		foreach (string category in new string[] { "MainPlaylist", "MissionAnimationsThemes", "MissionAnimationsSndFXs" }) {
+		foreach (string category in new string[] { "MainPlaylist", "MissionAnimationsThemes", "MissionAnimationsSndFXs" })
+		{
 			AudioController.NewCategory(category);
 		}
 		AmbientMusicManager ambientMusicManager = new GameObject("AmbientMusicManager").AddComponent<AmbientMusicManager>();

@@ -73,8 +73,7 @@ public class HQMissingReqsEntryMsnCnfgImage : WidgetEventReceiver
         switch (HQMissingReqsEntryMsnCnfgImageType)
         {
             case HQMissingReqsEntryMsnCnfgImageT.ProgramCategory:
-                // The Inter screen type is used here, unlike the navigation bar buttons, which use
-                // Intra.
+                // Two overlays are removed here, unlike the navigation bar buttons, which remove one.
                 SceneOrchestratorScriptRef.AddHQPgmCtgsOverlayToBaseScreen(ssEKind, HQMissingReqsEntryMsnCnfg.PgmCtgID, 2);
                 break;
             case HQMissingReqsEntryMsnCnfgImageT.Program:

@@ -6,7 +6,7 @@ public class HQNavBarSolarSystemButtonER : WidgetEventReceiver
 
     public void OnClick() 
     {
-        // None of the navigation bar selection is passed, only a flag and the screen type, so the
+        // None of the navigation bar selection is passed, only a flag and the number of overlays to remove, so the
         // solar system view is rebuilt from scratch.
         SceneOrchestratorScriptRef.AddHQSolarSystemOverlayToBaseScreen(
             true, 1);

@@ -755,7 +755,7 @@ public partial class Player
 		// Now initialize the Space Center buildings levels.
 		InitializeSpaceCenterBuildings();
 
-		// Add the campaign objectives for the agency only if playing in career mode.
+		// Add the campaign objectives for the agency only if playing in the GSA campaign mode.
 		if(_gameMode == GameModeT.GameMode.CampaignGSA)
 		{
 			if(_spaceAgency == SpaceAgencyT.GSA)

@@ -631,8 +631,7 @@ public partial class Player
 			// add empty mission record
 			if (scheduledMissionToLaunch.ScheduledMissionState == ScheduledMissionStateT.SCHED_MSN_STATE_CANCELLED)
 			{
-				// Only cancelled missions produce a cancelled record. Other
-				// cancelled states add nothing.
+				// Only cancelled missions produce a cancelled record.
 				MissionRecord missionRecord = new MissionRecord(MissionOutcome.MissionOutcomeT.MISSION_OUTCOME_CANCELLED, 1, false, year, period, 0, scheduledMissionToLaunch.ProgramCategoryGroupID, scheduledMissionToLaunch.PgmCtgID, scheduledMissionToLaunch.PgmID, scheduledMissionToLaunch.MsnCnfgID);
 				AddMissionRecord(missionRecord);
 			}

@@ -45,9 +45,16 @@ public partial class Player {
   /// </summary>
   private Dictionary<SpaceComplexDataManager.SpaceCenterBuildingsType, SpaceCenterBuildingState> _spaceCenterBuildingStates;
   // Human resources related variables
+  /// <summary>
+  /// Indexed by (int)EmployeeTypeT; the season update walks indices 0..2, so there are exactly
+  /// three groups.
+  /// </summary>
   private PersonnelGroup[] _personnelGroups = new PersonnelGroup[NUM_PERSONNEL_GROUPS];
   private List<DismissedEmployee> _dismissedEmployees = new List<DismissedEmployee>();
   private List<FailedBasicTrainingEmployee> _failedBasicTrainingEmployees = new List<FailedBasicTrainingEmployee>();
+  /// <summary>
+  /// Only astronauts are ever added here, so no employee type is stored with the entry.
+  /// </summary>
   private List<FallenAstronaut> _fallenAstronauts = new List<FallenAstronaut>();
   private List<ResigningEmployee> _resigningEmployees = new List<ResigningEmployee>();
   private List<RetiringEmployee> _retiringEmployees = new List<RetiringEmployee>();
@@ -56,7 +63,7 @@ public partial class Player {
   private int _numberOfSeasonsElapsed;
   private int _prestigePointsInLastBudgetReview;
   /// <summary>
-  /// Indexed by PersonnelGroupType cast to int, with one year per personnel group.
+  /// Indexed by EmployeeTypeT cast to int, with one year per personnel group.
   /// </summary>
   private int[] _yearWhenLastBatchOfEmployeesWereHired = new int[NUM_PERSONNEL_GROUPS];
   private bool _hasFailedLongTermCampaignObjective;

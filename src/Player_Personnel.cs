@@ -5,13 +5,7 @@ public partial class Player
 {
     // Personnel
 
-    // members: _periodRecords, _personnelGroups, _dismissedEmployees, _failedBasicTrainingEmployees,
-    // _fallenAstronauts, _resigningEmployees and _retiringEmployees are declared with their
-    // initialisers in Player.cs.
-    // _personnelGroups is indexed by (int)EmployeeTypeT; the season update walks indices 0..2, so
-    // there are exactly three groups.
-    // Only astronauts are ever added to _fallenAstronauts, so no employee type is stored with the
-    // entry.
+    // members
 
 
     // functions

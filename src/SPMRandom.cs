@@ -17,12 +17,9 @@ public class SPMRandom
 		Reset(seed, 0);
 	}
 
-	public int RandomSeed {
+	public int RandomSeed
+	{
 		get { return _randomSeed; }
-	}
-
-	public long NumDraws {
-		get { return _numDraws; }
 	}
 
 	/// <summary>

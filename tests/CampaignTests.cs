@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Xml;
 using Xunit;
 
 [Collection("game")]
@@ -117,7 +118,7 @@ public class CampaignTests
 		string Draws()
 		{
 			GameWorld world = GameSession.World;
-			return string.Join(",", world.PersonnelManagerRef.GetNextBatchOfCandidates(PersonnelManager.EmployeeTypeT.SET, 1f, world.spmRandom)) + " " + world.spmRandom.NumDraws;
+			return string.Join(",", world.PersonnelManagerRef.GetNextBatchOfCandidates(PersonnelManager.EmployeeTypeT.SET, 1f, world.spmRandom)) + " " + world.spmRandom.SaveData(new XmlDocument()).GetAttribute("NumDraws");
 		}
 		GameSession.NewSaveFolder();
 		GameSession.Play(NewGame("NASASandboxButton"));

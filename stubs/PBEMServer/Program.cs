@@ -1,7 +1,7 @@
 // Stands in for the game's multiplayer (play-by-e-mail) HTTP server: starts the local server that PBEMManager talks to.
 // Settings (command line or environment): --urls (default http://127.0.0.1:5080), --DataFile (a JSON file keeping
-// the state between runs; memory only when absent), --ClientVersion (the minimum client version info.php answers; default the
-// game's own, SPMConstants.VersionNumber).
+// the state between runs; memory only when absent), --ClientVersion (the minimum client version info.php answers; default
+// 1.0.0).
 using System.IO;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
