@@ -835,7 +835,8 @@ public partial class Player
 	
 	
 	// Return the total fixed costs by adding the personnel salaries, the programs and mission components
-	// maintenance costs and the space complex buildings maintenance costs.
+	// maintenance costs and the space complex buildings maintenance costs, scaled by the fixed costs
+	// multiplier of a random event while it lasts.
 	public float ComputeFixedCosts(ProgramsManager programsManager, SpaceComplexDataManager spaceComplexDataManager)
 	{
 		float totalFixedCosts = 0; 
