@@ -97,6 +97,16 @@ public class NewGameAndSeasonsTests
 	}
 
 	[Fact]
+	public void ASeasonOfACampaignInGermanFindsEveryTextItAsksFor()
+	{
+		GameSession.NewSaveFolder();
+		GameSession.Play(GameSession.ToMainMenu + "click PreferencesButton\nclick LanguageTab\nclick LanguageSelectionToggles1\nclick OKButton\n");
+		string output = GameSession.Play(NewGame("NASACampaignButton") + FirstTurnPopups + EndSeason);
+		Assert.Equal("Saison beenden", GameSession.World.GetCommonGameWorldOrUIString("END_SEASON"));
+		Assert.DoesNotContain("[error]", output);
+	}
+
+	[Fact]
 	public void ALongNewsItemExpandsIntoItsDetailAndSandboxHasNoMoonDecision()
 	{
 		GameSession.NewSaveFolder();
