@@ -15,8 +15,8 @@ public class NewGameAndSeasonsTests
 
 	static string NewGame(string modeButton, string difficultyButton = "NormalButton")
 	{
-		return GameSession.ToMainMenu + "click SinglePlayerButton\nclick NewGameButton\nclick " + modeButton + "\nshow\nclick ProceedButton\n"
-			+ (difficultyButton == null ? "" : "click " + difficultyButton + "\nshow\n") + "click StartButton\nwait 1\nshow\n";
+		return GameSession.ToMainMenu + "click SinglePlayerButton\nclick NewGameButton\n" + (modeButton == null ? "" : "click " + modeButton + "\n") + "show\nclick ProceedButton\n"
+			+ (difficultyButton == null ? "" : "click " + difficultyButton + "\n") + "show\nclick StartButton\nwait 1\nshow\n";
 	}
 
 	static XmlNode Constants(string agency, string path)
@@ -61,15 +61,17 @@ public class NewGameAndSeasonsTests
 	}
 
 	[Fact]
-	public void StartingWithoutADifficultyReadsNoConstantsAndStillOpensTheWorldMap()
+	public void ANewGameStartedWithNothingChosenTakesTheRadiosCheckedAtOpeningNASACampaignAtNormal()
 	{
 		GameSession.NewSaveFolder();
-		string output = GameSession.Play(NewGame("NASASandboxButton", null));
-		Assert.DoesNotContain("DifficultyLevelDescriptionLabel", output);
-		Assert.Contains("[error] Cannot find attribute Value-1", output);
+		string output = GameSession.Play(NewGame(null, null));
+		Assert.Matches("NASACampaignButton \\[x\\](.|\n)*GameModeDescriptionLabel \"[^\"]+\"", output);
+		Assert.Matches("NormalButton \\[x\\](.|\n)*DifficultyLevelDescriptionLabel \"[^\"]+\"", output);
 		Assert.Contains("DateValueLabel \"Q1.1955\"", Tail(output, "> show"));
-		Assert.Equal(DifficultyLevelT.Undefined, GameSession.World.DifficultyLevel);
-		Assert.Equal(0f, GameSession.Player.Player.Funds);
+		Assert.Equal(GameModeT.GameMode.CampaignRTTM, GameSession.World.GameMode);
+		Assert.Equal(DifficultyLevelT.Normal, GameSession.World.DifficultyLevel);
+		Assert.Equal(Constant("NASA", "PlayerInitialFunds", 1), GameSession.Player.Player.Funds);
+		Assert.DoesNotContain("[error]", output);
 	}
 
 	[Fact]
