@@ -48,7 +48,11 @@ public class HeadquartersTests
 		Assert.Contains("MainMsnCnfgNameLabel \"Pathfinder 1\"", configurations);
 		Assert.Contains("ScheduleUnscheduleMissionButton [disabled] \"Schedule mission\"", configurations);
 		Assert.Contains("NameLabel \"Spacecraft systems\"", Tail(output, "click FlightControllersRadioButton"));
-		Assert.Contains("PersonnelSlots0 [button] \"Flight director\"", Tail(output, "click MissionControlLayoutButton"));
+		// MC-SATELLITE's positions, each slot showing its own.
+		string layout = Tail(output, "click MissionControlLayoutButton");
+		Assert.Contains("PersonnelSlots0 [button] \"Booster\"", layout);
+		Assert.Contains("PersonnelSlots1 [button] \"Spacecraft systems\"", layout);
+		Assert.Contains("PersonnelSlots2 [button] \"Flight director\"", layout);
 		Assert.Contains("GoalLabel \"First Satellite\"", Tail(output, "click GoalsButton"));
 		string second = Tail(output, "click HQMsnCnfgInfoButtonERScriptRef");
 		Assert.Contains("Mission configuration: Pathfinder 2", second);

@@ -126,7 +126,8 @@ namespace UnityEngine
 		/// <summary>
 		/// Fills a component's null serialized fields as a scene or prefab would have them: strings
 		/// empty, arrays and lists empty; a component field gets the nearest object named after the
-		/// field (its component of that type, added if missing), else that component on the object or
+		/// field (its component of that type, added if missing; none inside another object of the
+		/// component's class), else that component on the object or
 		/// its nearest parent, else a new child named after the field carrying one; a GameObject or
 		/// Transform field gets the nearest object named after the field, else a new child.
 		/// [HideInInspector] fields are set by code, so they get no objects.
@@ -142,9 +143,9 @@ namespace UnityEngine
 				else if (t.IsArray) f.SetValue(component, Array.CreateInstance(t.GetElementType(), 0));
 				else if (t.IsGenericType) f.SetValue(component, Activator.CreateInstance(t));
 				else if (f.IsDefined(typeof(HideInInspector), true)) continue;
-				else if (t == typeof(GameObject)) f.SetValue(component, NamedChild(component._gameObject, f.Name));
-				else if (t == typeof(Transform)) f.SetValue(component, NamedChild(component._gameObject, f.Name).transform);
-				else if (ComponentType.IsReferable(t)) f.SetValue(component, FindOrCreate(component._gameObject, f.Name, t));
+				else if (t == typeof(GameObject)) f.SetValue(component, NamedChild(component._gameObject, f.Name, component.GetType()));
+				else if (t == typeof(Transform)) f.SetValue(component, NamedChild(component._gameObject, f.Name, component.GetType()).transform);
+				else if (ComponentType.IsReferable(t)) f.SetValue(component, FindOrCreate(component._gameObject, f.Name, t, component.GetType()));
 			}
 		}
 
@@ -152,10 +153,10 @@ namespace UnityEngine
 		/// Abstract classes are only looked up; so are screens and overlays (classes deriving from
 		/// UIScreenOrOverlay): a screen is never a part of a button, so the field stays null.
 		/// </summary>
-		private static Component FindOrCreate(GameObject go, string name, Type type)
+		private static Component FindOrCreate(GameObject go, string name, Type type, Type owner)
 		{
 			bool create = ComponentType.CanAutoCreate(type) && !ComponentType.DerivesFrom(type, "UIScreenOrOverlay");
-			GameObject named = FindNamed(go, name);
+			GameObject named = FindNamed(go, name, owner);
 			Component held = named?.FindComponent(type);
 			if (held is not null || (named is not null && create)) return held ?? named.AddComponentInternal(type, true);
 			for (Transform t = go.transform; t is not null; t = t._parent)
@@ -163,12 +164,12 @@ namespace UnityEngine
 				Component found = t._gameObject.FindComponent(type);
 				if (found is not null) return found;
 			}
-			return create ? NamedChild(go, name).AddComponentInternal(type, true) : null;
+			return create ? NamedChild(go, name, owner).AddComponentInternal(type, true) : null;
 		}
 
-		private static GameObject NamedChild(GameObject go, string name)
+		private static GameObject NamedChild(GameObject go, string name, Type owner)
 		{
-			GameObject named = FindNamed(go, name);
+			GameObject named = FindNamed(go, name, owner);
 			if (named is not null) return named;
 			GameObject child = new GameObject(name);
 			child._fromPrefabOrScene = true;
@@ -178,9 +179,10 @@ namespace UnityEngine
 
 		/// <summary>
 		/// The nearest object with that name in go's tree: below go first, then below (or being)
-		/// its parent, and so on up, nearest levels first.
+		/// its parent, and so on up, nearest levels first. Another object carrying the owner's class
+		/// is not searched: what is named there is that object's own (each slot's label).
 		/// </summary>
-		private static GameObject FindNamed(GameObject go, string name)
+		private static GameObject FindNamed(GameObject go, string name, Type owner)
 		{
 			Transform searched = null;
 			for (Transform top = go.transform; top is not null; searched = top, top = top._parent)
@@ -190,7 +192,7 @@ namespace UnityEngine
 				while (queue.Count > 0)
 				{
 					Transform t = queue.Dequeue();
-					if (t == searched || t._gameObject._destroyed) continue;
+					if (t == searched || t._gameObject._destroyed || t._gameObject.FindComponent(owner) is not null) continue;
 					if (t.name == name) return t._gameObject;
 					foreach (Transform child in t._children) queue.Enqueue(child);
 				}
