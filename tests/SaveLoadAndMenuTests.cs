@@ -128,12 +128,15 @@ public class SaveLoadAndMenuTests
 		Assert.Contains(Text("SINGLE_PLAYER"), Shown(output, 1));
 		string english = Text("SINGLE_PLAYER");
 
-		output = Play("show\nclick PreferencesButton\nshow\n");
+		// Each tab shows only its own sub-menu's widgets.
+		output = Play("show\nclick PreferencesButton\nshow\nclick SoundEffectsTab\nshow\nclick LanguageTab\nshow\n");
 		Assert.Contains(Text("SINGLE_PLAYER"), Shown(output, 0));
 		Assert.DoesNotContain(english, Shown(output, 0));
 		Assert.Contains("MusicVolumeSlider value 0.25", Shown(output, 1));
-		Assert.Contains("SoundEffectsSlider value 0.5", Shown(output, 1));
-		Assert.Contains("LanguageSelectionToggles2 [x]", Shown(output, 1));
+		Assert.Contains("SoundEffectsSlider value 0.5", Shown(output, 2));
+		Assert.Contains("LanguageSelectionToggles2 [x]", Shown(output, 3));
+		foreach ((int tab, string other) in new[] { (1, "SoundEffectsSlider"), (1, "LanguageSelectionToggles"), (2, "MusicVolumeSlider"), (2, "LanguageSelectionToggles"), (3, "VolumeSlider"), (3, "SoundEffectsSlider") })
+			Assert.DoesNotContain(other, Shown(output, tab));
 		Assert.Equal(0.25f, AudioController.GetCategory("MainPlaylist").Volume);
 		Assert.Equal(0.5f, AudioController.GetCategory("MissionAnimationsSndFXs").Volume);
 	}

@@ -12,8 +12,8 @@
 //   Field = ./Child/Path                                           a reference to an object of this prefab (its component)
 //   Field[3]                                                       array field: 3 new children (or blank assets)
 //   Child/Path: Field -> Other/Child                               reference to an object of this prefab (path from the
-//                                                                  root): the object itself, or its component of the field's type;
-//                                                                  an array field gets that one element
+//                                                                  root): the object itself, or its component of the field's type
+//   Field -> Child/A Child/B                                       an array field: one element a path
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -282,9 +282,9 @@ namespace UnityEngine
 			{
 				FillArray(target, array.Groups[1].Value, int.Parse(array.Groups[2].Value));
 			}
-			else if (tokens.Count == 3 && tokens[1] == "->")
+			else if (tokens.Count >= 3 && tokens[1] == "->")
 			{
-				SetLink(target, root, tokens[0], tokens[2]);
+				SetLink(target, root, tokens[0], tokens.GetRange(2, tokens.Count - 2));
 			}
 			else if (tokens.Count >= 2 && tokens[1] == "=")
 			{
@@ -453,22 +453,21 @@ namespace UnityEngine
 
 		/// <summary>
 		/// A field pointing at another object of the same prefab, as one object may be held by two
-		/// fields of different types (a button's GameObject and its script).
+		/// fields of different types (a button's GameObject and its script); an array field gets one
+		/// element a path.
 		/// </summary>
-		private static void SetLink(GameObject go, GameObject root, string name, string path)
+		private static void SetLink(GameObject go, GameObject root, string name, List<string> paths)
 		{
 			(Component owner, MemberInfo member, Type type) = Member(go, name);
-			GameObject linked = root;
-			foreach (string part in path.Split('/')) linked = Child(linked, part.Trim());
 			Type element = type.IsArray ? type.GetElementType() : type;
-			object value = element == typeof(GameObject) ? linked : element == typeof(Transform) ? linked.transform : linked.FindComponent(element) ?? linked.AddComponentInternal(element, true);
-			if (type.IsArray)
+			Array all = Array.CreateInstance(element, paths.Count);
+			for (int i = 0; i < paths.Count; i++)
 			{
-				Array one = Array.CreateInstance(element, 1);
-				one.SetValue(value, 0);
-				value = one;
+				GameObject linked = root;
+				foreach (string part in paths[i].Split('/')) linked = Child(linked, part.Trim());
+				all.SetValue(element == typeof(GameObject) ? linked : element == typeof(Transform) ? linked.transform : linked.FindComponent(element) ?? linked.AddComponentInternal(element, true), i);
 			}
-			Assign(owner, member, value);
+			Assign(owner, member, type.IsArray ? all : all.GetValue(0));
 		}
 
 		private static void FillArray(GameObject go, string name, int count)
