@@ -65,6 +65,8 @@ public class MissionFlightTests
 			+ "click PersonnelSlots0\nclick EmployeeEntry\n" + ConfirmAndEndSeason + "click LaunchMissionButton\nclick YesButton\nshow\n"
 			+ "click StartButton\nclick PauseButton\nshow\nwait 30\nshow\nclick PauseButton\nwait 60\nclick BackButton\nclick MissionStepsCheckboxes1\n"
 			+ "click FlightCrewRadioButton\nshow\nclick FlightControllersRadioButton\nshow\n");
+		// Best fit seats MC-X-15's flight director (slot 3) first, before the booster.
+		Assert.Matches("> click BestFitButton\n[^\n]*\n\\[log\\] Assigning employee to slot 3 which is a MISSIONCONTROL and uses skill index 5\\.", output);
 		// With no astronaut in the pilot's seat the assembly cannot be confirmed.
 		Assert.Contains("PersonnelSlots0 [button] \"Pilot\" \"?\"", output);
 		Assert.Contains("ConfirmAssignmentButton is disabled", output);

@@ -4,7 +4,8 @@
 // Prefab file (Assets/Resources/<path>.prefab), one statement a line, '#' starts a comment:
 //   RootComp1 Field=Value Field2="a value with spaces" RootComp2   components of the root (first line);
 //                                                                  a component already there is set, not added again;
-//                                                                  onChange=Method adds to an EventDelegate list
+//                                                                  onChange=Method adds to an EventDelegate list;
+//                                                                  Field=3,4 fills an array of plain values
 //   Child/Path: CompA Field=Value CompB                            a child (path parts made as needed)
 //   Child/Path: inactive CompA                                     a child saved inactive (its m_IsActive off)
 //   Field = Other/Prefab                                           prefab reference (Resources "Prefabs/Other/Prefab")
@@ -400,6 +401,13 @@ namespace UnityEngine
 			else if (type == typeof(string)) value = text;
 			else if (type == typeof(bool)) value = bool.Parse(text);
 			else if (type.IsEnum) value = Enum.Parse(type, text, true);
+			else if (type.IsArray)
+			{
+				string[] items = text.Split(',');
+				Array array = Array.CreateInstance(type.GetElementType(), items.Length);
+				for (int i = 0; i < items.Length; i++) array.SetValue(Convert.ChangeType(items[i], type.GetElementType(), CultureInfo.InvariantCulture), i);
+				value = array;
+			}
 			else value = Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
 			Assign(c, member, value);
 		}
