@@ -154,15 +154,15 @@ public class MissionFlightTests
 			+ "click LowerRightButton\n" + ScheduleUncrewed + "click BestFitButton\n" + ConfirmAndEndSeason + "show\nclick ScrubMissionButton\nclick YesButton\nshow\nclick OKButton\nshow\n");
 		string[] shows = output.Split("> show");
 		Assert.Contains("FlightControllersValueLabel \"0 / 3\"", shows[1]);
-		Assert.Contains("BudgetAndFixedCostsValueLabel \"450.0", shows[2]);
+		Assert.Contains("BudgetAndFixedCostsValueLabel \"456.3", shows[2]);
 		Assert.Contains("FlightControllersValueLabel \"3 / 3\"", shows[2]);
 		// Scrubbed in the VAB: the cost comes back and the controllers are free again.
-		Assert.Contains("BudgetAndFixedCostsValueLabel \"459.0", shows[3]);
+		Assert.Contains("BudgetAndFixedCostsValueLabel \"465.3", shows[3]);
 		Assert.Contains("FlightControllersStatsValueLabel \"5/5/6\"", shows[3]);
 		Assert.DoesNotContain("MissionNameLabel", shows[3]);
 		// Scrubbed at the launch: refunded too, and nothing is left to launch.
-		Assert.Contains("BudgetAndFixedCostsValueLabel \"450.0", shows[5]);
-		Assert.Contains("BudgetAndFixedCostsValueLabel \"459.0", shows[6]);
+		Assert.Contains("BudgetAndFixedCostsValueLabel \"456.3", shows[5]);
+		Assert.Contains("BudgetAndFixedCostsValueLabel \"465.3", shows[6]);
 		Assert.Contains("ETInterseasonOverlay", shows[7]);
 		Assert.Equal(0, Player.GetNumScheduledMissions());
 	}

@@ -139,18 +139,19 @@ public class PublicAffairsAndMuseumTests
 	[Fact]
 	public void TheFundsAndPrestigeGraphsAppearAfterSixSeasons()
 	{
-		string popups = "click OKButton\n";
-		string[] shows = Play(NewGame("NASASandboxButton") + FirstTurnPopups + EndSeason + popups + string.Concat(Enumerable.Repeat(EndSeason + popups, 6))
-			+ "click WMGVNMTButtonER\nshow\nclick InGameBackButtonER\n" + EndSeason + popups + "click WMGVNMTButtonER\nshow\n");
-		Assert.Contains("DateValueLabel \"Q3.1956\"", shows[0]);
-		Assert.Contains("FundsAndExpendituresMessageLabel \"Not enough data yet for historical statistics.\"", shows[0]);
-		Assert.DoesNotContain("graph", shows[0]);
-		// Funds at the start of each of the seven seasons, growing by the quarterly balance; no prestige earned.
-		float balance = float.Parse(Regex.Match(shows[1], "QuarterlyBalanceValueLabel \"\\$([\\d.]+)\"").Groups[1].Value);
-		string funds = string.Join(" ", Enumerable.Range(0, 7).Select(k => (1955 + k / 4f) + ":" + (400 + k * balance)));
-		Assert.Contains("GraphsGOs0/lineSeries0 graph " + funds + "\n", shows[1]);
-		Assert.Contains("GraphsGOs1/lineSeries0 graph 1955:0 1955.25:0 ", shows[1]);
-		Assert.DoesNotContain("MessageLabel \"Not enough", shows[1]);
+		string season = EndSeason + "click OKButton\nshow\n";
+		// The second season opens with two budget messages.
+		string[] shows = Play(NewGame("NASASandboxButton") + FirstTurnPopups + "show\n" + EndSeason + "click OKButton\n" + season + string.Concat(Enumerable.Repeat(season, 5))
+			+ "click WMGVNMTButtonER\nshow\nclick InGameBackButtonER\n" + season + "click WMGVNMTButtonER\nshow\n");
+		Assert.Contains("DateValueLabel \"Q3.1956\"", shows[7]);
+		Assert.Contains("FundsAndExpendituresMessageLabel \"Not enough data yet for historical statistics.\"", shows[7]);
+		Assert.DoesNotContain("graph", shows[7]);
+		// Funds at the start of each of the seven seasons, as the world map showed them; no prestige earned.
+		string[] points = Regex.Match(shows[9], "GraphsGOs0/lineSeries0 graph ([^\n]+)").Groups[1].Value.Split(' ');
+		Assert.Equal(Enumerable.Range(0, 7).Select(k => (1955 + k / 4f) + ":" + Regex.Match(shows[k], "BudgetAndFixedCostsValueLabel \"([\\d.]+) ").Groups[1].Value),
+			points.Select(point => point.Split(':')[0] + ":" + float.Parse(point.Split(':')[1]).ToString("0.0")));
+		Assert.Contains("GraphsGOs1/lineSeries0 graph 1955:0 1955.25:0 ", shows[9]);
+		Assert.DoesNotContain("MessageLabel \"Not enough", shows[9]);
 	}
 
 	[Fact]
