@@ -6,8 +6,8 @@ public class HQNavBarSolarSystemButtonER : WidgetEventReceiver
 
     public void OnClick() 
     {
-        // None of the navigation bar selection is passed, only a flag and the number of overlays to remove, so the
-        // solar system view is rebuilt from scratch.
+        // None of the navigation bar selection is passed, only a flag and the number of overlays to
+        // remove, so the solar system view is rebuilt from scratch.
         SceneOrchestratorScriptRef.AddHQSolarSystemOverlayToBaseScreen(
             true, 1);
     }
