@@ -141,7 +141,7 @@ public class PublicAffairsAndMuseumTests
 	{
 		string season = EndSeason + "click OKButton\nshow\n";
 		// The second season opens with two budget messages.
-		string[] shows = Play(NewGame("NASASandboxButton") + FirstTurnPopups + "show\n" + EndSeason + "click OKButton\n" + season + string.Concat(Enumerable.Repeat(season, 5))
+		string[] shows = Play(NewGame("NASASandboxButton") + FirstTurnPopups + "show\n" + EndSeason + "click OKButton\nclick OKButton\nshow\n" + string.Concat(Enumerable.Repeat(season, 5))
 			+ "click WMGVNMTButtonER\nshow\nclick InGameBackButtonER\n" + season + "click WMGVNMTButtonER\nshow\n");
 		Assert.Contains("DateValueLabel \"Q3.1956\"", shows[7]);
 		Assert.Contains("FundsAndExpendituresMessageLabel \"Not enough data yet for historical statistics.\"", shows[7]);
