@@ -36,6 +36,7 @@ public class AmbientMusicManager : MonoBehaviour
 		AudioController.SetCategoryVolume("Navigation", value);
 		AudioController.SetCategoryVolume("MissionAnimationsThemes", value);
 		
+		_musicVolumeValue = value;
 		PlayerPrefs.SetFloat("Music Volume", value);
 	}
 	
@@ -132,8 +133,8 @@ public class AmbientMusicManager : MonoBehaviour
 		// tracks of the removed category.
 		_insertedAudioIDsInNavigationCategory.Clear();
 		AudioController.NewCategory("Navigation");
-		// The new category starts from _musicVolumeValue, which is set only by
-		// InitializeAudioSettingsFromPlayerPrefs.
+		// The new category starts from _musicVolumeValue, the last music volume set through
+		// SetMusicVolume.
 		AudioController.SetCategoryVolume("Navigation", _musicVolumeValue);
 	}
 	
