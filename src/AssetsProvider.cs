@@ -428,9 +428,15 @@ public class AssetsProvider : MonoBehaviour
 				assetsNamesThatStartWithMatches.RemoveAll(o => o.Contains("-NASA"));
 			}
 
+			if (assetsNamesThatStartWithMatches.Count == 0)
+			{
+				Debug.LogError ("Cannot find any image for " + newsItemTypePlusOptionalSpaceAgencySuffix);
+				return;
+			}
+
 			// look for one in the returned file names to determine the one to load 
 			assetsNamesThatStartWithMatches.Shuffle (spmRandom);
-			// If the filter removed every match, the list is empty here and indexing it throws.
+			// The filter left at least one match, so the list is not empty here.
 			string assetName = assetsNamesThatStartWithMatches[0];
 			// Each news item image is its own bundle in the "News Items" folder, and the texture
 			// inside it has the same name as the file.
