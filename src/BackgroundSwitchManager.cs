@@ -65,16 +65,16 @@ public class BackgroundSwitchManager : MonoBehaviour
 			
 			if(SwitchBackgroundsRandomly)
 			{
-				// Loops forever if BackgroundsNames holds a single name, since no other index
-				// exists.
+				// Keeps drawing until a different index comes up, unless BackgroundsNames holds
+				// no other index.
 				do
 				{
 					imageIndex = UnityEngine.Random.Range(0, BackgroundsNames.Length);
-				} while (imageIndex == lastImageIndex);
+				} while (imageIndex == lastImageIndex && BackgroundsNames.Length > 1);
 			}
 			else
 			{
-				if(++imageIndex == BackgroundsNames.Length)
+				if(++imageIndex >= BackgroundsNames.Length)
 				{
 					imageIndex = 0;
 				}
