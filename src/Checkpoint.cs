@@ -16,9 +16,9 @@ public class Checkpoint
 	public void Load(XmlNode xmlNode)
 	{
 		XmlElement xmlElement = xmlNode as XmlElement;
-		// float.Parse uses the current culture, so a decimal separator in the script must match
-		// it.
-		this.RelativeTime = float.Parse (xmlNode.Attributes ["RelativeTime"].InnerText);
+		// float.Parse uses the invariant culture, so the script must use a dot as the decimal
+		// separator.
+		this.RelativeTime = float.Parse (xmlNode.Attributes ["RelativeTime"].InnerText, System.Globalization.CultureInfo.InvariantCulture);
 		// An empty string means the checkpoint has no goal requirement.
 		this.GoalIDRequirement = xmlElement.HasAttribute ("GoalIDRequirement") ? xmlNode.Attributes ["GoalIDRequirement"].InnerText : string.Empty;
 
