@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Xml;
 
 /// <summary>
@@ -23,7 +24,7 @@ public class GlobalIDAmountAndDateRecord
     {
         XmlElement xmlElement = doc.CreateElement("GlobalIDAmountAndDateRecord");
         xmlElement.SetAttribute("GlobalID", this.GlobalID.ToString());
-        xmlElement.SetAttribute("Amount", this.Amount.ToString());
+        xmlElement.SetAttribute("Amount", this.Amount.ToString(CultureInfo.InvariantCulture));
         xmlElement.SetAttribute("Year", this.Year.ToString());
         xmlElement.SetAttribute("Period", this.Period.ToString());
         return xmlElement;
@@ -32,7 +33,7 @@ public class GlobalIDAmountAndDateRecord
     public void LoadData(XmlNode xmlNode)
     {
         this.GlobalID = int.Parse(xmlNode.Attributes["GlobalID"].InnerText);
-        this.Amount = float.Parse(xmlNode.Attributes["Amount"].InnerText);
+        this.Amount = float.Parse(xmlNode.Attributes["Amount"].InnerText, CultureInfo.InvariantCulture);
         this.Year = int.Parse(xmlNode.Attributes["Year"].InnerText);
         this.Period = int.Parse(xmlNode.Attributes["Period"].InnerText);
     }
