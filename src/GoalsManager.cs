@@ -492,9 +492,8 @@ public class GoalsManager : CoreManager
         // Load Goals achievement info
         _goalsAchievementInfoLists.Clear();
 
-        // Clearing and rebuilding means only goals present in the save get a list. A goal added to
-        // the data files after the save was made has no list, so its achievements are neither
-        // counted nor recorded until Initialize runs again.
+        // Clearing and rebuilding gives each goal present in the save its list. A goal added to
+        // the data files after the save was made gets an empty list after the loop below.
         System.Xml.XmlNodeList goalAchievementInfoListNodeList = xmlNodeGoalsManager.SelectNodes("GoalsAchievementInfoLists/GoalAchievementInfoList");
 
         foreach (System.Xml.XmlNode goalAchievementInfoListNode in goalAchievementInfoListNodeList)
@@ -511,6 +510,14 @@ public class GoalsManager : CoreManager
                 GoalAchievementInfo gai = new GoalAchievementInfo();
                 gai.LoadData(goalAchievementInfoNode);
                 gaiList.Add(gai);
+            }
+        }
+
+        foreach (KeyValuePair<string, Goal> pair in _goals)
+        {
+            if (!_goalsAchievementInfoLists.ContainsKey(pair.Key))
+            {
+                _goalsAchievementInfoLists.Add(pair.Key, new List<GoalAchievementInfo>());
             }
         }
         // End: Load Goals achievement info        
