@@ -45,9 +45,14 @@ public class HQOpnRckPgmOpnPgmButtonER : WidgetEventReceiver {
     }
 
     private void OnGoToRocketManagementYesButtonClicked() {
-        // Only the mission-component list overlay's path is used here; its HQMsnCnfgsOverlay may
-        // be null, so the rocket is assigned only when one exists.
-        HQMsnCnfgsOverlay hqMsnCnfgsOverlay = HQMngeMsnCmpEntry.HQOpnRckPgmMngeMsnCmpListOverlay.HQMsnCnfgsOverlay;
+        // The owning mission configuration overlay is found through whichever list overlay is set;
+        // it may be null, so the rocket is assigned only when one exists.
+        HQMsnCnfgsOverlay hqMsnCnfgsOverlay = null;
+        if ( HQMngeMsnCmpEntry.HQOpnRckPgmMngeMsnCmpListOverlay != null ) {
+            hqMsnCnfgsOverlay = HQMngeMsnCmpEntry.HQOpnRckPgmMngeMsnCmpListOverlay.HQMsnCnfgsOverlay;
+        } else if ( HQMngeMsnCmpEntry.HQMsnCnfgsRocketListOverlay != null ) {
+            hqMsnCnfgsOverlay = HQMngeMsnCmpEntry.HQMsnCnfgsRocketListOverlay.HQMsnCnfgsOverlay;
+        }
         if ( hqMsnCnfgsOverlay != null ) {
             hqMsnCnfgsOverlay.SetRocket(HQMngeMsnCmpEntry.LaunchIndex, HQMngeMsnCmpEntry.MissionComponentID);
         }
