@@ -97,13 +97,12 @@ public class HQSchedMissionButtonER : WidgetEventReceiver {
             int numEmployeesMissionConfigurationsInProgress = player.GetNumEmployeesRequiredForMissionsInProgress(GameWorldScriptRef.MissionsConfigurationsManagerRef, GameWorldScriptRef.MissionAssignmentsManagerRef, GameWorldScriptRef.MissionsSimulationsManagerRef, GameWorldScriptRef.GoalsManagerRef, PersonnelManager.EmployeeTypeT.MISSIONCONTROL, false);
             int numEmployeesMissionConfigurationsScheduled = player.GetNumEmployeesRequiredForScheduledMissions(GameWorldScriptRef.MissionsConfigurationsManagerRef, GameWorldScriptRef.MissionAssignmentsManagerRef, PersonnelManager.EmployeeTypeT.MISSIONCONTROL);
             int numEmployeesMissionConfigScheduledOrInProgress =  numEmployeesMissionConfigurationsInProgress + numEmployeesMissionConfigurationsScheduled;
-            int numInTrainingMCs = player.GetPersonnelUnavailableCount(PersonnelManager.EmployeeTypeT.MISSIONCONTROL);
             int totalNumMCs = player.GetPersonnelAvailableOrAssignedCount(PersonnelManager.EmployeeTypeT.MISSIONCONTROL);
             // Free flight controllers equal staff minus those committed to in-progress and
-            // scheduled missions, minus those in training. For example, 10 total, 3 in progress, 2
-            // scheduled and 1 training leaves 4. The result can go negative, and then the
-            // comparison below simply fails.
-            int availableMCs = totalNumMCs - numEmployeesMissionConfigScheduledOrInProgress - numInTrainingMCs;
+            // scheduled missions. Staff in training are already excluded from the total. For
+            // example, 10 total, 3 in progress and 2 scheduled leaves 5. The result can go
+            // negative, and then the comparison below simply fails.
+            int availableMCs = totalNumMCs - numEmployeesMissionConfigScheduledOrInProgress;
 
             // Retrieving astronauts
             int numAstronautsRequired = HQMsnCnfgsOverlay.NumAstronautsRequired;
