@@ -1,6 +1,8 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Threading;
 using System.Xml;
 
 public class MissionAnimation {
@@ -200,18 +202,25 @@ public class MissionAnimation {
 			// The explosion clip is appended after every other clip, so it is always the last
 			// mission step loaded in season one.
 			scriptNames.Add ("Explosion_1");
-			// This flag is only ever set to true here. Nothing in this class sets it back to
-			// false.
+			// This flag is only ever set to true here. ResetInternalData sets it back to false
+			// at the start of each load.
 			_hasExplosionClipAtTheEnd = true;
 		}
 
 
         // Load the scripts one by one
-		for(int i = 0; i < scriptNames.Count; i++) {
-			Debug.Log("MissionAnimation: Loading script " + scriptNames[i]);
-			// Each script appends its mission steps to the shared list, so the load order decides
-			// the step indices.
-			LoadInner(scriptNames[i], texturesUsed, spaceAgency);
+		CultureInfo previousCulture = Thread.CurrentThread.CurrentCulture;
+		Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
+		try {
+			for(int i = 0; i < scriptNames.Count; i++) {
+				Debug.Log("MissionAnimation: Loading script " + scriptNames[i]);
+				// Each script appends its mission steps to the shared list, so the load order decides
+				// the step indices.
+				LoadInner(scriptNames[i], texturesUsed, spaceAgency);
+			}
+		}
+		finally {
+			Thread.CurrentThread.CurrentCulture = previousCulture;
 		}
 	}
 
@@ -369,9 +378,10 @@ public class MissionAnimation {
     // Reinitialize space animation
     //---------------------------------------------------------------
     private void ResetInternalData() {
-        // Only the mission step list is replaced. The required music and sound effect sets and the
-        // explosion flag are left as they are.
+        // The mission step list is replaced and the explosion flag is cleared. The required music
+        // and sound effect sets are left as they are.
         this._missionStepAnimationDataList = new List<MissionStepAnimationData>();
+        this._hasExplosionClipAtTheEnd = false;
     }
 
     //---------------------------------------------------------------
