@@ -35,7 +35,7 @@ public class MissionAssignmentsManager : CoreManager
         // once here, and UpdateLanguageChange does not rebuild them.
         missionAssignment.AssignmentsSlots[0] = new MissionAssignmentSlot(0, PersonnelManager.EmployeeTypeT.MISSIONCONTROL, gameWorld.GetCommonGameWorldOrUIString("BOOSTER"));
         missionAssignment.AssignmentsSlots[1] = new MissionAssignmentSlot(2, PersonnelManager.EmployeeTypeT.MISSIONCONTROL, gameWorld.GetCommonGameWorldOrUIString("SPACECRAFT_SYSTEMS"));
-        missionAssignment.AssignmentsSlots[2] = new MissionAssignmentSlot(1, PersonnelManager.EmployeeTypeT.MISSIONCONTROL, gameWorld.GetCommonGameWorldOrUIString("FLIGHT_DIRECTOR"));
+        missionAssignment.AssignmentsSlots[2] = new MissionAssignmentSlot(5, PersonnelManager.EmployeeTypeT.MISSIONCONTROL, gameWorld.GetCommonGameWorldOrUIString("FLIGHT_DIRECTOR"));
         // Flight-director slots are marked by their array index, so this index must point at the
         // FLIGHT_DIRECTOR entry above. Here that is 2, the last of the three slots. Reordering or
         // inserting slots means updating this index.

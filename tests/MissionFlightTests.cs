@@ -38,6 +38,7 @@ public class MissionFlightTests
 		Assert.Contains("PositionNameLabel \"Flight director\"", output);
 		Assert.Contains("PersonnelSlots1 [button] \"Spacecraft systems\" \"?\"", output);
 		Assert.Contains("PersonnelSlots2 [button] \"Flight director\" \"?\"", output);
+		Assert.Contains("Assigning employee to slot 2 which is a MISSIONCONTROL and uses skill index 5.", output);
 		Assert.Contains("Mission has been assembled | $9.0 Deducted from your funds", output);
 		Assert.Contains("MainSchedMsnNameLabel \"Pathfinder 1\"", output);
 		// The outcome shown is the simulation's record; from this seed the first satellite flies.
