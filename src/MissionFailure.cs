@@ -54,7 +54,7 @@ public class MissionFailure
     /// <summary>
     /// Translates into a log format
     /// </summary>
-    public string ToString()
+    public override string ToString()
     {
         string returnValue = _descriptionStringID + " (" + _description +") ";
         if (_skipToStepID >= 0)
