@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Xml;
 
 public class MissionStepMissionComponentGlitchInfluence
@@ -47,7 +48,7 @@ public class MissionStepMissionComponentGlitchInfluence
     {
         XmlElement xmlElement = doc.CreateElement("MissionStepMissionComponentGlitchInfluence");
         xmlElement.SetAttribute("ID", this._ID.ToString());
-        xmlElement.SetAttribute("InfluenceFactor", this._influenceFactor.ToString());
+        xmlElement.SetAttribute("InfluenceFactor", this._influenceFactor.ToString(CultureInfo.InvariantCulture));
         return xmlElement;
     }
 
@@ -55,6 +56,6 @@ public class MissionStepMissionComponentGlitchInfluence
     {
         // Throws if either attribute is missing or unparsable; there is no default value.
         this._ID = int.Parse(xmlNode.Attributes["ID"].InnerText);
-        this._influenceFactor = float.Parse(xmlNode.Attributes["InfluenceFactor"].InnerText);
+        this._influenceFactor = float.Parse(xmlNode.Attributes["InfluenceFactor"].InnerText, CultureInfo.InvariantCulture);
     }
 }
