@@ -134,13 +134,12 @@ public class MissionsConfigurationsManager : CoreManager {
 					// Registered before the cost scaling below because
 					// GetMissionConfigurationAverageDifficultyFactorAccrossAllSeasons looks the
 					// configuration up again through GetMissionConfiguration to read
-					// DurationInSeasons. That lookup is keyed by missionConfiguration.ID, while
-					// this entry is keyed by node position i, so it only resolves when the ID
-					// attribute equals the node's position in the script.
+					// DurationInSeasons. That lookup is keyed by node position i, the same key
+					// as this entry.
 					_missionsConfigurations.Add(new MissionConfigurationID(programCategory.Value.ID,program.Value.PgmID,i),missionConfiguration);
 					
 					// The details about the actual cost for the missions configurations will depend on the difficulty of the simulation
-					missionConfiguration.TotalCostForPayloads = Mathf.RoundToInt(missionConfiguration.TotalCostForPayloads * GetMissionConfigurationAverageDifficultyFactorAccrossAllSeasons(program.Value.PgmCtgID, program.Value.PgmID, missionConfiguration.ID, _missionsSimulationsManager));
+					missionConfiguration.TotalCostForPayloads = Mathf.RoundToInt(missionConfiguration.TotalCostForPayloads * GetMissionConfigurationAverageDifficultyFactorAccrossAllSeasons(program.Value.PgmCtgID, program.Value.PgmID, i, _missionsSimulationsManager));
 
 				}
 				
