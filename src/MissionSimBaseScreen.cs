@@ -969,7 +969,15 @@ public class MissionSimBaseScreen : UIScreenOrOverlay
 				{
 					Debug.Log("Fetching mission step: " + _currMissionStep.Name);
 
-					_currMissionStep = GameWorldScriptRef.MissionsSimulationsManagerRef.GetNextMissionStep(GamePlayerScriptRef.Player, out NextMissionStepToAnimate);
+					MissionStep nextMissionStep = GameWorldScriptRef.MissionsSimulationsManagerRef.GetNextMissionStep(GamePlayerScriptRef.Player, out NextMissionStepToAnimate);
+					// Every remaining step was skipped, so the mission ends on the step last played.
+					if (nextMissionStep == null)
+					{
+						NextMissionStepToAnimate = -1;
+						_missionIsOver = true;
+						return;
+					}
+					_currMissionStep = nextMissionStep;
 				}
 
 

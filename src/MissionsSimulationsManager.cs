@@ -5,6 +5,7 @@ using System.Text;
 using System.IO;
 using System.Xml;
 using System.Linq;
+using System.Globalization;
 
 public class MissionsSimulationsManager : CoreManager // Always from CoreManager
 {
@@ -228,10 +229,10 @@ public class MissionsSimulationsManager : CoreManager // Always from CoreManager
 
         // On failure
         missionNode = missionSimulationXmlDocument.SelectSingleNode("Mission/OnCancellation");
-        // Throws if OnCancellation or either attribute is missing. Parsing follows the current
-        // culture, so the float value depends on the machine's decimal separator.
+        // Throws if OnCancellation or either attribute is missing. Parsing uses the invariant
+        // culture, so the float value does not depend on the machine's decimal separator.
         mission.PrestigeDeductedOnCancellation = int.Parse(missionNode.Attributes["PrestigeDeductedOnFailure"].InnerText);
-        mission.FundsRestoredOnCancellation = float.Parse(missionNode.Attributes["FundsRestored"].InnerText);
+        mission.FundsRestoredOnCancellation = float.Parse(missionNode.Attributes["FundsRestored"].InnerText, CultureInfo.InvariantCulture);
 
         // Steps: Don't initialize steps outcomes here, gets initialized
         // everytime we try a mission after a failed attempt
@@ -365,7 +366,7 @@ public class MissionsSimulationsManager : CoreManager // Always from CoreManager
             // A step without a DifficultyFactor attribute counts as 1. For example, steps with no
             // attribute, 2.5 and 0.5 give a factor of 4 over 3 steps.
             difficultyFactor += (xmlNodeElem.HasAttribute("DifficultyFactor")?
-                float.Parse(xmlNodeElem.Attributes["DifficultyFactor"].InnerText): 1.0f);
+                float.Parse(xmlNodeElem.Attributes["DifficultyFactor"].InnerText, CultureInfo.InvariantCulture): 1.0f);
         }
         numSteps = missionNodes.Count;
     }
@@ -650,11 +651,16 @@ public class MissionsSimulationsManager : CoreManager // Always from CoreManager
     public MissionStep GetNextMissionStep(Player player, out int retrievedMsnStepIndex)
     {
         // Check if some step can be skipped
-        while (player.IsTaskAchieved(_mission.Steps[_nextMissionStepIndex].DoNotExecuteIfTaskAchievedID))
+        while (_nextMissionStepIndex < _mission.Steps.Count &&
+            player.IsTaskAchieved(_mission.Steps[_nextMissionStepIndex].DoNotExecuteIfTaskAchievedID))
         {
             _nextMissionStepIndex++;
         }
         retrievedMsnStepIndex = _nextMissionStepIndex;
+        if (_nextMissionStepIndex >= _mission.Steps.Count)
+        {
+            return (null);
+        }
         // Hands out a copy so that outcomes simulated on it do not touch the loaded step. The
         // outcome is recorded only through SetLastMissionStepOutcome.
         MissionStep missionStep = new MissionStep(_mission.Steps[_nextMissionStepIndex]);
