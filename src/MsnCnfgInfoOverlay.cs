@@ -268,6 +268,7 @@ public class MsnCnfgInfoOverlay : UIScreenOrOverlay {
 
     public void ShowMsnCnfgDetailsMicroDiagram(int currSeason) {
 		EnablePanelAndDisableTheRest (InformationPanelsT.MicroViewPanel);
+		_currSeason = currSeason;
 		SetRadioGroupButtonsActive(true);
 
         // Clears the previous step diagram before the one for this season is instantiated.
