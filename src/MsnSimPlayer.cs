@@ -536,7 +536,7 @@ public class MsnSimPlayer : MonoBehaviour
 				if (_imagesToAssetBundlesMappingTable.TryGetValue(texturePath, out assetBundleIndex))
 				{
 					Debug.Log("Texture path: " + texturePath + ". Asset bundle index: " + assetBundleIndex + ". Asset bundles count: " + _assetBundles.Count);
-					if (_assetBundles.Count > 0)
+					if ((assetBundleIndex >= 0) && (assetBundleIndex < _assetBundles.Count))
 					{
 						tex = _assetBundles[assetBundleIndex].Load(texturePath) as Texture;
 						if (tex == null)
