@@ -75,7 +75,7 @@ public class MuseumFallenAstronautsOverlay : UIScreenOrOverlay
         name = GameWorldScriptRef.GetCommonGameWorldOrUIString("FALLEN") + " ";
         string agency = GameWorldScriptRef.GetCommonGameWorldOrUIString("FLIGHT_CREW_TYPE_PLURAL-" + GamePlayerScriptRef.Player.SpaceAgency.ToString());
 
-        name = name + " " + GameWorldScriptRef.GetCommonGameWorldOrUIString("MEMORIAL_CENTRE");
+        name = name + agency + " " + GameWorldScriptRef.GetCommonGameWorldOrUIString("MEMORIAL_CENTRE");
         OverlayLabel.text = name;
         InGameBaseScreen inGameBaseScreen = SceneOrchestratorScriptRef.GetTopSceneBaseScreen(0).GetComponent<InGameBaseScreen>();
         inGameBaseScreen.RepositionBuildingAndScreenNamesTable();

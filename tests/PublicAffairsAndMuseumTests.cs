@@ -76,7 +76,7 @@ public class PublicAffairsAndMuseumTests
 		Assert.Equal(1, Player.GetFallenAstronautsCount());
 		Assert.Contains("NameLabel \"A. Sawyer\"\n        StatusLabel \"Status: Deceased\"", shows[0]);
 		Assert.Contains("FallenAstronautsButtonGO [button]", shows[0]);
-		Assert.Contains("OverlayLabel \"Fallen  Memorial centre\"", shows[1]);
+		Assert.Contains("OverlayLabel \"Fallen Astronauts Memorial centre\"", shows[1]);
 		Assert.Contains("AstronautNameLabel \"A. Sawyer\"", shows[1]);
 		Assert.Contains("AstronautDateLabel \"1956.Q1\"", shows[1]);
 		// The only one: neither previous nor next.
