@@ -77,7 +77,7 @@ public class PBEMManager : MonoBehaviour
 			serialNumber = "new";
 		uri += "serialNum=" + serialNumber;
 		uri += "&login=" + login;
-		uri += "&password=" + password;
+		uri += "&password=" + EscapeString(password);
 		
 		Debug.Log("Sending URI: " + RedactPasswordsForLog(uri));
 		WWW www = new WWW(uri);
@@ -109,7 +109,7 @@ public class PBEMManager : MonoBehaviour
 		uri += "&ProductID=0";		// Only one Product ID (i.e. game) per web site URI
 		uri += "&ChallengerSide=1";
 		if (!challengePassword.Equals(string.Empty))
-			uri += "&ChallengePassword=" + challengePassword;	
+			uri += "&ChallengePassword=" + EscapeString(challengePassword);	
 
 		string miscData = gameMode;
 		miscData += PBEMSeparator;
@@ -182,7 +182,7 @@ public class PBEMManager : MonoBehaviour
 		string uri;
 		GetWWWFormWithRequiredHeadersAndBaseURI("check_challenge_password.php?", out wwwForm, out wwwFormHeaders, out uri);
 		uri += "ChallengeID=" + challengeID;
-		uri += "&ChallengePassword=" + challengePassword;
+		uri += "&ChallengePassword=" + EscapeString(challengePassword);
 
 		Debug.Log("Sending URI: " + RedactPasswordsForLog(uri));
 
@@ -201,7 +201,7 @@ public class PBEMManager : MonoBehaviour
 		uri += "ChallengeID=" + challengeID;
 
 		if (!challengePasswd.Equals(string.Empty))
-			uri += "&ChallengePassword=" + challengePasswd;
+			uri += "&ChallengePassword=" + EscapeString(challengePasswd);
 
 		uri += "&PlayerSide=" + "2";
 		uri += "&PlayerNext=" + playerName;
@@ -708,6 +708,11 @@ public class PBEMManager : MonoBehaviour
 		{
 			Debug.LogError("WWW Error: " + uploadGameInstanceWWW.error);
 			ReportWWWError(uploadGameInstanceWWW.error, null, baseScreenForDisplayingResultsPopup);
+			// The failure is offered for a retry, like an error code returned by the server.
+			NotifyResults notifyResults = new NotifyResults(uploadGameInstanceWWW, false);
+			notifyResults.LastErrorCode = (int)WWWErrorCodeT.GeneralError;
+			notifyResults.LastErrorCodeString = "There's been a problem when attempting to contact the server.\nError returned: " + uploadGameInstanceWWW.error;
+			sceneOrchestrator.MultiplayerUploadComplete(notifyResults, this, baseScreenForDisplayingResultsPopup, _gameWorld);
 		}
 	}
 	#endregion

@@ -72,11 +72,11 @@ public class MultiplayerTests : IClassFixture<PBEMServerFixture>
 	{
 		GameSession.NewSaveFolder();
 		output = Play(GameSession.SaveFolder, "click MultiplayerButtonER\nclick NoButton\nclick RegisterButtonER\ntype LoginValueLabel " + login
-			+ "\ntype PasswordValueLabel secret1\ntype ConfirmPasswordValueLabel secret1\ntype EMailValueLabel " + login + "@example.com\nclick ActionButton\nshow\n");
+			+ "\ntype PasswordValueLabel secret+1\ntype ConfirmPasswordValueLabel secret+1\ntype EMailValueLabel " + login + "@example.com\nclick ActionButton\nshow\n");
 		return GameSession.SaveFolder;
 	}
 
-	private static string LogIn(string login, string password = "secret1", bool keepCredentials = false)
+	private static string LogIn(string login, string password = "secret+1", bool keepCredentials = false)
 	{
 		return "click MultiplayerButtonER\ntype LoginValueLabel " + login + "\ntype PasswordValueLabel " + password + "\n"
 			+ (keepCredentials ? "click SaveMPCredentialsCheckbox\n" : "") + "click ActionButton\n";
@@ -87,13 +87,13 @@ public class MultiplayerTests : IClassFixture<PBEMServerFixture>
 	{
 		string alice = "alice" + _id, bob = "bob" + _id, output;
 		string aliceFolder = Register(alice, out output), bobFolder = Register(bob, out output);
-		output = Play(aliceFolder, LogIn(alice, keepCredentials: true) + "click CreateChallengeButton\nclick FreeformButton\nclick NASAButton\ntype ChallengePasswordValueLabel abcd\n"
-			+ "type ChallengeConfirmPasswordValueLabel abcd\ntype GameCommentsValueLabel Good luck\nclick ActionButton\nshow\n");
+		output = Play(aliceFolder, LogIn(alice, keepCredentials: true) + "click CreateChallengeButton\nclick FreeformButton\nclick NASAButton\ntype ChallengePasswordValueLabel ab#cd\n"
+			+ "type ChallengeConfirmPasswordValueLabel ab#cd\ntype GameCommentsValueLabel Good luck\nclick ActionButton\nshow\n");
 		Assert.Contains("Multiplayer challenge successfully created", output);
 
 		// Bob joins the private challenge (a wrong password first), picks GSA and plays the first turn
 		output = Play(bobFolder, LogIn(bob) + "click JoinChallengeButton\nshow\nclick ActionButton\ntype PasswordField wxyz\nclick ActionButton\nshow\nclick OKButton\n"
-			+ "type PasswordField abcd\nclick ActionButton\nclick Option3Button\nshow\nclick OKButton\n" + FirstTurn);
+			+ "type PasswordField ab#cd\nclick ActionButton\nclick Option3Button\nshow\nclick OKButton\n" + FirstTurn);
 		Assert.Contains("GameCommentsLabel \"Good luck\"", output);
 		Assert.Contains("The password you entered is incorrect", output);
 		Assert.Contains("Play first turn as GSA", output);
@@ -132,7 +132,7 @@ public class MultiplayerTests : IClassFixture<PBEMServerFixture>
 		Register(carol, out output);
 		Assert.Contains("That username is already in use.", output);
 
-		output = Play(folder, LogIn(carol, "wrong1") + "show\nclick OKButton\ntype PasswordValueLabel secret1\nclick SaveMPCredentialsCheckbox\nclick ActionButton\nshow\n");
+		output = Play(folder, LogIn(carol, "wrong1") + "show\nclick OKButton\ntype PasswordValueLabel secret+1\nclick SaveMPCredentialsCheckbox\nclick ActionButton\nshow\n");
 		Assert.Contains("The username & password do not match.", output);
 		Assert.Contains("CreateChallengeButton", output.Substring(output.LastIndexOf("> show")));
 		output = Play(folder, "click MultiplayerButtonER\nshow\n");
@@ -146,7 +146,7 @@ public class MultiplayerTests : IClassFixture<PBEMServerFixture>
 		string dave = "dave" + _id, output;
 		string folder = Register(dave, out output);
 		output = Play(folder, LogIn(dave) + "click CreateChallengeButton\nclick FreeformButton\nclick GSAButton\nclick ColdWarButton\nclick ActionButton\nshow\nclick OKButton\n"
-			+ "click SovietButton\ntype ChallengePasswordValueLabel abcd\ntype ChallengeConfirmPasswordValueLabel abce\nclick ActionButton\nshow\nclick OKButton\n"
+			+ "click SovietButton\ntype ChallengePasswordValueLabel ab#cd\ntype ChallengeConfirmPasswordValueLabel abce\nclick ActionButton\nshow\nclick OKButton\n"
 			+ "type ChallengeConfirmPasswordValueLabel abc\ntype ChallengePasswordValueLabel abc\nclick ActionButton\nshow\nclick OKButton\n"
 			+ "type ChallengeConfirmPasswordValueLabel \"\"\ntype ChallengePasswordValueLabel \"\"\nclick ActionButton\nclick OKButton\n"
 			+ "click CreateChallengeButton\nclick FreeformButton\nclick NASAButton\nclick ActionButton\nclick OKButton\n"
