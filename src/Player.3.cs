@@ -658,9 +658,9 @@ public partial class Player
 		schedMsn.ScheduledMissionState = ScheduledMissionStateT.SCHED_MSN_STATE_CANCELLED;
 		
 		_scheduledNonCancelledMissions.RemoveAt(schedMsnIndex);
-		// The period record's mission list is removed at the same index as the live list, which
-		// relies on both lists holding the same missions in the same order.
-		GetLastPeriodRecord().ScheduledNonCancelledMissions.RemoveAt(schedMsnIndex);
+		// The period record's copy of the mission is removed by its ID, since that list may not
+		// hold the same missions in the same order as the live list.
+		GetLastPeriodRecord().ScheduledNonCancelledMissions.RemoveAll(o => o.ID == schedMsnID);
 		_scheduledCancelledMissions.Add(schedMsn);
 		GetLastPeriodRecord().ScheduledCancelledMsns.Add(schedMsn);
 		// Rewinds the fetch cursor to the slot the cancelled mission occupied, so the mission that
