@@ -846,7 +846,7 @@ public partial class Player
 					// otherwise it get the required people for the next season
 					else
 					{
-						effectiveCurrSeason = missionInProgress.CurrSeason;
+						effectiveCurrSeason = missionInProgress.CurrSeason + 1;
 					}
 				}
 				// otherwise the flow got redirect to random outcomes or success percentage mini game
