@@ -7,11 +7,9 @@ public partial class Player
 {
 	public void ClearTasksAchieved(List<string> taskAchievedList)
     {
-		// The argument list is never read; every entry in _tasksAchieved is removed.
-		// ClearTaskAchieved removes from the same list being iterated by ForEach, which throws
-		// once the list changes during enumeration.
-		_tasksAchieved.ForEach(o => {
-            ClearTaskAchieved(o.ID);
+		// Every entry in _tasksAchieved whose ID is in the argument list is removed.
+		taskAchievedList.ForEach(o => {
+            ClearTaskAchieved(o);
         });
     }
 
@@ -56,9 +54,8 @@ public partial class Player
 
 	private void UpdateAchievedTasksPeriodsRemaining()
 	{
-		// The counter is incremented here while removal needs it at zero or below, so only tasks
-		// whose remaining count starts negative ever reach zero and drop out.
-		_tasksAchieved.ForEach(x => x.ActivePeriodsRemaining++);
+		// The counter is decremented here, and a task drops out once it reaches zero or below.
+		_tasksAchieved.ForEach(x => x.ActivePeriodsRemaining--);
 
 		// RemoveAll runs after the whole update so every task is adjusted once before any is
 		// dropped.
