@@ -40,15 +40,15 @@ public class ProgramID {
 
     public bool Equals(ProgramID obj) {
         return (obj != null &&
-            PgmCtgID.Equals(obj.PgmCtgID) && PgmID.Equals(obj.PgmID));
+            string.Equals(PgmCtgID, obj.PgmCtgID) && string.Equals(PgmID, obj.PgmID));
     }
 
     /// <summary>
-    /// Both parts must be non-null here and in Equals. Equal IDs have equal parts, so they get
+    /// Either part may be null here and in Equals. Equal IDs have equal parts, so they get
     /// equal hashes.
     /// </summary>
     public override int GetHashCode() {
-        return _pgmCtgID.GetHashCode() + _pgmID.GetHashCode();
+        return (_pgmCtgID == null ? 0 : _pgmCtgID.GetHashCode()) + (_pgmID == null ? 0 : _pgmID.GetHashCode());
     }
 
     #region Load / Save methods
