@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Xml;
@@ -194,10 +195,10 @@ public class ProgramsManager : CoreManager
 			// Enum.Parse accepts either the enum member name or its numeric value. Case counts,
 			// and an unknown value throws.
 			program.SpaceAgency = (SpaceAgencyT)Enum.Parse(typeof(SpaceAgencyT), programNode.Attributes["SpaceAgency"].InnerText);
-			// float.Parse uses the current culture. On a culture whose decimal separator is a
-			// comma, a script value such as "1.5" is read differently or fails to parse.
-			program.OpeningCost = float.Parse(programNode.Attributes["OpeningCost"].InnerText);
-			program.MaintenanceCost = float.Parse(programNode.Attributes["MaintenanceCost"].InnerText);
+			// float.Parse uses the invariant culture, so a script value such as "1.5" is read the
+			// same way on every system.
+			program.OpeningCost = float.Parse(programNode.Attributes["OpeningCost"].InnerText, CultureInfo.InvariantCulture);
+			program.MaintenanceCost = float.Parse(programNode.Attributes["MaintenanceCost"].InnerText, CultureInfo.InvariantCulture);
 			
 			if(programNode.HasChildNodes)
 			{
@@ -209,7 +210,7 @@ public class ProgramsManager : CoreManager
 						foreach(XmlNode deductionNode in childNode.ChildNodes)
 						{
 							string deductedPgmID       = deductionNode.Attributes["PgmID"].InnerText;
-							float  deductionFactor     = float.Parse(deductionNode.Attributes["DeductionFactor"].InnerText);
+							float  deductionFactor     = float.Parse(deductionNode.Attributes["DeductionFactor"].InnerText, CultureInfo.InvariantCulture);
 							program.AddOpeningCostDeduction(deductedPgmID, deductionFactor);
 						} //foreach
 					} //if
