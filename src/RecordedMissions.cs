@@ -598,7 +598,7 @@ public class MissionStep  {
 		// An explosion is shown only for LAUNCH or ASCENT steps that involve no astronauts. TypeID
 		// stays unset when the XML has no TypeID attribute.
 		if ( MsnStepsAstronautsInvolvements.Count == 0 ) {
-			if ( TypeID.Equals("LAUNCH") || TypeID.Equals("ASCENT")  ) { return true; }
+			if ( TypeID == "LAUNCH" || TypeID == "ASCENT"  ) { return true; }
 		}
 
 		return false;
