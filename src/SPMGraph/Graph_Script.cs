@@ -179,9 +179,8 @@ namespace SPMGraph
 			_yIncrementWhenDrawingGrid = (float)((_windowSize.y - _topBorder) / _rows);
 			_yIncrementWhenDrawingLabels = (float)((_windowSize.y - _topBorder) / _rows);
 			// Integer division: with 100 rows and 5 visible rows, a horizontal line is drawn every
-			// 20 rows. Fewer rows than numRowsInGraph gives 0, and MakeGrid's loop then never
-			// advances.
-			_spacingWhenDrawingGrid = _rows / numRowsInGraph;
+			// 20 rows. Fewer rows than numRowsInGraph gives a line on every row.
+			_spacingWhenDrawingGrid = Mathf.Max(1, _rows / numRowsInGraph);
 			_spacingWhenDrawingLabels = (int)((_minMaxYForLabels.y - _minMaxYForLabels.x) / numRowsInGraph);
 		
 			MakeGrid(_rows, _columns);
@@ -229,7 +228,7 @@ namespace SPMGraph
 		private void MakeGrid(int rows, int cols)
 		{
 			// make a grid
-			Vector2[] gridPoints = new Vector2[(rows * cols) * 2];
+			Vector2[] gridPoints = new Vector2[(cols + 1) * 2 + (rows / _spacingWhenDrawingGrid + 1) * 2];
 			_gridLine = new VectorLine("Grid", gridPoints, null, 1);
 			// Bar width fills the window width after one gap pixel per column, e.g. 400 px and 40
 			// columns give 9 px.
