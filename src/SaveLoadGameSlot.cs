@@ -90,7 +90,7 @@ public class SaveLoadGameSlot : MonoBehaviour
         string windowsPath = allAutoSaveFiles[allAutoSaveFiles.Length - autoSaveFileOrder];
         {
             if (File.Exists(windowsPath))
-                FileExists(windowsPath, autoSaveFileOrder, true);
+                if (!FileExists(windowsPath, autoSaveFileOrder, true)) FileDoesNotExist();
          }
     }
 
