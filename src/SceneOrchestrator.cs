@@ -1376,6 +1376,7 @@ public class SceneOrchestrator : MonoBehaviour {
 	public void MultiplayerUploadComplete(PBEMManager.NotifyResults notifyResults, PBEMManager pbemManager, string baseScreenForDisplayingResultsPopup, GameWorld gameWorld) {
 		
 		_pbemManager = pbemManager;
+		_gameWorld = gameWorld;
 		string popUpMessage = string.Empty;
 		if(notifyResults.LastErrorCode == 0) {
 			
@@ -1457,7 +1458,7 @@ public class SceneOrchestrator : MonoBehaviour {
 		
 		yield return StartCoroutine(PerformFadeOutEffect(0));
 		yield return StartCoroutine(ChangeSceneInGameScreenInner());
-		AddHirePersonnelOverlayToBaseScreen(PersonnelManager.EmployeeTypeT.SET);
+		AddHirePersonnelOverlayToBaseScreen(employeeType);
 		// The building name is set only when one is given; an empty string leaves the base
 		// screen's name unchanged.
 		if(!buildingName.Equals(string.Empty)) {
