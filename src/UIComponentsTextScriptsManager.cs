@@ -10,6 +10,7 @@ public class UIComponentsTextScriptsManager : MonoBehaviour
 	#region Private Class Variables
 	private string _scriptsContainerName;
 	private string _scriptFilename;
+	private ScriptsManager.ScriptLocationType _scriptLocationType = ScriptsManager.ScriptLocationType.ApplicationDataPathFolder;
 
 	private TextScriptLoaderAlphaNumKey _stringsLoader;
 	private TextScriptsManager _textScriptsManager;
@@ -61,6 +62,7 @@ public class UIComponentsTextScriptsManager : MonoBehaviour
 
 		_scriptsContainerName = ScriptContainerName;
 		_scriptFilename = ScriptFileName;
+		_scriptLocationType = scriptLocationType;
 
 		string fileText = _textScriptsManager.GetScript(_scriptsContainerName, _scriptFilename, scriptLocationType);
 
@@ -82,13 +84,12 @@ public class UIComponentsTextScriptsManager : MonoBehaviour
 	{
 		if (_stringsLoader == null)
 		{
-			// On reload the file is always read from ApplicationDataPathFolder, whatever location
-			// was given at setup.
+			// On reload the file is read from the location given at setup.
 			_stringsLoader = new TextScriptLoaderAlphaNumKey(
 				_textScriptsManager.GetScript(
 					_scriptsContainerName,
 					_scriptFilename,
-					ScriptsManager.ScriptLocationType.ApplicationDataPathFolder), _scriptFilename);
+					_scriptLocationType), _scriptFilename);
 		}
 
 		return _stringsLoader.GetString(Key);
