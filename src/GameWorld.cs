@@ -268,6 +268,9 @@ public class GameWorld : MonoBehaviour {
 	// Use this for initialization
 	void Awake () {
 		Debug.Log("GameWorld Awake called at: " + Time.realtimeSinceStartup);
+		// The data scripts and saves write numbers with a dot, so they are read and written the same
+		// way whatever the machine's culture.
+		System.Threading.Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
 	
 		// Retrieve the *Managers scripts that are attached to the GameObjects
 		_dataScriptsManager = gameObject.GetComponent<DataScriptsManager>();

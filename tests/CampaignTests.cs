@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Xml;
@@ -48,7 +49,11 @@ public class CampaignTests
 	public void TheRivalTakesItsStartingBranchFromTheSeedAndAdvancesEachSeason()
 	{
 		GameSession.NewSaveFolder();
+		// Played on a machine whose culture writes decimals with a comma: the data's probabilities read the same.
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		string output = GameSession.Play(NewGame("NASACampaignButton") + EndSeason + SecondTurnPopups + EndSeason + "click PAOButton\nwait 1\nclick GoalsComparisonButton\nwait 1\nshow\n");
+		CultureInfo.CurrentCulture = culture;
 		string[] news = output.Split("ETInterseasonOverlay\n").Skip(1).ToArray();
 		Assert.Contains("Opposing faction opened programs: | Sokol", news[0]);
 		Assert.Contains("Opposing faction successful goals: | First Crewed Flight", news[1]);
