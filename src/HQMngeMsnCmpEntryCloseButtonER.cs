@@ -17,7 +17,15 @@ public class HQMngeMsnCmpEntryCloseButtonER : WidgetEventReceiver
         // rebuilt list no longer shows it.
         GamePlayerScriptRef.Player.CloseRocketProgram(HQMngeMsnCmpEntry.MissionComponentID);
         SceneOrchestratorScriptRef.RemoveTopmostOverlay();
-        HQMngeMsnCmpEntry.HQOpnRckPgmMngeMsnCmpListOverlay.ForceRefreshScreen();
+        // The entry belongs to one of the two rocket lists; the other list overlay is null.
+        if (HQMngeMsnCmpEntry.HQOpnRckPgmMngeMsnCmpListOverlay != null)
+        {
+            HQMngeMsnCmpEntry.HQOpnRckPgmMngeMsnCmpListOverlay.ForceRefreshScreen();
+        }
+        else if (HQMngeMsnCmpEntry.HQMsnCnfgsRocketListOverlay != null)
+        {
+            HQMngeMsnCmpEntry.HQMsnCnfgsRocketListOverlay.ForceRefreshScreen();
+        }
     }
 
     private void OnCloseRocketProgramNoButtonClicked()
