@@ -96,6 +96,20 @@ public class HeadquartersTests
 	}
 
 	[Fact]
+	public void ARocketProgramIsClosedAndOpenedFromAConfigurationsRocketListAndLeadsToItsManagementScreen()
+	{
+		string output = GameSession.Play(ToSeasonTwo + "click HQButton\n" + OpenPathfinder + "click 000\nclick YesButton\nclick OpenRocketProgramButtonGO\nclick YesButton\nclick NoButton\n"
+			+ "click 000\nclick CloseProgramButton\nclick YesButton\nshow\nclick OpenRocketProgramButtonGO 2\nclick YesButton\nclick YesButton\nshow\n");
+		string list = Tail(output, "click CloseProgramButton");
+		Assert.Contains("OpenRocketProgramButtonGO [button] \"Open rocket program for $20 and assign it to the rocket slot.\"", list);
+		Assert.False(Player.GetMissionComponent("SPARROW").IsActive);
+		string management = Tail(output, "click YesButton");
+		Assert.Contains("HQMngeMsnCmpsListOverlay", management);
+		Assert.Contains("NameLabel \"Eagle rocket (Human rated rockets)\"", management);
+		Assert.True(Player.GetMissionComponent("EAGLE").IsActive);
+	}
+
+	[Fact]
 	public void AFixedCostsReductionAndAnRAndDSetbackScaleCostsAndResearchUntilTheirSeasonsRunOut()
 	{
 		GameSession.NewSaveFolder();
