@@ -7,6 +7,34 @@ public partial class Player
 {
 #region Save and Load methods
 
+	// A slot whose employee records no free slot of the list takes the first empty one.
+	private void PutAssignmentsBackInTheirSlots(List<MissionPersonnelAssignmentSlot> slots)
+	{
+		List<MissionPersonnelAssignmentSlot> filledSlots = slots.FindAll(o => o != null);
+		List<MissionPersonnelAssignmentSlot> unplacedSlots = new List<MissionPersonnelAssignmentSlot>();
+		for (int i = 0; i < slots.Count; i++)
+		{
+			slots[i] = null;
+		}
+		foreach (MissionPersonnelAssignmentSlot slot in filledSlots)
+		{
+			Employee employee = GetActiveEmployee(slot.EmployeeType, slot.EmployeeID);
+			int slotID = (employee != null) ? employee.SlotIDAssignedTo : -1;
+			if ((slotID >= 0) && (slotID < slots.Count) && (slots[slotID] == null))
+			{
+				slots[slotID] = slot;
+			}
+			else
+			{
+				unplacedSlots.Add(slot);
+			}
+		}
+		foreach (MissionPersonnelAssignmentSlot slot in unplacedSlots)
+		{
+			slots[slots.IndexOf(null)] = slot;
+		}
+	}
+
 	// Load variable values from a given XmlNode.
 	public void LoadData(XmlNode xmlNodePlayer)
 	{
@@ -197,6 +225,14 @@ public partial class Player
 			_personnelGroups[groupIndex].LoadData(nodePersonnelGroup);
 
 			groupIndex++;
+		}
+
+		// Saves hold only the filled slots of a mission, so each goes back to the slot that its
+		// employee records.
+		foreach (ScheduledMissionBase mission in _scheduledNonCancelledMissions.Concat(_missionsInProgress).Concat(_missionsScrubbedAndPostponedForXDays))
+		{
+			PutAssignmentsBackInTheirSlots(mission.AssignedFlightControllers);
+			PutAssignmentsBackInTheirSlots(mission.AssignedFlightCrew);
 		}
 
 		_dismissedEmployees.Clear();

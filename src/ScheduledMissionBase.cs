@@ -187,8 +187,8 @@ public class ScheduledMissionBase
         xmlElement.SetAttribute("NumFlightCrew", _assignedFlightCrew.Count.ToString());
 
         XmlNode xmlNodeFlightControllers = xmlElement.AppendChild(doc.CreateElement("FlightControllers"));
-        // Only filled slots are written, so slot positions are not kept: filled slots load first
-        // and the nulls are appended after them.
+        // Only filled slots are written: filled slots load first and the nulls are appended after
+        // them, and Player.LoadData then puts each back in the slot its employee records.
         for (int i = 0; i < _assignedFlightControllers.Count; i++)
         {
             if (_assignedFlightControllers[i] != null)

@@ -146,6 +146,17 @@ public class MissionFlightTests
 	}
 
 	[Fact]
+	public void AFlightDirectorAssignedAloneKeepsTheSlotThroughASaveAndLoad()
+	{
+		GameSession.NewSaveFolder();
+		string output = GameSession.Play(ToSeasonFour + ScheduleUncrewed + "click PersonnelSlots2\nclick EmployeeEntry\nclick BackButton\nclick BackButton\nclick LowerRightButton\n"
+			+ "click MenuButton\nclick SaveGameButton\nclick 0\nclick SaveButton\nclick MenuButton\nclick LoadGameButton\nclick 0\nclick LoadButton\nwait 2\nclick OKButton\n"
+			+ "click VABButton\nclick AssembleMissionButtonGO\nshow\n");
+		Assert.Contains("PersonnelSlots0 [button] \"Booster\" \"?\"", Tail(output, "> show"));
+		Assert.Matches("PersonnelSlots2 \\[button\\]\n\\s+RemoveButton \\[button\\]\n\\s+PositionNameLabel \"Flight director\"", Tail(output, "> show"));
+	}
+
+	[Fact]
 	public void CancellingAndScrubbingGiveBackTheCostAndTheControllers()
 	{
 		GameSession.NewSaveFolder();
