@@ -20,7 +20,7 @@ public class AllMissionFailuresForMissionStep
     /// <summary>
     /// Translates into a log format
     /// </summary>
-    public string ToString()
+    public override string ToString()
     {
         string returnValue = string.Empty;
         foreach (KeyValuePair<MissionStepOutcome.MissionStepOutcomeT, List<MissionFailure>> entry in MissionFailuresForMissionStep)

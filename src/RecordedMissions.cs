@@ -246,7 +246,7 @@ public class MissionFailures  {
 	}
 
 
-	public string ToString() {
+	public override string ToString() {
 
 		string str = string.Empty;
 
