@@ -7,7 +7,7 @@ using System.Xml;
 /// </summary>
 public class StartingBranchesOptionsGroup
 {
-	public List<StartingBranchesOption> StartingBranchesOptions = new List<StartingBranchesOption>();
+	public List<StartingBranchOption> StartingBranchesOptions = new List<StartingBranchOption>();
 
 	public StartingBranchesOptionsGroup()
 	{
@@ -17,9 +17,9 @@ public class StartingBranchesOptionsGroup
 	{
 		foreach (XmlNode startingBranchOptionNode in xmlNode.SelectNodes("StartingBranchOption"))
 		{
-			StartingBranchesOption startingBranchesOption = new StartingBranchesOption();
-			startingBranchesOption.Load(startingBranchOptionNode);
-			StartingBranchesOptions.Add(startingBranchesOption);
+			StartingBranchOption startingBranchOption = new StartingBranchOption();
+			startingBranchOption.Load(startingBranchOptionNode);
+			StartingBranchesOptions.Add(startingBranchOption);
 		}
 	}
 }
