@@ -15,14 +15,14 @@ public class REBUnexpectedCostAndNoLaunches : RandomAndDecisionEventBase
 	public override void Apply(GameWorld gameWorld, SPMRandom spmRandom, out string newsItemOutputMessage)
 	{
 		Player player = gameWorld.GamePlayerScriptRef.Player;
-		float num = spmRandom.RandomNext(0.07f, 0.15f);
-		float num2 = player.Funds * num;
-		player.SubstractFromFunds(num2);
+		float fundsShareLost = spmRandom.RandomNext(0.07f, 0.15f);
+		float fundsLost = player.Funds * fundsShareLost;
+		player.SubstractFromFunds(fundsLost);
 		// Takes the funds and also sets next season's launch limit to zero.
 		player.MaxNumLaunchesAllowedNextSeason = 0;
-		string commonGameWorldOrUIString = gameWorld.GetCommonGameWorldOrUIString("MAJOR_ACCIDENT_VAB");
-		string text = StringsFormatter.GetMoneyFormattedStringOneDecimalPlace(num2);
-		string commonGameWorldOrUIString2 = gameWorld.GetCommonGameWorldOrUIString("PAID_AND_NO_LAUNCHES");
-		newsItemOutputMessage = commonGameWorldOrUIString + " " + text + " " + commonGameWorldOrUIString2 + ".";
+		string accidentText = gameWorld.GetCommonGameWorldOrUIString("MAJOR_ACCIDENT_VAB");
+		string fundsLostText = StringsFormatter.GetMoneyFormattedStringOneDecimalPlace(fundsLost);
+		string noLaunchesText = gameWorld.GetCommonGameWorldOrUIString("PAID_AND_NO_LAUNCHES");
+		newsItemOutputMessage = accidentText + " " + fundsLostText + " " + noLaunchesText + ".";
 	}
 }
