@@ -14,17 +14,17 @@ public class REBPrestigeDrop : RandomAndDecisionEventBase
 	public override void Apply(GameWorld gameWorld, SPMRandom spmRandom, out string newsItemOutputMessage)
 	{
 		Player player = gameWorld.GamePlayerScriptRef.Player;
-		float num = spmRandom.RandomNext(4f, 10f);
+		float percentageLost = spmRandom.RandomNext(4f, 10f);
 		// Truncated to an int: 50 points at 9% gives 4.5, which becomes 4.
-		int num2 = (int)((float)player.PrestigePoints * num / 100f);
-		player.SubstractFromPrestigePoints(num2);
+		int prestigePointsLost = (int)(player.PrestigePoints * percentageLost / 100f);
+		player.SubstractFromPrestigePoints(prestigePointsLost);
 		if (player.SpaceAgency == SpaceAgencyT.GSA || player.SpaceAgency == SpaceAgencyT.NASA)
 		{
-			newsItemOutputMessage = gameWorld.GetCommonGameWorldOrUIString("DISGRUNTLED_EMPLOYEE_MEDIA") + " " + num2 + " " + gameWorld.GetCommonGameWorldOrUIString("PRESTIGE_POINTS_LOWERCASE") + ".";
+			newsItemOutputMessage = gameWorld.GetCommonGameWorldOrUIString("DISGRUNTLED_EMPLOYEE_MEDIA") + " " + prestigePointsLost + " " + gameWorld.GetCommonGameWorldOrUIString("PRESTIGE_POINTS_LOWERCASE") + ".";
 		}
 		else
 		{
-			newsItemOutputMessage = gameWorld.GetCommonGameWorldOrUIString("IRREGULARITIES_PRESTIGE_DROP") + " " + num2 + " " + gameWorld.GetCommonGameWorldOrUIString("PRESTIGE_POINTS_LOWERCASE") + ".";
+			newsItemOutputMessage = gameWorld.GetCommonGameWorldOrUIString("IRREGULARITIES_PRESTIGE_DROP") + " " + prestigePointsLost + " " + gameWorld.GetCommonGameWorldOrUIString("PRESTIGE_POINTS_LOWERCASE") + ".";
 		}
 	}
 }
