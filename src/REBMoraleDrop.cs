@@ -12,8 +12,7 @@ public class REBMoraleDrop : RandomAndDecisionEventBase
 	{
 		Player player = gameWorld.GamePlayerScriptRef.Player;
 		// Checks for a failed mission in the last one period, which matches the constant above.
-		bool flag = player.HasThereBeenAMissionWithXOutcomeInTheLastNPeriods(MissionOutcomeT.MISSION_OUTCOME_FAILURE, 1);
-		return flag;
+		return player.HasThereBeenAMissionWithXOutcomeInTheLastNPeriods(MissionOutcomeT.MISSION_OUTCOME_FAILURE, MaxNumberOfSeasonsWhereLastMissionFailureOccurred);
 	}
 
 	public override void Apply(GameWorld gameWorld, SPMRandom spmRandom, out string newsItemOutputMessage)
@@ -24,9 +23,9 @@ public class REBMoraleDrop : RandomAndDecisionEventBase
 		int mFADelta = -spmRandom.RandomNext(10, 20);
 		// Only the first type in the shuffled list is affected.
 		player.ApplyMoraleAdjustmentToPersonnelGroup(shuffledListOfEmployeeTypes[0], mFADelta);
-		string text = StringsFormatter.GetPercentageFormatterStringNoFractionalPart(-mFADelta);
-		string commonGameWorldOrUIString = gameWorld.GetCommonGameWorldOrUIString("DUE_TO_RECENT_FAILURES");
-		string commonGameWorldOrUIString2 = gameWorld.GetCommonGameWorldOrUIString("MORALE_DROP_OF");
-		newsItemOutputMessage = commonGameWorldOrUIString + " " + PersonnelManager.GetEmployeeGroupTypeAsString(shuffledListOfEmployeeTypes[0], gameWorld, player.SpaceAgency) + " " + commonGameWorldOrUIString2 + " " + text + ".";
+		string moraleDropText = StringsFormatter.GetPercentageFormatterStringNoFractionalPart(-mFADelta);
+		string recentFailuresText = gameWorld.GetCommonGameWorldOrUIString("DUE_TO_RECENT_FAILURES");
+		string moraleDropOfText = gameWorld.GetCommonGameWorldOrUIString("MORALE_DROP_OF");
+		newsItemOutputMessage = recentFailuresText + " " + PersonnelManager.GetEmployeeGroupTypeAsString(shuffledListOfEmployeeTypes[0], gameWorld, player.SpaceAgency) + " " + moraleDropOfText + " " + moraleDropText + ".";
 	}
 }
