@@ -15,17 +15,16 @@ public class REGExtraFunding : RandomAndDecisionEventBase
 		Player player = gameWorld.GamePlayerScriptRef.Player;
 		// Needs a success within the last 4 periods and at least 6 seasons before the next budget
 		// review.
-		bool flag = player.HasThereBeenAMissionWithXOutcomeInTheLastNPeriods(MissionOutcomeT.MISSION_OUTCOME_SUCCESSFUL, 4);
-		int num = gameWorld.ComputeNumberOfSeasonsUntilNextBudgetReview(player);
-		bool flag2 = num >= 6;
-		return flag && flag2;
+		bool hadRecentSuccess = player.HasThereBeenAMissionWithXOutcomeInTheLastNPeriods(MissionOutcomeT.MISSION_OUTCOME_SUCCESSFUL, MaxNumberOfSeasonsWhereLastMissionSuccessOccurred);
+		int numberOfSeasonsUntilNextBudgetReview = gameWorld.ComputeNumberOfSeasonsUntilNextBudgetReview(player);
+		return hadRecentSuccess && numberOfSeasonsUntilNextBudgetReview >= MinNumberOfSeasonsUntilNextBudgetReview;
 	}
 
 	public override void Apply(GameWorld gameWorld, SPMRandom spmRandom, out string newsItemOutputMessage)
 	{
-		float num = spmRandom.RandomNext(7f, 16f);
+		float budgetIncreasePercentage = spmRandom.RandomNext(7f, 16f);
 		// The value passed is a percentage between 7 and 16, and it is shown as such.
-		gameWorld.ModifyCurrentBudgetPerSeason(num);
-		newsItemOutputMessage = gameWorld.GetCommonGameWorldOrUIString("RECENT_SUCCESSES_EXTRA_FUNDING") + " " + StringsFormatter.GetPercentageFormattedStringOneDecimalPlace(num) + ".";
+		gameWorld.ModifyCurrentBudgetPerSeason(budgetIncreasePercentage);
+		newsItemOutputMessage = gameWorld.GetCommonGameWorldOrUIString("RECENT_SUCCESSES_EXTRA_FUNDING") + " " + StringsFormatter.GetPercentageFormattedStringOneDecimalPlace(budgetIncreasePercentage) + ".";
 	}
 }
