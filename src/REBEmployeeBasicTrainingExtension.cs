@@ -17,19 +17,19 @@ public class REBEmployeeBasicTrainingExtension : RandomAndDecisionEventBase
 	public override bool AppliesToCurrentSituation(GameWorld gameWorld, SPMRandom spmRandom)
 	{
 		Player player = gameWorld.GamePlayerScriptRef.Player;
-		int num = 0;
+		int numInBasicTraining = 0;
 		// Types are tried in shuffled order, so the chosen group varies between runs while an
 		// empty group is simply skipped.
 		List<PersonnelManager.EmployeeTypeT> shuffledListOfEmployeeTypes = PersonnelManager.GetShuffledListOfEmployeeTypes(spmRandom);
-		foreach (PersonnelManager.EmployeeTypeT item in shuffledListOfEmployeeTypes)
+		foreach (PersonnelManager.EmployeeTypeT employeeType in shuffledListOfEmployeeTypes)
 		{
-			num = player.GetPersonnelInBasicTrainingCount(item);
-			if (num > 0)
+			numInBasicTraining = player.GetPersonnelInBasicTrainingCount(employeeType);
+			if (numInBasicTraining > 0)
 			{
-				_employeeTypeToApply = item;
-				// num is greater than zero here, so the index falls inside the basic-training
-				// list.
-				int index = spmRandom.RandomNext(num);
+				_employeeTypeToApply = employeeType;
+				// numInBasicTraining is greater than zero here, so the index falls inside the
+				// basic-training list.
+				int index = spmRandom.RandomNext(numInBasicTraining);
 				_employeeIDToApply = player.GetPersonnelInBasicTraining(_employeeTypeToApply)[index];
 				return true;
 			}
@@ -43,9 +43,9 @@ public class REBEmployeeBasicTrainingExtension : RandomAndDecisionEventBase
 		Employee activeEmployee = player.GetActiveEmployee(_employeeTypeToApply, _employeeIDToApply);
 		// Extends basic training by one.
 		activeEmployee.ExtendBasicTraining(1);
-		string commonGameWorldOrUIString = gameWorld.GetCommonGameWorldOrUIString("PERSONNEL_CANDIDATE");
-		string commonGameWorldOrUIString2 = gameWorld.GetCommonGameWorldOrUIString("FAILED_MODULES_BASIC_TRAINING");
+		string candidateText = gameWorld.GetCommonGameWorldOrUIString("PERSONNEL_CANDIDATE");
+		string failedModulesText = gameWorld.GetCommonGameWorldOrUIString("FAILED_MODULES_BASIC_TRAINING");
 		string employeeGroupTypeAsString = PersonnelManager.GetEmployeeGroupTypeAsString(_employeeTypeToApply, gameWorld, player.SpaceAgency);
-		newsItemOutputMessage = commonGameWorldOrUIString + " " + activeEmployee.Name + " (" + employeeGroupTypeAsString + ") " + commonGameWorldOrUIString2;
+		newsItemOutputMessage = candidateText + " " + activeEmployee.Name + " (" + employeeGroupTypeAsString + ") " + failedModulesText;
 	}
 }

@@ -15,9 +15,9 @@ public class REBEmployeeFailedBasicTraining : RandomAndDecisionEventBase
 	{
 		Player player = gameWorld.GamePlayerScriptRef.Player;
 		List<PersonnelManager.EmployeeTypeT> shuffledListOfEmployeeTypes = PersonnelManager.GetShuffledListOfEmployeeTypes(spmRandom);
-		foreach (PersonnelManager.EmployeeTypeT item in shuffledListOfEmployeeTypes)
+		foreach (PersonnelManager.EmployeeTypeT employeeType in shuffledListOfEmployeeTypes)
 		{
-			_employeeTypeToUseInNextApply = item;
+			_employeeTypeToUseInNextApply = employeeType;
 			if (player.GetPersonnelInBasicTrainingCount(_employeeTypeToUseInNextApply) > 0)
 			{
 				return true;
@@ -30,16 +30,16 @@ public class REBEmployeeFailedBasicTraining : RandomAndDecisionEventBase
 	{
 		Player player = gameWorld.GamePlayerScriptRef.Player;
 		// Copied before shuffling so the player's own list keeps its order.
-		List<int> list = new List<int>(player.GetPersonnelInBasicTraining(_employeeTypeToUseInNextApply));
-		list.Shuffle(spmRandom);
-		int activeEmployeeID = list[0];
+		List<int> employeeIDsInBasicTraining = new List<int>(player.GetPersonnelInBasicTraining(_employeeTypeToUseInNextApply));
+		employeeIDsInBasicTraining.Shuffle(spmRandom);
+		int activeEmployeeID = employeeIDsInBasicTraining[0];
 		Employee activeEmployee = player.GetActiveEmployee(_employeeTypeToUseInNextApply, activeEmployeeID);
 		// The Employee reference is kept, so its name can still be used in the message after the
 		// dismissal.
 		player.DismissEmployeeForFailingBasicTraining(activeEmployee, _employeeTypeToUseInNextApply, gameWorld.CurrYear, gameWorld.CurrPeriod);
-		string commonGameWorldOrUIString = gameWorld.GetCommonGameWorldOrUIString("RECRUIT_CANDIDATE");
-		string commonGameWorldOrUIString2 = gameWorld.GetCommonGameWorldOrUIString("FAILED_BASIC_TRAINING");
+		string candidateText = gameWorld.GetCommonGameWorldOrUIString("RECRUIT_CANDIDATE");
+		string failedBasicTrainingText = gameWorld.GetCommonGameWorldOrUIString("FAILED_BASIC_TRAINING");
 		string employeeGroupTypeAsString = PersonnelManager.GetEmployeeGroupTypeAsString(_employeeTypeToUseInNextApply, gameWorld, player.SpaceAgency);
-		newsItemOutputMessage = commonGameWorldOrUIString + " " + activeEmployee.Name + " (" + employeeGroupTypeAsString + ") " + commonGameWorldOrUIString2;
+		newsItemOutputMessage = candidateText + " " + activeEmployee.Name + " (" + employeeGroupTypeAsString + ") " + failedBasicTrainingText;
 	}
 }
