@@ -15,20 +15,20 @@ public class REBEmployeeDismissed : RandomAndDecisionEventBase
 	{
 		Player player = gameWorld.GamePlayerScriptRef.Player;
 		List<PersonnelManager.EmployeeTypeT> shuffledListOfEmployeeTypes = PersonnelManager.GetShuffledListOfEmployeeTypes(spmRandom);
-		foreach (PersonnelManager.EmployeeTypeT item in shuffledListOfEmployeeTypes)
+		foreach (PersonnelManager.EmployeeTypeT employeeType in shuffledListOfEmployeeTypes)
 		{
-			_employeeTypeToUseInNextApply = item;
+			_employeeTypeToUseInNextApply = employeeType;
 			if (player.GetPersonnelCount(_employeeTypeToUseInNextApply) <= 0)
 			{
 				continue;
 			}
 			// SET and mission control qualify with any staff, while astronauts qualify only when
 			// at least one is available, so assigned crew are never dismissed.
-			if (item == PersonnelManager.EmployeeTypeT.SET || item == PersonnelManager.EmployeeTypeT.MISSIONCONTROL)
+			if (employeeType == PersonnelManager.EmployeeTypeT.SET || employeeType == PersonnelManager.EmployeeTypeT.MISSIONCONTROL)
 			{
 				return true;
 			}
-			if (item == PersonnelManager.EmployeeTypeT.ASTRONAUTS && player.GetPersonnelAvailableCount(_employeeTypeToUseInNextApply) > 0)
+			if (employeeType == PersonnelManager.EmployeeTypeT.ASTRONAUTS && player.GetPersonnelAvailableCount(_employeeTypeToUseInNextApply) > 0)
 			{
 				return true;
 			}
@@ -40,32 +40,32 @@ public class REBEmployeeDismissed : RandomAndDecisionEventBase
 	public override void Apply(GameWorld gameWorld, SPMRandom spmRandom, out string newsItemOutputMessage)
 	{
 		Player player = gameWorld.GamePlayerScriptRef.Player;
-		List<Employee> list;
+		List<Employee> eligibleEmployees;
 		if (_employeeTypeToUseInNextApply == PersonnelManager.EmployeeTypeT.ASTRONAUTS)
 		{
-			// The list is built from the same set the check counted, so list[0] exists whenever
-			// the check passed.
-			list = new List<Employee>(player.GetPersonnelAvailable(_employeeTypeToUseInNextApply));
+			// The list is built from the same set the check counted, so eligibleEmployees[0] exists
+			// whenever the check passed.
+			eligibleEmployees = new List<Employee>(player.GetPersonnelAvailable(_employeeTypeToUseInNextApply));
 		}
 		else
 		{
-			list = new List<Employee>(player.GetAllActiveEmployeesFromGroup(_employeeTypeToUseInNextApply));
+			eligibleEmployees = new List<Employee>(player.GetAllActiveEmployeesFromGroup(_employeeTypeToUseInNextApply));
 		}
-		list.Shuffle(spmRandom);
-		Employee employee = list[0];
+		eligibleEmployees.Shuffle(spmRandom);
+		Employee employee = eligibleEmployees[0];
 		if (_employeeTypeToUseInNextApply == PersonnelManager.EmployeeTypeT.ASTRONAUTS)
 		{
-			string commonGameWorldOrUIString = gameWorld.GetCommonGameWorldOrUIString("MEDICAL_EXAM_TEAM");
-			string commonGameWorldOrUIString2 = gameWorld.GetCommonGameWorldOrUIString("FLIGHT_CREW_TYPE_SINGULAR_LOWERCASE-" + player.SpaceAgency);
-			string commonGameWorldOrUIString3 = gameWorld.GetCommonGameWorldOrUIString("DEVELOPED_HEART_CONDITION");
-			newsItemOutputMessage = commonGameWorldOrUIString + " " + commonGameWorldOrUIString2 + employee.Name + " " + commonGameWorldOrUIString3;
+			string medicalExamText = gameWorld.GetCommonGameWorldOrUIString("MEDICAL_EXAM_TEAM");
+			string flightCrewTypeText = gameWorld.GetCommonGameWorldOrUIString("FLIGHT_CREW_TYPE_SINGULAR_LOWERCASE-" + player.SpaceAgency);
+			string heartConditionText = gameWorld.GetCommonGameWorldOrUIString("DEVELOPED_HEART_CONDITION");
+			newsItemOutputMessage = medicalExamText + " " + flightCrewTypeText + employee.Name + " " + heartConditionText;
 		}
 		else
 		{
-			string commonGameWorldOrUIString = gameWorld.GetCommonGameWorldOrUIString("EMPLOYEE");
-			string commonGameWorldOrUIString3 = gameWorld.GetCommonGameWorldOrUIString("DISMISSED_DUE_TO_INABILITY");
+			string employeeText = gameWorld.GetCommonGameWorldOrUIString("EMPLOYEE");
+			string dismissedText = gameWorld.GetCommonGameWorldOrUIString("DISMISSED_DUE_TO_INABILITY");
 			string employeeGroupTypeAsString = PersonnelManager.GetEmployeeGroupTypeAsString(_employeeTypeToUseInNextApply, gameWorld, player.SpaceAgency);
-			newsItemOutputMessage = commonGameWorldOrUIString + " " + employee.Name + " (" + employeeGroupTypeAsString + ") " + commonGameWorldOrUIString3;
+			newsItemOutputMessage = employeeText + " " + employee.Name + " (" + employeeGroupTypeAsString + ") " + dismissedText;
 		}
 		// Dismissal comes after the message is built, so the name is read while the employee is
 		// still active.

@@ -16,18 +16,18 @@ public class REBEmployeeResigning : RandomAndDecisionEventBase
 	{
 		Player player = gameWorld.GamePlayerScriptRef.Player;
 		List<PersonnelManager.EmployeeTypeT> shuffledListOfEmployeeTypes = PersonnelManager.GetShuffledListOfEmployeeTypes(spmRandom);
-		foreach (PersonnelManager.EmployeeTypeT item in shuffledListOfEmployeeTypes)
+		foreach (PersonnelManager.EmployeeTypeT employeeType in shuffledListOfEmployeeTypes)
 		{
-			_employeeTypeToUseInNextApply = item;
+			_employeeTypeToUseInNextApply = employeeType;
 			if (player.GetPersonnelCount(_employeeTypeToUseInNextApply) <= 0)
 			{
 				continue;
 			}
-			if (item == PersonnelManager.EmployeeTypeT.SET || item == PersonnelManager.EmployeeTypeT.MISSIONCONTROL)
+			if (employeeType == PersonnelManager.EmployeeTypeT.SET || employeeType == PersonnelManager.EmployeeTypeT.MISSIONCONTROL)
 			{
 				return true;
 			}
-			if (item == PersonnelManager.EmployeeTypeT.ASTRONAUTS && player.GetPersonnelAvailableCount(_employeeTypeToUseInNextApply) > 0)
+			if (employeeType == PersonnelManager.EmployeeTypeT.ASTRONAUTS && player.GetPersonnelAvailableCount(_employeeTypeToUseInNextApply) > 0)
 			{
 				return true;
 			}
@@ -38,21 +38,21 @@ public class REBEmployeeResigning : RandomAndDecisionEventBase
 	public override void Apply(GameWorld gameWorld, SPMRandom spmRandom, out string newsItemOutputMessage)
 	{
 		Player player = gameWorld.GamePlayerScriptRef.Player;
-		List<Employee> list;
+		List<Employee> eligibleEmployees;
 		// Astronauts are drawn from the available ones only, matching the check above.
 		if (_employeeTypeToUseInNextApply == PersonnelManager.EmployeeTypeT.ASTRONAUTS)
 		{
-			list = new List<Employee>(player.GetPersonnelAvailable(_employeeTypeToUseInNextApply));
+			eligibleEmployees = new List<Employee>(player.GetPersonnelAvailable(_employeeTypeToUseInNextApply));
 		}
 		else
 		{
-			list = new List<Employee>(player.GetAllActiveEmployeesFromGroup(_employeeTypeToUseInNextApply));
+			eligibleEmployees = new List<Employee>(player.GetAllActiveEmployeesFromGroup(_employeeTypeToUseInNextApply));
 		}
-		list.Shuffle(spmRandom);
-		Employee employee = list[0];
-		string commonGameWorldOrUIString = gameWorld.GetCommonGameWorldOrUIString("EMPLOYEE");
+		eligibleEmployees.Shuffle(spmRandom);
+		Employee employee = eligibleEmployees[0];
+		string employeeText = gameWorld.GetCommonGameWorldOrUIString("EMPLOYEE");
 		string employeeGroupTypeAsString = PersonnelManager.GetEmployeeGroupTypeAsString(_employeeTypeToUseInNextApply, gameWorld, player.SpaceAgency);
-		newsItemOutputMessage = commonGameWorldOrUIString + " " + employee.Name + " (" + employeeGroupTypeAsString + ") ";
+		newsItemOutputMessage = employeeText + " " + employee.Name + " (" + employeeGroupTypeAsString + ") ";
 		// GSA and NASA get the private-sector text and every other agency gets the other one.
 		if (player.SpaceAgency == SpaceAgencyT.GSA || player.SpaceAgency == SpaceAgencyT.NASA)
 		{

@@ -15,18 +15,18 @@ public class REBEmployeeUnavailable : RandomAndDecisionEventBase
 	{
 		Player player = gameWorld.GamePlayerScriptRef.Player;
 		List<PersonnelManager.EmployeeTypeT> shuffledListOfEmployeeTypes = PersonnelManager.GetShuffledListOfEmployeeTypes(spmRandom);
-		foreach (PersonnelManager.EmployeeTypeT item in shuffledListOfEmployeeTypes)
+		foreach (PersonnelManager.EmployeeTypeT employeeType in shuffledListOfEmployeeTypes)
 		{
-			_employeeTypeToUseInNextApply = item;
+			_employeeTypeToUseInNextApply = employeeType;
 			if (player.GetPersonnelCount(_employeeTypeToUseInNextApply) <= 0)
 			{
 				continue;
 			}
-			if (item == PersonnelManager.EmployeeTypeT.SET || item == PersonnelManager.EmployeeTypeT.MISSIONCONTROL)
+			if (employeeType == PersonnelManager.EmployeeTypeT.SET || employeeType == PersonnelManager.EmployeeTypeT.MISSIONCONTROL)
 			{
 				return true;
 			}
-			if (item == PersonnelManager.EmployeeTypeT.ASTRONAUTS && player.GetPersonnelAvailableCount(_employeeTypeToUseInNextApply) > 0)
+			if (employeeType == PersonnelManager.EmployeeTypeT.ASTRONAUTS && player.GetPersonnelAvailableCount(_employeeTypeToUseInNextApply) > 0)
 			{
 				return true;
 			}
@@ -37,21 +37,21 @@ public class REBEmployeeUnavailable : RandomAndDecisionEventBase
 	public override void Apply(GameWorld gameWorld, SPMRandom spmRandom, out string newsItemOutputMessage)
 	{
 		Player player = gameWorld.GamePlayerScriptRef.Player;
-		List<Employee> list;
+		List<Employee> eligibleEmployees;
 		if (_employeeTypeToUseInNextApply == PersonnelManager.EmployeeTypeT.ASTRONAUTS)
 		{
-			list = new List<Employee>(player.GetPersonnelAvailable(_employeeTypeToUseInNextApply));
+			eligibleEmployees = new List<Employee>(player.GetPersonnelAvailable(_employeeTypeToUseInNextApply));
 		}
 		else
 		{
-			list = new List<Employee>(player.GetAllActiveEmployeesFromGroup(_employeeTypeToUseInNextApply));
+			eligibleEmployees = new List<Employee>(player.GetAllActiveEmployeesFromGroup(_employeeTypeToUseInNextApply));
 		}
-		list.Shuffle(spmRandom);
-		Employee employee = list[0];
-		string commonGameWorldOrUIString = gameWorld.GetCommonGameWorldOrUIString("EMPLOYEE");
-		string commonGameWorldOrUIString2 = gameWorld.GetCommonGameWorldOrUIString("ILL_UNAVAILABLE");
+		eligibleEmployees.Shuffle(spmRandom);
+		Employee employee = eligibleEmployees[0];
+		string employeeText = gameWorld.GetCommonGameWorldOrUIString("EMPLOYEE");
+		string illUnavailableText = gameWorld.GetCommonGameWorldOrUIString("ILL_UNAVAILABLE");
 		string employeeGroupTypeAsString = PersonnelManager.GetEmployeeGroupTypeAsString(_employeeTypeToUseInNextApply, gameWorld, player.SpaceAgency);
-		newsItemOutputMessage = commonGameWorldOrUIString + " " + employee.Name + " (" + employeeGroupTypeAsString + ") " + commonGameWorldOrUIString2;
+		newsItemOutputMessage = employeeText + " " + employee.Name + " (" + employeeGroupTypeAsString + ") " + illUnavailableText;
 		// Marks the chosen employee unavailable for one unit, passed as the last argument.
 		player.SetEmployeeUnavailable(_employeeTypeToUseInNextApply, employee.ID, 1);
 	}
