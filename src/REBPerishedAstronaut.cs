@@ -16,13 +16,13 @@ public class REBPerishedAstronaut : RandomAndDecisionEventBase
 	public override void Apply(GameWorld gameWorld, SPMRandom spmRandom, out string newsItemOutputMessage)
 	{
 		Player player = gameWorld.GamePlayerScriptRef.Player;
-		List<Employee> list = new List<Employee>(player.GetPersonnelAvailable(PersonnelManager.EmployeeTypeT.ASTRONAUTS));
-		list.Shuffle(spmRandom);
-		Employee employee = list[0];
-		string commonGameWorldOrUIString = gameWorld.GetCommonGameWorldOrUIString("THE_FOLLOWING");
-		string commonGameWorldOrUIString2 = gameWorld.GetCommonGameWorldOrUIString("FLIGHT_CREW_TYPE_SINGULAR_LOWERCASE-" + player.SpaceAgency);
-		string commonGameWorldOrUIString3 = gameWorld.GetCommonGameWorldOrUIString("HAS_BEEN_KILLED");
-		newsItemOutputMessage = commonGameWorldOrUIString + " " + commonGameWorldOrUIString2 + " " + commonGameWorldOrUIString3 + ": " + employee.Name + ".";
+		List<Employee> availableAstronauts = new List<Employee>(player.GetPersonnelAvailable(PersonnelManager.EmployeeTypeT.ASTRONAUTS));
+		availableAstronauts.Shuffle(spmRandom);
+		Employee employee = availableAstronauts[0];
+		string theFollowingText = gameWorld.GetCommonGameWorldOrUIString("THE_FOLLOWING");
+		string flightCrewTypeText = gameWorld.GetCommonGameWorldOrUIString("FLIGHT_CREW_TYPE_SINGULAR_LOWERCASE-" + player.SpaceAgency);
+		string killedText = gameWorld.GetCommonGameWorldOrUIString("HAS_BEEN_KILLED");
+		newsItemOutputMessage = theFollowingText + " " + flightCrewTypeText + " " + killedText + ": " + employee.Name + ".";
 		// The news message is built before the astronaut is recorded as fallen.
 		player.AddFallenAstronaut(employee, gameWorld.CurrYear, gameWorld.CurrPeriod, string.Empty);
 	}
