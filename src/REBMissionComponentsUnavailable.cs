@@ -14,26 +14,24 @@ public class REBMissionComponentsUnavailable : RandomAndDecisionEventBase
 
 	public override void Apply(GameWorld gameWorld, SPMRandom spmRandom, out string newsItemOutputMessage)
 	{
-		int num;
 		Player player = gameWorld.GamePlayerScriptRef.Player;
-		List<string> list = new List<string>(player.GetMissionComponentsToRDIDs());
-		list.Shuffle(spmRandom);
-		List<string> list2 = new List<string>();
+		List<string> componentIDsToRD = new List<string>(player.GetMissionComponentsToRDIDs());
+		componentIDsToRD.Shuffle(spmRandom);
+		List<string> unavailableComponentIDs = new List<string>();
 		// Half the components rounded down, with at least one: 5 gives 2, and 1 gives 1.
-		int num2 = Mathf.Max(1, (int)((float)list.Count * 0.5f));
-		for (num = 0; num < num2; num++)
+		int numUnavailableComponents = Mathf.Max(1, (int)(componentIDsToRD.Count * 0.5f));
+		for (int i = 0; i < numUnavailableComponents; i++)
 		{
-			list2.Add(list[num]);
+			unavailableComponentIDs.Add(componentIDsToRD[i]);
 		}
 		// Number of seasons unavailable; the value is also shown in the message.
-		int randomValue = spmRandom.RandomNext(1, 4);
-		player.MissionComponentsUnavailable.SetMissionComponentsIDsAndNumSeasonsUnavailable(list2, randomValue);
+		int numSeasonsUnavailable = spmRandom.RandomNext(1, 4);
+		player.MissionComponentsUnavailable.SetMissionComponentsIDsAndNumSeasonsUnavailable(unavailableComponentIDs, numSeasonsUnavailable);
 		MissionComponentsManager missionComponentsManagerRef = gameWorld.MissionComponentsManagerRef;
-		string commonGameWorldOrUIString = gameWorld.GetCommonGameWorldOrUIString("PROBLEMS_HW_PROVIDERS");
-		newsItemOutputMessage = commonGameWorldOrUIString + " " + randomValue + " " + gameWorld.GetCommonGameWorldOrUIString("SEASON_S") + ":\n";
-		for (num = 0; num < list2.Count; num++)
+		newsItemOutputMessage = gameWorld.GetCommonGameWorldOrUIString("PROBLEMS_HW_PROVIDERS") + " " + numSeasonsUnavailable + " " + gameWorld.GetCommonGameWorldOrUIString("SEASON_S") + ":\n";
+		for (int i = 0; i < unavailableComponentIDs.Count; i++)
 		{
-			newsItemOutputMessage = newsItemOutputMessage + "- " + missionComponentsManagerRef.GetMissionComponentName(list2[num]) + "\n";
+			newsItemOutputMessage = newsItemOutputMessage + "- " + missionComponentsManagerRef.GetMissionComponentName(unavailableComponentIDs[i]) + "\n";
 		}
 	}
 }

@@ -18,29 +18,27 @@ public class REBReliabilitySetback : RandomAndDecisionEventBase
 	public override void Apply(GameWorld gameWorld, SPMRandom spmRandom, out string newsItemOutputMessage)
 	{
 		Player player = gameWorld.GamePlayerScriptRef.Player;
-		List<string> list = new List<string>(player.GetMissionComponentsToRDIDs());
-		list.Shuffle(spmRandom);
+		List<string> componentIDsToRD = new List<string>(player.GetMissionComponentsToRDIDs());
+		componentIDsToRD.Shuffle(spmRandom);
 		// Number of components hit, drawn from the count of components in research.
-		int num = spmRandom.RandomNext(1, list.Count);
-		float[] array = new float[num];
-		for (int i = 0; i < num; i++)
+		int numComponentsHit = spmRandom.RandomNext(1, componentIDsToRD.Count);
+		float[] reliabilityDeltas = new float[numComponentsHit];
+		for (int i = 0; i < numComponentsHit; i++)
 		{
 			// Negative deltas; the array is then overwritten with whatever ModifyCurrReliability
 			// returns, and the message shows that value.
-			array[i] = 0f - spmRandom.RandomNext(MinReliabilitySetback, MaxReliabilitySetback);
+			reliabilityDeltas[i] = 0f - spmRandom.RandomNext(MinReliabilitySetback, MaxReliabilitySetback);
 		}
-		for (int j = 0; j < num; j++)
+		for (int j = 0; j < numComponentsHit; j++)
 		{
-			string mCID = list[j];
-			array[j] = player.GetMissionComponent(mCID).ModifyCurrReliability(array[j]);
+			string mCID = componentIDsToRD[j];
+			reliabilityDeltas[j] = player.GetMissionComponent(mCID).ModifyCurrReliability(reliabilityDeltas[j]);
 		}
-		string commonGameWorldOrUIString = gameWorld.GetCommonGameWorldOrUIString("REL_TEST_DESIGN_FLAW");
-		newsItemOutputMessage = commonGameWorldOrUIString + ":\n";
-		for (int k = 0; k < num; k++)
+		newsItemOutputMessage = gameWorld.GetCommonGameWorldOrUIString("REL_TEST_DESIGN_FLAW") + ":\n";
+		for (int k = 0; k < numComponentsHit; k++)
 		{
-			string mCID2 = list[k];
-			string text = newsItemOutputMessage;
-			newsItemOutputMessage = text + player.GetMissionComponent(mCID2).Name + " - " + gameWorld.GetCommonGameWorldOrUIString("SETBACK") + ": " + StringsFormatter.GetPercentageFormattedStringOneDecimalPlace(array[k]) + " - " + gameWorld.GetCommonGameWorldOrUIString("CURR_REL_ABREV") + ": " + StringsFormatter.GetPercentageFormattedStringOneDecimalPlace(player.GetMissionComponent(mCID2).CurrReliability) + ".\n";
+			string mCID = componentIDsToRD[k];
+			newsItemOutputMessage = newsItemOutputMessage + player.GetMissionComponent(mCID).Name + " - " + gameWorld.GetCommonGameWorldOrUIString("SETBACK") + ": " + StringsFormatter.GetPercentageFormattedStringOneDecimalPlace(reliabilityDeltas[k]) + " - " + gameWorld.GetCommonGameWorldOrUIString("CURR_REL_ABREV") + ": " + StringsFormatter.GetPercentageFormattedStringOneDecimalPlace(player.GetMissionComponent(mCID).CurrReliability) + ".\n";
 		}
 	}
 }
