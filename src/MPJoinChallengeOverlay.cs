@@ -62,13 +62,13 @@ public class MPJoinChallengeOverlay : MPChallengeListOverlay
 			RightVerticalPanelScrollBar.scrollValue = 0f;
 			ChallengesGrid.GetComponent<UIGrid>().Reposition();
 			VerticalPanel.ResetPosition();
-			int num = 0;
+			int numListedChallenges = 0;
 			for (int i = 0; i < _availableChallengesEntries.Count; i++)
 			{
 				PBEMManager.AvailableChallengeEntry availableChallengeEntry = _availableChallengesEntries[i];
 				MPGameModeT gameModeEnum = (MPGameModeT)System.Enum.Parse(typeof(MPGameModeT), availableChallengeEntry.GameMode);
-				bool flag = !availableChallengeEntry.PrivateChallenge;
-				if (!ChallengeNeedsToBeListed(flag))
+				bool isPublicChallenge = !availableChallengeEntry.PrivateChallenge;
+				if (!ChallengeNeedsToBeListed(isPublicChallenge))
 				{
 					continue;
 				}
@@ -80,16 +80,16 @@ public class MPJoinChallengeOverlay : MPChallengeListOverlay
 				if (ChallengeNeedsToBeListed(spaceAgency))
 				{
 					GameObject gameObject = InstantiateAndPositionGridEntry(MPJoinChallengeEntryPrefab, ChallengesGrid);
-					gameObject.name = string.Format("{0:000}", num);
+					gameObject.name = string.Format("{0:000}", numListedChallenges);
 					MPJoinChallengeEntry component = gameObject.GetComponent<MPJoinChallengeEntry>();
 					component.Initialize();
-					component.SetValues(availableChallengeEntry.ChallengeID, availableChallengeEntry.PrivateChallenge, availableChallengeEntry.ChallengerName, availableChallengeEntry.GameName, availableChallengeEntry.GameMode, spaceAgency.ToString(), availableChallengeEntry.Timestamp, availableChallengeEntry.Comments, availableChallengeEntry.MiscData, availableChallengeEntry.MiscDataCRC32, this, num % 2 == 0);
+					component.SetValues(availableChallengeEntry.ChallengeID, availableChallengeEntry.PrivateChallenge, availableChallengeEntry.ChallengerName, availableChallengeEntry.GameName, availableChallengeEntry.GameMode, spaceAgency.ToString(), availableChallengeEntry.Timestamp, availableChallengeEntry.Comments, availableChallengeEntry.MiscData, availableChallengeEntry.MiscDataCRC32, this, numListedChallenges % 2 == 0);
 					gameObject.GetComponent<UIDragScrollView>().scrollView = VerticalPanel;
-					if (num == 0)
+					if (numListedChallenges == 0)
 					{
 						SelectedMPJoinChallengeEntry = component;
 					}
-					num++;
+					numListedChallenges++;
 				}
 			}
 			_repositionGrids = true;
@@ -186,10 +186,10 @@ public class MPJoinChallengeOverlay : MPChallengeListOverlay
 		{
 			GameModeT.GameMode gameMode_ = GameModeT.ConvertFromMPGameMode(SelectedMPJoinChallengeEntry.MPGameMode);
 			string miscData;
-			byte[] array = PBEMManagerScriptRef.DecompressDownloadedInstanceContents(notifyResults.WWWTextAsBytesArray, out miscData);
-			GameWorldScriptRef.MPGameMemoryStream = StringUtils.GenerateMemoryStreamFromString(array);
-			int num = 1;
-			int currentPlayerInMPGamePRNGSeed = GameWorldScriptRef.RetrieveCurrentPlayerInMPGamePRNGSeed(num);
+			byte[] decompressedMemoryStreamData = PBEMManagerScriptRef.DecompressDownloadedInstanceContents(notifyResults.WWWTextAsBytesArray, out miscData);
+			GameWorldScriptRef.MPGameMemoryStream = StringUtils.GenerateMemoryStreamFromString(decompressedMemoryStreamData);
+			int currentTurnNum = 1;
+			int currentPlayerInMPGamePRNGSeed = GameWorldScriptRef.RetrieveCurrentPlayerInMPGamePRNGSeed(currentTurnNum);
 			GameWorldScriptRef.PBEMPlayerSide = "2";
 			SceneOrchestratorScriptRef.InitializeGamePushSceneWorldMap(AssetsProviderScriptRef, AmbientMusicManagerScriptRef, GamePlayerScriptRef.Player, GameWorldScriptRef, gameMode_, DifficultyLevelT.Normal, GameWorldScriptRef.GoalsManagerRef, GameWorldScriptRef.MissionComponentsManagerRef, _selectedSpaceAgency, GameWorldScriptRef.PersonnelManagerRef, GameWorldScriptRef.ConstantsManagerRef, currentPlayerInMPGamePRNGSeed, 1);
 		}

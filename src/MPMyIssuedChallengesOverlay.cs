@@ -48,13 +48,13 @@ public class MPMyIssuedChallengesOverlay : MPChallengeListOverlay
 			RightVerticalPanelScrollBar.scrollValue = 0f;
 			ChallengesGrid.GetComponent<UIGrid>().Reposition();
 			VerticalPanel.ResetPosition();
-			int num = 0;
+			int numListedChallenges = 0;
 			for (int i = 0; i < _availableChallengesEntries.Count; i++)
 			{
 				PBEMManager.AvailableChallengeEntry availableChallengeEntry = _availableChallengesEntries[i];
 				MPGameModeT gameModeEnum = (MPGameModeT)System.Enum.Parse(typeof(MPGameModeT), availableChallengeEntry.GameMode);
-				bool flag = !availableChallengeEntry.PrivateChallenge;
-				if (!ChallengeNeedsToBeListed(flag))
+				bool isPublicChallenge = !availableChallengeEntry.PrivateChallenge;
+				if (!ChallengeNeedsToBeListed(isPublicChallenge))
 				{
 					continue;
 				}
@@ -63,17 +63,17 @@ public class MPMyIssuedChallengesOverlay : MPChallengeListOverlay
 					continue;
 				}
 				GameObject gameObject = InstantiateAndPositionGridEntry(MPMyIssuedChallengesEntryPrefab, ChallengesGrid);
-				gameObject.name = string.Format("{0:000}", num);
+				gameObject.name = string.Format("{0:000}", numListedChallenges);
 				SpaceAgencyT spaceAgency = availableChallengeEntry.OpposingFaction;
 				MPMyIssuedChallengesEntry component = gameObject.GetComponent<MPMyIssuedChallengesEntry>();
 				component.Initialize();
-				component.SetValues(availableChallengeEntry.ChallengeID, availableChallengeEntry.PrivateChallenge, availableChallengeEntry.ChallengerName, availableChallengeEntry.GameName, availableChallengeEntry.GameMode, spaceAgency.ToString(), availableChallengeEntry.Timestamp, string.Empty, availableChallengeEntry.MiscData, availableChallengeEntry.MiscDataCRC32, this, num % 2 == 0);
+				component.SetValues(availableChallengeEntry.ChallengeID, availableChallengeEntry.PrivateChallenge, availableChallengeEntry.ChallengerName, availableChallengeEntry.GameName, availableChallengeEntry.GameMode, spaceAgency.ToString(), availableChallengeEntry.Timestamp, string.Empty, availableChallengeEntry.MiscData, availableChallengeEntry.MiscDataCRC32, this, numListedChallenges % 2 == 0);
 				gameObject.GetComponent<UIDragScrollView>().scrollView = VerticalPanel;
-				if (num == 0)
+				if (numListedChallenges == 0)
 				{
 					SelectedMPMyIssuedChallengesEntry = component;
 				}
-				num++;
+				numListedChallenges++;
 			}
 			_repositionGrids = true;
 			return;
