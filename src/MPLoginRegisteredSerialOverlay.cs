@@ -9,15 +9,15 @@ public class MPLoginRegisteredSerialOverlay : MPLoginBaseOverlay, PBEMObserver
 		SaveMPCredentialsCheckbox.value = _saveMPCredentialsInPlayerPrefs;
 		if (_saveMPCredentialsInPlayerPrefs)
 		{
-			string text = PlayerPrefs.GetString("PBEM-Login", string.Empty);
-			if (!text.Equals(string.Empty))
+			string savedLogin = PlayerPrefs.GetString("PBEM-Login", string.Empty);
+			if (!savedLogin.Equals(string.Empty))
 			{
-				LoginValue = text;
+				LoginValue = savedLogin;
 			}
-			string text2 = PlayerPrefs.GetString("PBEM-Password", string.Empty);
-			if (!text2.Equals(string.Empty))
+			string savedPassword = PlayerPrefs.GetString("PBEM-Password", string.Empty);
+			if (!savedPassword.Equals(string.Empty))
 			{
-				PasswordValue = text2;
+				PasswordValue = savedPassword;
 			}
 		}
 	}

@@ -30,13 +30,12 @@ public class MPMultiplayerOverlay : MPOverlayBase, PBEMObserver
 	private void ProcessReplyFromServer()
 	{
 		JSONNode jSONNode = JSONNode.Parse(_pbemManagerNotifyResults.WWWText);
-		string text = string.Empty;
-		text = jSONNode["clientVersion"].ToString();
+		string serverClientVersion = jSONNode["clientVersion"].ToString();
 		string text2 = jSONNode["ErrorCode"].ToString();
-		text = text.Replace("\"", string.Empty);
-		if (!SPMConstants.IsVersionNumberAEqualOrGreaterThanVersionNumberB(SPMConstants.VersionNumber, text))
+		serverClientVersion = serverClientVersion.Replace("\"", string.Empty);
+		if (!SPMConstants.IsVersionNumberAEqualOrGreaterThanVersionNumberB(SPMConstants.VersionNumber, serverClientVersion))
 		{
-			SceneOrchestratorScriptRef.AddMessagePopUpOKSmallOverlayToBaseScreen("BaseScreens/MainMenuBaseScreen", GameWorldScriptRef.GetCommonGameWorldOrUIString("INFORMATION"), GameWorldScriptRef.GetCommonGameWorldOrUIString("YOUR_CLIENT_VERSION") + " (" + SPMConstants.VersionNumber + ") " + GameWorldScriptRef.GetCommonGameWorldOrUIString("VERSION_DOES_NOT_MATCH_PBEM_SERVER") + " (" + text + ").\n" + GameWorldScriptRef.GetCommonGameWorldOrUIString("PLEASE_UPGRADE"), OnOutdatedClientOKButtonClicked, false);
+			SceneOrchestratorScriptRef.AddMessagePopUpOKSmallOverlayToBaseScreen("BaseScreens/MainMenuBaseScreen", GameWorldScriptRef.GetCommonGameWorldOrUIString("INFORMATION"), GameWorldScriptRef.GetCommonGameWorldOrUIString("YOUR_CLIENT_VERSION") + " (" + SPMConstants.VersionNumber + ") " + GameWorldScriptRef.GetCommonGameWorldOrUIString("VERSION_DOES_NOT_MATCH_PBEM_SERVER") + " (" + serverClientVersion + ").\n" + GameWorldScriptRef.GetCommonGameWorldOrUIString("PLEASE_UPGRADE"), OnOutdatedClientOKButtonClicked, false);
 		}
 		else
 		{
