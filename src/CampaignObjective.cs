@@ -82,12 +82,12 @@ public class CampaignObjective
 	/// </summary>
 	public string ToString(GameWorld gameWorld)
 	{
-		string text = CampaignObjectiveField.ToString(gameWorld) + " Deadline: season " + DeadlinePeriod + " of " + DeadlineYear + ".";
+		string description = CampaignObjectiveField.ToString(gameWorld) + " Deadline: season " + DeadlinePeriod + " of " + DeadlineYear + ".";
 		if (PrestigePointsGrantedOnCompletion != int.MinValue)
 		{
-			text += " Prestige points: +" + PrestigePointsGrantedOnCompletion + " / -" + PrestigePointsDeductedOnFailure + ".";
+			description += " Prestige points: +" + PrestigePointsGrantedOnCompletion + " / -" + PrestigePointsDeductedOnFailure + ".";
 		}
 
-		return text;
+		return description;
 	}
 }

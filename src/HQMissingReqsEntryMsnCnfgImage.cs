@@ -18,36 +18,35 @@ public class HQMissingReqsEntryMsnCnfgImage : WidgetEventReceiver
     /// </summary>
     private void OnClick()
     {
-        string text = string.Empty;
-        text = GameWorldScriptRef.GetCommonGameWorldOrUIString("DO_YOU_WANT_TO_BE_REDIRECTED_TO_SCREEN") + " ";
+        string question = GameWorldScriptRef.GetCommonGameWorldOrUIString("DO_YOU_WANT_TO_BE_REDIRECTED_TO_SCREEN") + " ";
 
         switch (HQMissingReqsEntryMsnCnfgImageType)
         {
             case HQMissingReqsEntryMsnCnfgImageT.ProgramCategory:
-                text += "'";
-                text += GameWorldScriptRef.ProgramsManagerRef.GetProgramCategoryName(HQMissingReqsEntryMsnCnfg.PgmCtgID);
-                text += "'";
-                text += " " + GameWorldScriptRef.GetCommonGameWorldOrUIString("PGM_CTG_LOWERCASE");
+                question += "'";
+                question += GameWorldScriptRef.ProgramsManagerRef.GetProgramCategoryName(HQMissingReqsEntryMsnCnfg.PgmCtgID);
+                question += "'";
+                question += " " + GameWorldScriptRef.GetCommonGameWorldOrUIString("PGM_CTG_LOWERCASE");
                 break;
             case HQMissingReqsEntryMsnCnfgImageT.Program:
-                text += "'";
-                text += GameWorldScriptRef.ProgramsManagerRef.GetProgramName(HQMissingReqsEntryMsnCnfg.PgmCtgID, HQMissingReqsEntryMsnCnfg.PgmID);
-                text += "'";
-                text += " " + GameWorldScriptRef.GetCommonGameWorldOrUIString("PGM_LOWERCASE");
+                question += "'";
+                question += GameWorldScriptRef.ProgramsManagerRef.GetProgramName(HQMissingReqsEntryMsnCnfg.PgmCtgID, HQMissingReqsEntryMsnCnfg.PgmID);
+                question += "'";
+                question += " " + GameWorldScriptRef.GetCommonGameWorldOrUIString("PGM_LOWERCASE");
                 break;
             case HQMissingReqsEntryMsnCnfgImageT.MissionConfiguration:
-                text += "'";
-                text += GameWorldScriptRef.MissionsConfigurationsManagerRef.GetMissionConfigurationName(HQMissingReqsEntryMsnCnfg.PgmCtgID, 
+                question += "'";
+                question += GameWorldScriptRef.MissionsConfigurationsManagerRef.GetMissionConfigurationName(HQMissingReqsEntryMsnCnfg.PgmCtgID, 
                     HQMissingReqsEntryMsnCnfg.PgmID, HQMissingReqsEntryMsnCnfg.MsnCnfgID);
-                text += "'";
-                text += " " + GameWorldScriptRef.GetCommonGameWorldOrUIString("MSN_CNFG_LOWERCASE");
+                question += "'";
+                question += " " + GameWorldScriptRef.GetCommonGameWorldOrUIString("MSN_CNFG_LOWERCASE");
                 break;
         }
 
-        text += "?";
+        question += "?";
 
         SceneOrchestratorScriptRef.AddMessagePopUpTwoOptionsYesNoSmallOverlayToBaseScreen("BaseScreens/InGameBaseScreen", 
-            GameWorldScriptRef.GetCommonGameWorldOrUIString("CONFIRMATION"), text, GameWorldScriptRef, 
+            GameWorldScriptRef.GetCommonGameWorldOrUIString("CONFIRMATION"), question, GameWorldScriptRef, 
             OnPopupYesButtonClicked, OnPopupNoButtonClicked, true, false);
     }
 
