@@ -135,10 +135,10 @@ public class VABAssignmentsLayoutOverlay : UIScreenOrOverlay, AssignmentSlotsOve
         Player player = GamePlayerScriptRef.Player;
         ScheduledMissionBase scheduledMission = player.GetScheduledOrInProgressMission(_msnID);
 
-        HashSet<int> slotsThatMustOnlyUseCandidateFlightDirectorsIDs;
-        HashSet<int> slotsThatCanUseAnyEmployeeTypeIDs;
+        HashSet<int> flightControllersSlotsIDsInUse;
+        HashSet<int> astronautsSlotsIDsInUse;
 
-        GameWorldScriptRef.MissionsSimulationsManagerRef.RetrieveSlotsIDsInUse(_pgmCtgID, _pgmID, _msnCnfgID, _season, GameWorldScriptRef, player, out slotsThatMustOnlyUseCandidateFlightDirectorsIDs, out slotsThatCanUseAnyEmployeeTypeIDs);
+        GameWorldScriptRef.MissionsSimulationsManagerRef.RetrieveSlotsIDsInUse(_pgmCtgID, _pgmID, _msnCnfgID, _season, GameWorldScriptRef, player, out flightControllersSlotsIDsInUse, out astronautsSlotsIDsInUse);
 
         bool isMissionControlAssignment = VABAssignmentsOverlay.IsMissionControlAssignmentOverlay(_assignmentsOverlayType);
 
@@ -214,12 +214,12 @@ public class VABAssignmentsLayoutOverlay : UIScreenOrOverlay, AssignmentSlotsOve
             {
                 bool slotMustBeDisabled = false;
 
-                // An empty mission control slot outside the flight-director set gets a disabled
+                // An empty mission control slot that is not in use gets a disabled
                 // "Not required" entry; empty flight crew slots are never disabled.
                 if (isMissionControlAssignment)
                 {
                     //Check to see whether the empty slot must be disabled (because it's a mission controller position)
-                    if  (!slotsThatMustOnlyUseCandidateFlightDirectorsIDs.Contains(i))
+                    if  (!flightControllersSlotsIDsInUse.Contains(i))
                     {
                         slotMustBeDisabled = true;
                     }
@@ -357,12 +357,12 @@ public class VABAssignmentsLayoutOverlay : UIScreenOrOverlay, AssignmentSlotsOve
         // Uses the mission's own current season, not the season stored on this overlay.
         int season = scheduledMission.CurrSeason;
 
-        HashSet<int> slotsThatMustOnlyUseCandidateFlightDirectorsIDs = new HashSet<int>();
-        HashSet<int> slotsThatCanUseAnyEmployeeTypeIDs = new HashSet<int>();
+        HashSet<int> flightControllersSlotsIDsInUse = new HashSet<int>();
+        HashSet<int> astronautsSlotsIDsInUse = new HashSet<int>();
 
         GameWorldScriptRef.MissionsSimulationsManagerRef.RetrieveSlotsIDsInUse(scheduledMission.PgmCtgID, scheduledMission.PgmID, scheduledMission.MsnCnfgID, season, GameWorldScriptRef.MissionsConfigurationsManagerRef,
             null, GameWorldScriptRef.GoalsManagerRef, GameWorldScriptRef.MissionAssignmentsManagerRef,
-            player, out slotsThatMustOnlyUseCandidateFlightDirectorsIDs, out slotsThatCanUseAnyEmployeeTypeIDs);
+            player, out flightControllersSlotsIDsInUse, out astronautsSlotsIDsInUse);
 
         for (int i = 0; i < PersonnelSlots.Length; ++i)
         {
@@ -374,7 +374,7 @@ public class VABAssignmentsLayoutOverlay : UIScreenOrOverlay, AssignmentSlotsOve
 
             if (VABAssignmentsOverlay.IsFlightCrewAssignmentOverlay(_assignmentsOverlayType))
             {
-                if (!slotsThatCanUseAnyEmployeeTypeIDs.Contains(i))
+                if (!astronautsSlotsIDsInUse.Contains(i))
                 {
                     continue;
                 }
@@ -383,7 +383,7 @@ public class VABAssignmentsLayoutOverlay : UIScreenOrOverlay, AssignmentSlotsOve
             }
             else if (VABAssignmentsOverlay.IsMissionControlAssignmentOverlay(_assignmentsOverlayType))
             {
-                if (!slotsThatMustOnlyUseCandidateFlightDirectorsIDs.Contains(i))
+                if (!flightControllersSlotsIDsInUse.Contains(i))
                 {
                     continue;
                 }

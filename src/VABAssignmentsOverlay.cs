@@ -152,19 +152,19 @@ public class VABAssignmentsOverlay : UIScreenOrOverlay
     /// </summary>
     public void AssignFlightControllersBestFit()
     {
-        HashSet<int> slotsThatMustOnlyUseCandidateFlightDirectorsIDs;
-        HashSet<int> slotsThatCanUseAnyEmployeeTypeIDs;
+        HashSet<int> flightControllersSlotsIDsInUse;
+        HashSet<int> astronautsSlotsIDsInUse;
 
         GameWorldScriptRef.MissionsSimulationsManagerRef.RetrieveSlotsIDsInUse(_pgmCtgID, _pgmID, _msnCnfgID, _season, GameWorldScriptRef.MissionsConfigurationsManagerRef,
             null, GameWorldScriptRef.GoalsManagerRef, GameWorldScriptRef.MissionAssignmentsManagerRef,
-            GamePlayerScriptRef.Player, out slotsThatMustOnlyUseCandidateFlightDirectorsIDs, out slotsThatCanUseAnyEmployeeTypeIDs);
+            GamePlayerScriptRef.Player, out flightControllersSlotsIDsInUse, out astronautsSlotsIDsInUse);
 
         // VABAssignmentsLayoutOverlayScriptRef must be set before this is called.
         for (int i = 0; i < VABAssignmentsLayoutOverlayScriptRef.FlightDirectorsSlotsIndices.Length; ++i)
         {
             int flightDirectorIndex = VABAssignmentsLayoutOverlayScriptRef.FlightDirectorsSlotsIndices[i];
 
-            if (!slotsThatMustOnlyUseCandidateFlightDirectorsIDs.Contains(flightDirectorIndex))
+            if (!flightControllersSlotsIDsInUse.Contains(flightDirectorIndex))
             {
                 continue;
             }
@@ -174,7 +174,7 @@ public class VABAssignmentsOverlay : UIScreenOrOverlay
 
         for (int i = 0; i < VABAssignmentsLayoutOverlayScriptRef.PersonnelSlots.Length; ++i)
         {
-            if (!slotsThatMustOnlyUseCandidateFlightDirectorsIDs.Contains(i))
+            if (!flightControllersSlotsIDsInUse.Contains(i))
             {
                 continue;
             }
