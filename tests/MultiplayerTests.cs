@@ -47,7 +47,7 @@ public class PBEMServerFixture : IDisposable
 }
 
 /// <summary>
-/// Multiplayer (J28-J31) through the server stand-in. Each account plays from its own save folder (its own
+/// Multiplayer through the server stand-in. Each account plays from its own save folder (its own
 /// machine); logins are new on each run, so a stand-in left running does not matter.
 /// </summary>
 [Collection("game")]

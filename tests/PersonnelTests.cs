@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using System.Xml;
 using Xunit;
 
-// Issue 12 (hiring, the roster, departments, advanced training) and issue 3 (the personnel classes).
+// Hiring, the roster, departments, advanced training and the personnel classes.
 [Collection("game")]
 public class PersonnelTests
 {

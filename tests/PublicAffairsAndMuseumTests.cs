@@ -2,7 +2,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Issue 14: the public affairs office, the observatory and the museum (JOBS.md J25-J27).
+// The public affairs office, the observatory and the museum.
 [Collection("game")]
 public class PublicAffairsAndMuseumTests
 {

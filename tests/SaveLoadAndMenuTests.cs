@@ -3,7 +3,7 @@ using System.Linq;
 using System.Xml;
 using Xunit;
 
-// Issue 9 (save, load, world-map menu, end game) and issue 15 (preferences, about, help, links, exit).
+// Save, load, the world-map menu, end game, preferences, about, help, links and exit.
 [Collection("game")]
 public class SaveLoadAndMenuTests
 {
