@@ -415,28 +415,21 @@ public class AssetsProvider : MonoBehaviour
 			}
 		}
 
+		// Art for the other agency is removed. Names tagged with neither agency stay, and GSA
+		// keeps everything.
+		if (spaceAgency == SpaceAgencyT.NASA)
+		{
+			assetsNamesThatStartWithMatches.RemoveAll(o => o.Contains("-Soviet"));
+		}
+		else if (spaceAgency == SpaceAgencyT.Soviet)
+		{
+			assetsNamesThatStartWithMatches.RemoveAll(o => o.Contains("-NASA"));
+		}
+
 		if (assetsNamesThatStartWithMatches.Count > 0)
 		{
-			// Art for the other agency is removed. Names tagged with neither agency stay, and GSA
-			// keeps everything.
-			if (spaceAgency == SpaceAgencyT.NASA)
-			{
-				assetsNamesThatStartWithMatches.RemoveAll(o => o.Contains("-Soviet"));
-			}
-			else if (spaceAgency == SpaceAgencyT.Soviet)
-			{
-				assetsNamesThatStartWithMatches.RemoveAll(o => o.Contains("-NASA"));
-			}
-
-			if (assetsNamesThatStartWithMatches.Count == 0)
-			{
-				Debug.LogError ("Cannot find any image for " + newsItemTypePlusOptionalSpaceAgencySuffix);
-				return;
-			}
-
 			// look for one in the returned file names to determine the one to load 
 			assetsNamesThatStartWithMatches.Shuffle (spmRandom);
-			// The filter left at least one match, so the list is not empty here.
 			string assetName = assetsNamesThatStartWithMatches[0];
 			// Each news item image is its own bundle in the "News Items" folder, and the texture
 			// inside it has the same name as the file.
