@@ -42,15 +42,16 @@ public class VABAssignmentsConfirmButtonER : WidgetEventReceiver
 	private void AddFlightCrewAssignmentOverlay()
 	{
 		SceneOrchestratorScriptRef.RemoveTopmostOverlay(false);
-		// The first-season flow stacks one extra overlay, so a second removal is needed to clear
-		// it.
-		if (VABAssignmentsOverlay.IsFirstSeasonAssignment(VABAssignmentsOverlayRef.AssignmentsOverlayType)) SceneOrchestratorScriptRef.RemoveTopmostOverlay(false);
+		// The assignments screen is a base overlay with its layout overlay above it, so a second
+		// removal clears it in every season.
+		SceneOrchestratorScriptRef.RemoveTopmostOverlay(false);
 		
 		string flightCrewViewPath = 
 			SceneOrchestratorScriptRef.GetVABAssignmentsOverlayFlightCrewPath(
 				GameWorldScriptRef.MissionsConfigurationsManagerRef.GetMissionConfigurationFlightCrewLayoutID(VABAssignmentsOverlayRef.SelectedPgmCtgID, VABAssignmentsOverlayRef.SelectedPgmID, VABAssignmentsOverlayRef.SelectedMsnCnfgID), false);
 		
-		SceneOrchestratorScriptRef.AddVABAssignmentsOverlayToBaseScreen(VABAssignmentsOverlay.AssignmentsOverlayT.FlightCrewForFirstSeason, flightCrewViewPath, 
+		SceneOrchestratorScriptRef.AddVABAssignmentsOverlayToBaseScreen(VABAssignmentsOverlay.IsFirstSeasonAssignment(VABAssignmentsOverlayRef.AssignmentsOverlayType) ? 
+			VABAssignmentsOverlay.AssignmentsOverlayT.FlightCrewForFirstSeason : VABAssignmentsOverlay.AssignmentsOverlayT.FlightCrewForSubsequentSeason, flightCrewViewPath, 
 			VABAssignmentsOverlayRef.SelectedSchedMsnID, VABAssignmentsOverlayRef.SelectedPgmCtgID, VABAssignmentsOverlayRef.SelectedPgmID, VABAssignmentsOverlayRef.SelectedMsnCnfgID, VABAssignmentsOverlayRef.SelectedSeason, 
 			GameWorldScriptRef.MissionsConfigurationsManagerRef, VABAssignmentsOverlayRef.MustPopSceneWhenBackButtonIsPressed);
 	}
