@@ -110,6 +110,7 @@ public class ETLaunchSchedMsnsOverlay : UIScreenOrOverlay
         _currScheduledMission = player.GetNextMissionInProgress();
         string missionControlLayoutID = string.Empty;
         missionControlLayoutID = GameWorldScriptRef.MissionsConfigurationsManagerRef.GetMissionConfigurationMissionControlLayoutID(_currScheduledMission.PgmCtgID, _currScheduledMission.PgmID, _currScheduledMission.MsnCnfgID);
+        string flightCrewLayoutID = GameWorldScriptRef.MissionsConfigurationsManagerRef.GetMissionConfigurationFlightCrewLayoutID(_currScheduledMission.PgmCtgID, _currScheduledMission.PgmID, _currScheduledMission.MsnCnfgID);
 
         // Rebuilds the flight controller and crew slots from each employee's saved assignment, so
         // the slots match the current staff before they are shown.
@@ -117,7 +118,8 @@ public class ETLaunchSchedMsnsOverlay : UIScreenOrOverlay
         foreach(Employee emp in allEmployeesAssignedToMission)
         {
             int assignmentSpecialityIndex;
-            GameWorldScriptRef.MissionAssignmentsManagerRef.GetSpecialityIndexForAssignmentSlot(missionControlLayoutID, emp.SlotIDAssignedTo, out assignmentSpecialityIndex);
+            bool isInFlightCrewSlot = emp.GetType() == typeof(AstronautEmployee) && !VABAssignmentsOverlay.IsMissionControlAssignmentOverlay(emp.AssignmentOverlayTypeAssignedTo);
+            GameWorldScriptRef.MissionAssignmentsManagerRef.GetSpecialityIndexForAssignmentSlot(isInFlightCrewSlot ? flightCrewLayoutID : missionControlLayoutID, emp.SlotIDAssignedTo, out assignmentSpecialityIndex);
 
             MissionPersonnelAssignmentSlot missionAssignmentSlot;
             // An astronaut can sit in a mission control slot or a flight crew slot, depending on
