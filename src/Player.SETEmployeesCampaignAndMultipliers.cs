@@ -167,7 +167,8 @@ public partial class Player
                                                  personnelCandidate.HasOwnPortrait,
                                                  personnelCandidate.GenericPortraitID );
 
-            // At the beginning of the game all employees come as new hires.
+            // The starting group is hired ready for work, with no basic training, so it is
+            // available for assignments from the first season.
             employee.SetAsAvailable();
 
             employees.Add( employee );
