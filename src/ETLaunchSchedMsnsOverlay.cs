@@ -129,7 +129,7 @@ public class ETLaunchSchedMsnsOverlay : UIScreenOrOverlay
                 AstronautEmployee astro = emp as AstronautEmployee;
                 missionAssignmentSlot = new MissionPersonnelAssignmentSlot(PersonnelManager.EmployeeTypeT.ASTRONAUTS, astro.ID, assignmentSpecialityIndex);
 
-                if(VABAssignmentsOverlay.IsMissionControlAssignmentOverlay(astro.AssignmentOverlayTypeAssignedTo))
+                if(!isInFlightCrewSlot)
                 {
                     _currScheduledMission.AssignedFlightControllers[astro.SlotIDAssignedTo] = missionAssignmentSlot;
                 }
